@@ -1,0 +1,9 @@
+namespace MiteDex.Models
+{
+    /// <summary>
+    /// Has no members.
+    /// </summary>
+    public class Log
+    {
+    }
+}

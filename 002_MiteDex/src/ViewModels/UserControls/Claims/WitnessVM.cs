@@ -1,0 +1,18 @@
+namespace MiteDex.ViewModels.UserControls.Claims
+{
+	/// <summary>
+	/// Same fields and behavior as PersonVM; only the title differs.
+	/// </summary>
+	public class WitnessVM : PersonVM
+	{
+		public override string Icon => "\ue92c";
+		public override string GetTitle()
+		{
+			return "Witness";
+		}
+
+		public WitnessVM()
+		{
+		}
+	}
+}
