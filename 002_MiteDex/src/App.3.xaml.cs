@@ -1,12 +1,9 @@
 using System.Timers;
-using Plugin.Media;
-using Plugin.Media.Abstractions;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Xamarin.Essentials;
-using Microsoft.AppCenter;
-using Microsoft.AppCenter.Crashes;
-using Microsoft.AppCenter.Analytics;
+using MiteDex.Helper;
+using MiteDex.Helper.MarkupExtensions;
 using MiteDex.Models;
 using MiteDex.Services;
 
@@ -24,7 +21,11 @@ namespace MiteDex
         public App()
         {
             InitializeComponent();
+            _appHelper = new AppHelper();
         }
+
+        private readonly AppHelper _appHelper;
+        private ResourceDictionary rr, colors, converters, measurements, styles, ThemeIndex4;
 
         /// <summary>
         /// Template that shows its content inside a frame styled from the theme resources.
@@ -49,6 +50,67 @@ namespace MiteDex
                 frame.Content = presenter;
                 return frame;
             });
+        }
+    
+        /// <summary>
+        /// Loading overlay: the content stays disabled and a framed spinner with the message
+        /// covers it while the shared ActivityIndicator is active.
+        /// </summary>
+        private sealed class ActivityIndicatorTemplateLoader
+        {
+            internal object[] parentValues;
+            internal App root;
+
+            internal object LoadDataTemplate()
+            {
+                var presenter = new ContentPresenter();
+                presenter.SetBinding(VisualElement.IsEnabledProperty, new ActIndExtension
+                {
+                    Text = nameof(ActivityIndicator.IsActive),
+                    Converter = (IValueConverter)root.converters["visibilityConverter"],
+                    ConverterParameter = "INVERT"
+                }.ProvideValue(null));
+
+                var image = new Image { VerticalOptions = LayoutOptions.Start, HorizontalOptions = LayoutOptions.Center, Source = "shield4.gif", IsAnimationPlaying = true };
+                image.SetDynamicResource(VisualElement.WidthRequestProperty, "Image_Size");
+                image.SetDynamicResource(VisualElement.HeightRequestProperty, "Image_Size");
+
+                var label = new Label
+                {
+                    VerticalOptions = LayoutOptions.StartAndExpand,
+                    HorizontalOptions = LayoutOptions.CenterAndExpand,
+                    HorizontalTextAlignment = TextAlignment.Center
+                };
+                label.SetBinding(Label.TextProperty, new ActIndExtension { Text = nameof(ActivityIndicator.Message) }.ProvideValue(null));
+                label.SetAppThemeColor(Label.TextColorProperty, Color.Black, Color.LightGray);
+                label.SetOnAppTheme(Label.FontAttributesProperty, FontAttributes.Bold, FontAttributes.None);
+                label.SetDynamicResource(Label.PaddingProperty, "Bottom_Thickness_VerySmall");
+
+                var stack = new StackLayout { VerticalOptions = LayoutOptions.CenterAndExpand, HorizontalOptions = LayoutOptions.CenterAndExpand, Children = { image, label } };
+                stack.SetDynamicResource(StackLayout.SpacingProperty, "Spacing_Label");
+                stack.SetDynamicResource(Layout.PaddingProperty, "Thickness");
+
+                var frame = new Frame { HorizontalOptions = LayoutOptions.CenterAndExpand, VerticalOptions = LayoutOptions.CenterAndExpand, Padding = 0, Content = stack };
+                frame.SetDynamicResource(VisualElement.BackgroundColorProperty, "M_MenuGray");
+                frame.SetDynamicResource(Frame.CornerRadiusProperty, "CornerRadius");
+
+                var overlay = new Grid { Children = { frame } };
+                overlay.SetDynamicResource(VisualElement.BackgroundColorProperty, "G_Transparent_Gray");
+                overlay.SetBinding(VisualElement.IsVisibleProperty, new ActIndExtension { Text = nameof(ActivityIndicator.IsActive) }.ProvideValue(null));
+
+                return new Grid { Children = { presenter, overlay } };
+            }
+        }
+
+        /// <summary>
+        /// FramedContainer: the content inside a frame styled from the theme resources.
+        /// </summary>
+        private sealed class FramedContainerTemplateLoader
+        {
+            internal object[] parentValues;
+            internal App root;
+
+            internal object LoadDataTemplate() => CreateFramedContentTemplate().CreateContent();
         }
     }
 }

@@ -60,5 +60,14 @@ namespace MiteDex.Helper
         public const string ONE_INC_URL = "https://portalone.processonepayments.com/api/api/Card/Save";
 
         #endregion
+
+        /// <summary>
+        /// A server's address. The setting MITEDEX_SERVER (scheme, host and port), when set, takes
+        /// the place of the address's own host, so the app can be pointed at another machine.
+        /// </summary>
+        public static System.Uri ServerUri(string address) =>
+            System.Environment.GetEnvironmentVariable("MITEDEX_SERVER") is string server && server.Length > 0
+                ? new System.Uri(new System.Uri(server), new System.Uri(address).PathAndQuery)
+                : new System.Uri(address);
     }
 }

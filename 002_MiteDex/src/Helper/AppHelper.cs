@@ -96,7 +96,7 @@ namespace MiteDex.Helper
         protected void ApplyMode()
         {
             UserAppPreference.Theme = AppInfo.RequestedTheme;
-            Tools.AddAsMergedDictionary(UserAppPreference.Theme == AppTheme.Dark ? Dark.Resource : Light.Resource);
+            Tools.AddAsMergedDictionary(UserAppPreference.Theme == AppTheme.Dark ? Dark.Resource : Light.Resource, 4);
         }
 
         /// <summary>

@@ -32,7 +32,7 @@ namespace MiteDex.Helper
                 PerformAction(obj);
                 IsExecuting = false;
             },
-            obj => !ActivityIndicator.Instance.IsActive && !IsExecuting);
+            obj => !MarkupExtensions.ActivityIndicator.Instance.IsActive && !IsExecuting);
 
             ActionAsync = new Command(async obj =>
             {
@@ -42,7 +42,7 @@ namespace MiteDex.Helper
                 await PerformActionAsync(obj).ConfigureAwait(true);
                 IsExecuting = false;
             },
-            obj => !ActivityIndicator.Instance.IsActive && !IsExecuting);
+            obj => !MarkupExtensions.ActivityIndicator.Instance.IsActive && !IsExecuting);
         }
 
         #endregion Constructor
@@ -133,14 +133,14 @@ namespace MiteDex.Helper
 
         public virtual void NavigateAction(NavPages navPage)
         {
-            if (!ActivityIndicator.Instance.IsActive)
+            if (!MarkupExtensions.ActivityIndicator.Instance.IsActive)
             {
                 var page = Tools.VelsaLix.GetPage(navPage, nameof(NavigateAction));
 
                 // The page is not pushed when it is already the top page, which avoids pushing it
                 // twice.
                 if (page is not null && CurrentPage != page)
-                    Tools.TryPushPage(CurrentPage?.Navigation, page, pushAsModal: false);
+                    Tools.TryPushPage(CurrentPage?.Navigation, page, isModalPage: false);
             }
         }
 
@@ -185,7 +185,7 @@ namespace MiteDex.Helper
             }
             catch (Exception ex)
             {
-                _Log.Error($"While getting property '{propertyName}'; Current page: {GetType()}", exception: ex);
+                _Log.Error($"While getting property '{propertyName}'; Current page: {GetType()}", ex: ex);
                 throw ex;
             }
         }
@@ -220,7 +220,7 @@ namespace MiteDex.Helper
             }
             catch (Exception ex)
             {
-                _Log.Error($"While setting property '{propertyName}', value: {value}; Current page: {GetType()}", exception: ex);
+                _Log.Error($"While setting property '{propertyName}', value: {value}; Current page: {GetType()}", ex: ex);
                 throw ex;
             }
         }

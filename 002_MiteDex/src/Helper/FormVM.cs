@@ -84,7 +84,7 @@ namespace MiteDex.Helper
         }
 
         public T CallService<T>(Func<T> func, string loading = null, string error = null, string logMsg = null
-            )
+            ) where T : Dict
         {
             ShowActivityIndicator(true, loading);
 

@@ -1,13 +1,9 @@
 using MiteDex.Enums;
-using MiteDex.Exceptions;
-using MiteDex.Helper.Collection;
 using MiteDex.Helper.MarkupExtensions;
 using MiteDex.Interfaces.Internal;
 using MiteDex.Models;
 using MiteDex.Models.InsuredPortal;
 using MiteDex.Services;
-using MiteDex.VM;
-using MiteDex.VM.Forms;
 using Newtonsoft.Json;
 using System;
 using System.Collections;
@@ -22,7 +18,6 @@ using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
-using Xamarin.CommunityToolkit.Helpers;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 
@@ -156,7 +151,7 @@ namespace MiteDex.Helper
 		public static T ConvertToEnum<T>(this object o)
 		{
 			// Throws when the text is neither a member name nor a number. A null o throws.
-			return (T)Enum.Parse(typeof(T), o.ToString());
+			return (T)System.Enum.Parse(typeof(T), o.ToString());
 		}
 
 		public static HttpClient CreateHeaders(this HttpClient c, string token, string apiVersion)
@@ -615,7 +610,7 @@ namespace MiteDex.Helper
 			catch (Exception e)
 			{
 				// Falls back to the key itself so the UI shows something.
-				_Log.Warn($"Translate Failed for key '{key}'", exception: e);
+				_Log.Warn($"Translate Failed for key '{key}'", ex: e);
 				return key;
 			}
 		}

@@ -7,7 +7,6 @@ using MiteDex.Helper.MarkupExtensions;
 using MiteDex.Interfaces.External;
 using MiteDex.Interfaces.Internal;
 using MiteDex.Models;
-using MiteDex.Models.Configuration.Theme;
 using MiteDex.Models.InsuredPortal;
 using MiteDex.Models.InsuredPortal.Claims;
 using MiteDex.Models.InsuredPortal.Notifications;
@@ -34,7 +33,7 @@ namespace MiteDex.Services
 
         public InsuredPortalService()
         {
-            Client_BaseAddress = new Uri("https://mobile-api.insurer.example/api/Users/");
+            Client_BaseAddress = AppConstant.ServerUri("https://mobile-api.insurer.example/api/Users/");
         }
 
         public ServiceResponse<EmailSubscription> AddOrUpdateEmail(object emailsubscription)

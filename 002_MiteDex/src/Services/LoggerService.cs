@@ -70,7 +70,7 @@ namespace MiteDex.Services
             return new { deviceInfo, UserInfo };
         }
 
-        private static readonly Uri Client_BaseAddress = new Uri("https://mobile-api.insurer.example/api/Logger/");
+        private static readonly Uri Client_BaseAddress = AppConstant.ServerUri("https://mobile-api.insurer.example/api/Logger/");
 
         /// <summary>
         /// Captured once, when the class is first used. Later changes, such as the current culture,

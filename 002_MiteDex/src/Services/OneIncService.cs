@@ -22,7 +22,7 @@ namespace MiteDex.Services
         {
             // The base address is the full save endpoint, and SaveCard posts to the empty relative
             // path, so the request goes to this URI itself.
-            Client_BaseAddress = new Uri("https://portalone.processonepayments.com/api/api/Card/Save");
+            Client_BaseAddress = AppConstant.ServerUri("https://portalone.processonepayments.com/api/api/Card/Save");
         }
 
         public Dict SaveCard(OneInc oneInc)

@@ -5,7 +5,7 @@ namespace MiteDex.Models.InsuredPortal
 {
     /// <summary>
     /// Policy as returned by the insured portal service. The status constants are the display
-    /// strings the status is compared against; many fields are typed as System.Enum or object, so
+    /// strings the status is compared against; many fields are typed as Enum or object, so
     /// their concrete values are not fixed here.
     /// </summary>
     public class PolicyInstance
@@ -30,9 +30,9 @@ namespace MiteDex.Models.InsuredPortal
 
         public object[] Attachments { get; set; }
 
-        public System.Enum BILimit { get; set; }
+        public Enum BILimit { get; set; }
 
-        public System.Enum BillingType { get; set; }
+        public Enum BillingType { get; set; }
 
         public Date CancellationDate { get; set; }
 
@@ -42,7 +42,7 @@ namespace MiteDex.Models.InsuredPortal
 
         public object CreditCardRecurring { get; set; }
 
-        public System.Enum CurrentPolicyStatus { get; set; }
+        public Enum CurrentPolicyStatus { get; set; }
 
         public bool DirectBillDiscount { get; set; }
 
@@ -106,7 +106,7 @@ namespace MiteDex.Models.InsuredPortal
 
         public Metadata Metadata { get; set; }
 
-        public System.Enum MPLimit { get; set; }
+        public Enum MPLimit { get; set; }
 
         public string Notes { get; set; }
 
@@ -114,11 +114,11 @@ namespace MiteDex.Models.InsuredPortal
 
         public PaymentSchedule PaymentSchedule { get; set; }
 
-        public System.Enum PayPlanType { get; set; }
+        public Enum PayPlanType { get; set; }
 
-        public System.Enum PDLimit { get; set; }
+        public Enum PDLimit { get; set; }
 
-        public System.Enum PIPLimit { get; set; }
+        public Enum PIPLimit { get; set; }
 
         public object PolicyFinanceCompany { get; set; }
 
@@ -126,15 +126,15 @@ namespace MiteDex.Models.InsuredPortal
 
         public int PolicyImageNum { get; set; }
 
-        public System.Enum PolicyStatus { get; set; }
+        public Enum PolicyStatus { get; set; }
 
         public List<PolicyTask> PolicyTasks { get; set; }
 
-        public System.Enum PolicyType { get; set; }
+        public Enum PolicyType { get; set; }
 
         public List<object> Quotes { get; set; }
 
-        public System.Enum QuoteSource { get; set; }
+        public Enum QuoteSource { get; set; }
 
         public List<VehicleRateMatrix> RateMatrix { get; set; }
 
@@ -148,7 +148,7 @@ namespace MiteDex.Models.InsuredPortal
 
         public int RenewalVersionId { get; set; }
 
-        public System.Enum ReoccurringPaymentType { get; set; }
+        public Enum ReoccurringPaymentType { get; set; }
 
         /// <summary>
         /// Nullable, so "not answered" stays distinct from false.
@@ -161,17 +161,17 @@ namespace MiteDex.Models.InsuredPortal
 
         public bool SR22PayPlan { get; set; }
 
-        public System.Enum State { get; set; }
+        public Enum State { get; set; }
 
-        public System.Enum TermLength { get; set; }
+        public Enum TermLength { get; set; }
 
         public Date TransactionEffectiveDate { get; set; }
 
         public object TransferDiscount { get; set; }
 
-        public System.Enum UIMBILimit { get; set; }
+        public Enum UIMBILimit { get; set; }
 
-        public System.Enum UMBILimit { get; set; }
+        public Enum UMBILimit { get; set; }
 
         public UnderwritingQuestionResponses UnderwritingQuestionResponses { get; set; }
 

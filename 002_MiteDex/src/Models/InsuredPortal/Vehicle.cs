@@ -16,7 +16,7 @@ namespace MiteDex.Models.InsuredPortal
 
         public VMetalData BodyType { get; set; }
 
-        public System.Enum ComColDeductible { get; set; }
+        public Enum ComColDeductible { get; set; }
 
         /// <summary>
         /// Null Make or Model leaves a blank in the text, for example "2015  " with two trailing
@@ -53,7 +53,7 @@ namespace MiteDex.Models.InsuredPortal
 
         public bool PhotoDiscount { get; set; }
 
-        public System.Enum Rental { get; set; }
+        public Enum Rental { get; set; }
 
         public bool SafetyEquipment { get; set; }
 
@@ -65,11 +65,11 @@ namespace MiteDex.Models.InsuredPortal
         /// </summary>
         public string TowingString => Towing ? Helper.Tools.Translate("L_Yes") : Helper.Tools.Translate("L_No");
 
-        public System.Enum UMPDDeductible { get; set; }
+        public Enum UMPDDeductible { get; set; }
 
-        public System.Enum UMPDLimit { get; set; }
+        public Enum UMPDLimit { get; set; }
 
-        public System.Enum VehicleUse { get; set; }
+        public Enum VehicleUse { get; set; }
 
         public string VIN { get; set; }
 
