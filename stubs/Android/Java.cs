@@ -56,9 +56,10 @@ namespace Java.Util
         public Locale(string language) => Language = (language ?? string.Empty).ToLowerInvariant();
 
         /// <summary>
-        /// The process-wide default locale; starts as the current UI culture's language.
+        /// The process-wide default locale; starts as the current UI culture's language (English when the
+        /// culture is the invariant one, as Android falls back to).
         /// </summary>
-        public static Locale Default { get; set; } = new Locale(CultureInfo.CurrentUICulture.TwoLetterISOLanguageName);
+        public static Locale Default { get; set; } = new Locale(CultureInfo.CurrentUICulture.Equals(CultureInfo.InvariantCulture) ? "en" : CultureInfo.CurrentUICulture.TwoLetterISOLanguageName);
 
         public string Language { get; }
 
