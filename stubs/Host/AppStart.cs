@@ -1,5 +1,6 @@
 // Stand-in for the Android host: the app's side of the start, as MainActivity does it on a phone: the app's assemblies
-// for DependencyService, the device parts' hooks into the host, and `new App()`.
+// for DependencyService, the device stand-ins' hooks into the host (main thread, camera, biometric sensor, review
+// card), and `new App()`.
 using System;
 using System.Reflection;
 using Xamarin.Forms;
@@ -17,9 +18,14 @@ namespace MiteDex.Host
             catch (Exception) { return null; }
         }
 
-        /// <summary>Hooks the device stand-ins to the host (main thread, questions to the user).</summary>
+        /// <summary>Hooks the device stand-ins to the host: their questions go to the user as dialogs.</summary>
         internal static void Hook()
         {
+            Xamarin.Essentials.MainThread.IsMainThreadHook = () => HostPlatform.Ui.IsCurrent;
+            Xamarin.Essentials.MainThread.BeginInvokeHook = HostPlatform.Ui.Enqueue;
+            Plugin.Media.CrossMedia.AskForFile = question => HostPlatform.AskAsync("Photo", question + " (empty: cancel)");
+            AndroidX.Biometric.BiometricPrompt.AskUser = title => HostPlatform.Ask("Fingerprint", title, "succeed", "fail", "cancel");
+            Com.Google.Android.Play.Core.Review.ReviewManagerFactory.AskUser = title => HostPlatform.Ask("Review", title, "rate", "later");
         }
 
         internal static Application CreateApp() => new MiteDex.App();

@@ -119,6 +119,26 @@ namespace MiteDex.Host
             return answered.Task;
         }
 
+        /// <summary>
+        /// Asks the user and waits for the answer, for device parts whose callers wait (the biometric sensor, the review
+        /// card). On the UI thread, queued work keeps running meanwhile, so the answer can come as a later command.
+        /// </summary>
+        public static string Ask(string title, string message, params string[] options)
+        {
+            string answer = null;
+            var answered = new ManualResetEventSlim();
+            Dialogs.Show("Question", title, message, options ?? new string[0], options == null || options.Length == 0, a =>
+            {
+                answer = a;
+                answered.Set();
+            });
+            if (Ui.IsCurrent)
+                Ui.PumpUntil(() => answered.IsSet);
+            else
+                answered.Wait();
+            return answer;
+        }
+
         /// <summary>Reports something a device part did (opened a link, dialled a number): shown above the next screen.</summary>
         public static void Notice(string text)
         {
@@ -139,7 +159,10 @@ namespace MiteDex.Host
                 if (HostSession.Current != null)
                     HostSession.Current.AddDialog(dialog);
                 else
-                    Console.WriteLine(dialog);
+                {
+                    Console.WriteLine(dialog + " (no session: cancelled)");
+                    resolve(null);
+                }
             }
         }
 

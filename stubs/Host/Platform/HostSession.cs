@@ -98,11 +98,12 @@ namespace MiteDex.Host
                 Current.Dispose();
             Current = this;
             Interlocked.Increment(ref HostPlatform.Generation);
-            HostPlatform.Ui.Invoke(() =>
+            HostPlatform.Ui.InvokeUnless(() =>
             {
                 App = _createApp();
                 App.SendStart();
-            });
+                return true;
+            }, Asking);
             Settle();
             return Show(null);
         }
@@ -118,7 +119,7 @@ namespace MiteDex.Host
             string message = null;
             try
             {
-                message = HostPlatform.Ui.Invoke(() => Execute(verb, rest));
+                message = HostPlatform.Ui.InvokeUnless(() => Execute(verb, rest), Asking);
             }
             catch (Exception ex) when (ex is ArgumentException || ex is FormatException)
             {
@@ -148,6 +149,9 @@ namespace MiteDex.Host
 
         private string Execute(string verb, string rest)
         {
+            var modal = new[] { "tap", "type", "pick", "toggle", "swipe", "menu" };
+            if (Asking() && modal.Contains(verb))
+                return "? a dialog is open: `answer` it first (or `back` to cancel it)";
             switch (verb)
             {
                 case "show":
@@ -183,6 +187,8 @@ namespace MiteDex.Host
                 }
                 case "back":
                 {
+                    if (Asking())
+                        return AnswerDialog(null);
                     var top = ScreenRenderer.TopPage(App);
                     if (top == null || top.SendBackButtonPressed())
                         return null;
@@ -248,6 +254,13 @@ namespace MiteDex.Host
                 dialog = _dialogs.FirstOrDefault();
             if (dialog == null)
                 return "? no dialog is waiting";
+            if (text == null)
+            {
+                lock (_dialogs)
+                    _dialogs.Remove(dialog);
+                dialog.Resolve(null);
+                return "(dialog cancelled)";
+            }
             var choice = dialog.Buttons.FirstOrDefault(b => string.Equals(b, text, StringComparison.OrdinalIgnoreCase));
             if (choice == null && int.TryParse(text, out var k) && k >= 1 && k <= dialog.Buttons.Count && !dialog.FreeText)
                 choice = dialog.Buttons[k - 1];
@@ -289,7 +302,7 @@ namespace MiteDex.Host
                         break;
                     Thread.Sleep(10);
                 }
-                if (!HostPlatform.Ui.Invoke(UpdateShownPages))
+                if (!HostPlatform.Ui.InvokeUnless(UpdateShownPages, Asking))
                     break;
             }
         }
@@ -333,6 +346,8 @@ namespace MiteDex.Host
         }
         #endregion Settling and showing
 
+        private bool Asking() => Alerts.Count > 0;
+
         #region Reports from the platform
         internal void AddDialog(HostDialog dialog)
         {
@@ -357,9 +372,16 @@ namespace MiteDex.Host
 
         internal void Quit() => Ended = true;
 
+        /// <summary>Ends the session; dialogs still waiting are cancelled.</summary>
         public void Dispose()
         {
             Ended = true;
+            foreach (var dialog in Alerts)
+            {
+                lock (_dialogs)
+                    _dialogs.Remove(dialog);
+                HostPlatform.Ui.Invoke(() => dialog.Resolve(null));
+            }
             if (Current == this)
                 Current = null;
             Interlocked.Increment(ref HostPlatform.Generation);

@@ -53,7 +53,31 @@ namespace MiteDex.Host
         }
 
         /// <summary>Runs work on the UI thread and waits for it (runs it at once when already there).</summary>
-        public T Invoke<T>(Func<T> func)
+        public T Invoke<T>(Func<T> func) => InvokeUnless(func, () => false);
+
+        public void Invoke(Action action) => Invoke(() => { action(); return true; });
+
+        /// <summary>
+        /// Waits on the UI thread, still running queued work, until <paramref name="done"/> holds: a modal question
+        /// (the biometric sensor) blocks its caller while the user answers through later commands.
+        /// </summary>
+        public void PumpUntil(Func<bool> done)
+        {
+            Interlocked.Decrement(ref _pending);
+            try
+            {
+                while (!done())
+                    if (_queue.TryTake(out var action, 20))
+                        Run(action);
+            }
+            finally
+            {
+                Interlocked.Increment(ref _pending);
+            }
+        }
+
+        /// <summary>Runs work on the UI thread and waits for it, or until <paramref name="stopWaiting"/> holds (the work goes on).</summary>
+        public T InvokeUnless<T>(Func<T> func, Func<bool> stopWaiting)
         {
             if (IsCurrent)
                 return func();
@@ -63,29 +87,33 @@ namespace MiteDex.Host
                 try { done.SetResult(func()); }
                 catch (Exception ex) { done.SetException(ex); }
             });
+            while (!done.Task.Wait(10))
+                if (stopWaiting())
+                    return default;
             return done.Task.GetAwaiter().GetResult();
         }
-
-        public void Invoke(Action action) => Invoke(() => { action(); return true; });
 
         private void Loop()
         {
             SetSynchronizationContext(this);
             foreach (var action in _queue.GetConsumingEnumerable())
+                Run(action);
+        }
+
+        private void Run(Action action)
+        {
+            try
             {
-                try
-                {
-                    action();
-                }
-                catch (Exception ex)
-                {
-                    UnhandledException?.Invoke(ex);
-                }
-                finally
-                {
-                    Volatile.Write(ref _lastActivityMs, _clock.ElapsedMilliseconds);
-                    Interlocked.Decrement(ref _pending);
-                }
+                action();
+            }
+            catch (Exception ex)
+            {
+                UnhandledException?.Invoke(ex);
+            }
+            finally
+            {
+                Volatile.Write(ref _lastActivityMs, _clock.ElapsedMilliseconds);
+                Interlocked.Decrement(ref _pending);
             }
         }
         #endregion Methods
