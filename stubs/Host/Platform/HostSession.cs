@@ -327,6 +327,8 @@ namespace MiteDex.Host
         {
             var renderer = new ScreenRenderer();
             var screen = HostPlatform.Ui.Invoke(() => renderer.Render(App));
+            lock (_errors)
+                _errors.AddRange(renderer.Errors);
             _items = renderer.Items;
             _carousels = renderer.Carousels;
             var text = new StringBuilder();

@@ -114,7 +114,23 @@ namespace MiteDex.Host
         #endregion Pages
 
         #region Walk
+        /// <summary>Exceptions the app's templates, bindings or converters threw while the screen was drawn.</summary>
+        public List<Exception> Errors { get; } = new List<Exception>();
+
         private void Walk(Element e, int depth)
+        {
+            try
+            {
+                WalkElement(e, depth);
+            }
+            catch (Exception ex)
+            {
+                Errors.Add(ex);
+                _lines.Add($"{Indent(depth)}! {e?.GetType().Name} could not be shown: {ex.GetType().Name}: {ex.Message}");
+            }
+        }
+
+        private void WalkElement(Element e, int depth)
         {
             if (e is VisualElement ve && !ve.IsVisible)
                 return;
@@ -359,7 +375,7 @@ namespace MiteDex.Host
                 else
                 {
                     var itemView = Cached(item, template);
-                    Container(rowDepth, kind, itemView, tap, () => Walk(itemView, rowDepth + 1));
+                    Container(rowDepth, kind, itemView, tap, () => Walk(itemView, tap != null ? rowDepth + 1 : rowDepth));
                 }
             }
 

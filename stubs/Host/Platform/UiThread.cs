@@ -87,7 +87,7 @@ namespace MiteDex.Host
                 try { done.SetResult(func()); }
                 catch (Exception ex) { done.SetException(ex); }
             });
-            while (!done.Task.Wait(10))
+            while (!((IAsyncResult)done.Task).AsyncWaitHandle.WaitOne(10))
                 if (stopWaiting())
                     return default;
             return done.Task.GetAwaiter().GetResult();
