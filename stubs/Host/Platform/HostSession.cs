@@ -83,8 +83,8 @@ namespace MiteDex.Host
         /// <summary>True after <c>quit</c> or the app's own Quit.</summary>
         public bool Ended { get; private set; }
 
-        /// <summary>Quiet time on the UI thread after which a command counts as done (ms).</summary>
-        public int QuietMs { get; set; } = 300;
+        /// <summary>Quiet time on the UI thread after which a command counts as done (ms; the app waits 500 ms before its fingerprint prompt).</summary>
+        public int QuietMs { get; set; } = 600;
 
         /// <summary>Longest wait for a command to settle (ms); HTTP calls still running extend it up to 30 s.</summary>
         public int MaxWaitMs { get; set; } = 5000;

@@ -225,6 +225,8 @@ namespace MiteDex.Host
                 + (input.IsReadOnly ? " (read-only)" : ""), null, name: placeholder);
             item.Type = value =>
             {
+                if (input.IsReadOnly)
+                    throw new ArgumentException("that field is read-only");
                 input.SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, true);
                 input.Text = value;
                 input.SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, false);
