@@ -39,6 +39,9 @@ namespace MiteDex.Host
         /// <summary>HTTP requests started and not yet finished, in this process.</summary>
         public static int HttpInFlight => HttpWatch.InFlight;
 
+        /// <summary>Milliseconds since an HTTP request last started or finished.</summary>
+        public static long HttpQuietMs => HttpWatch.Clock.ElapsedMilliseconds - Volatile.Read(ref HttpWatch.LastEventMs);
+
         /// <summary>Raised by timers and tickers of former sessions: they stop when this changes.</summary>
         internal static int Generation;
         #endregion Properties
@@ -172,6 +175,8 @@ namespace MiteDex.Host
         private sealed class HttpWatch : IObserver<DiagnosticListener>, IObserver<KeyValuePair<string, object>>
         {
             internal static int InFlight;
+            internal static long LastEventMs;
+            internal static readonly Stopwatch Clock = Stopwatch.StartNew();
 
             public void OnNext(DiagnosticListener listener)
             {
@@ -181,6 +186,7 @@ namespace MiteDex.Host
 
             public void OnNext(KeyValuePair<string, object> e)
             {
+                Volatile.Write(ref LastEventMs, Clock.ElapsedMilliseconds);
                 if (e.Key.EndsWith(".Start", StringComparison.Ordinal))
                     Interlocked.Increment(ref InFlight);
                 else if (e.Key.EndsWith(".Stop", StringComparison.Ordinal))

@@ -294,8 +294,8 @@ namespace MiteDex.Host
             {
                 while (true)
                 {
-                    var quiet = HostPlatform.Ui.QuietMs;
-                    var http = HostPlatform.HttpInFlight > 0;
+                    var quiet = Math.Min(HostPlatform.Ui.QuietMs, HostPlatform.HttpQuietMs);
+                    var http = HostPlatform.HttpInFlight > 0 || ThreadPool.PendingWorkItemCount > 0;
                     if (!http && (quiet >= QuietMs || quiet >= 50 && Alerts.Count > 0))
                         break;
                     if (clock.ElapsedMilliseconds > (http ? Math.Max(MaxWaitMs, 30000) : MaxWaitMs))
