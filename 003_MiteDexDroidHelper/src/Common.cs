@@ -1,10 +1,8 @@
 using Android.App;
-using Android.Net;
 using Android.Webkit;
 using MiteDex.Interfaces.External;
 using MiteDex.Interfaces.Internal;
 using MiteDex.Services;
-using Java.Nio.FileNio.Attributes;
 using System;
 using System.IO;
 using System.Net.Http;
@@ -13,6 +11,7 @@ using System.Security.Cryptography.X509Certificates;
 using Android.Content;
 using Xamarin.Essentials;
 
+[assembly: Xamarin.Forms.Dependency(typeof(MiteDex.Droid.Helper.Common))]
 namespace MiteDex.Droid.Helper
 
 {
@@ -47,7 +46,7 @@ namespace MiteDex.Droid.Helper
             }
             catch (Exception ex)
             {
-                _Log.Error("While clearing Android cookies", exception: ex);
+                _Log.Error("While clearing Android cookies", ex: ex);
             }
         }
         private void ClearCache()
@@ -63,7 +62,7 @@ namespace MiteDex.Droid.Helper
             }
             catch (Exception ex)
             {
-                _Log.Error("While clearing Android cache", exception: ex);
+                _Log.Error("While clearing Android cache", ex: ex);
             }
         }
     }

@@ -1,10 +1,7 @@
-using Android.Net;
 using MiteDex.Droid.Helper;
-using MiteDex.Droid.UILayer;
 using MiteDex.Interfaces.External;
 using MiteDex.Interfaces.Internal;
 using MiteDex.Services;
-using MiteDex.UILayer.Popups;
 using Java.IO;
 using System;
 using Xamarin;
