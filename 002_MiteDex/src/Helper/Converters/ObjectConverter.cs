@@ -19,6 +19,7 @@ using static MiteDex.Enums.ContentViews;
 using static MiteDex.Enums.NavPages;
 using Button = MiteDex.Views.UserControls.ContentViews.Reusable.Button;
 using MenuItem = MiteDex.Views.UserControls.ContentViews.Reusable.MenuItem;
+using Type = System.Type;
 
 namespace MiteDex.Helper.Converters
 {
@@ -159,7 +160,7 @@ namespace MiteDex.Helper.Converters
       {
         // Uses null-conditional access so the log line itself cannot throw on the chain that just
         // failed.
-        _Log.Warn($"Policy Status: {AppValues.Instance?.PolicyDetails?.PolicyInstance?.PolicyStatus?.Label}", innerException: ex);
+        _Log.Warn($"Policy Status: {AppValues.Instance?.PolicyDetails?.PolicyInstance?.PolicyStatus?.Label}", ex: ex);
         return "ICError";
       }
     }

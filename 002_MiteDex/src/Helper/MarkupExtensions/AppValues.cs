@@ -35,7 +35,7 @@ namespace MiteDex.Helper.MarkupExtensions
         /// Friendly names of every States value except the default and NotApplicable, in ascending
         /// value order.
         /// </summary>
-        public IList<string> States { get; set; } = Enum.GetValues(typeof(States)).Cast<States>().Where(c => c != default(States) && c != MiteDex.Enums.States.NotApplicable).Select(c => c.ToFriendlyFullName()).ToList();
+        public IList<string> States { get; set; } = System.Enum.GetValues(typeof(States)).Cast<States>().Where(c => c != default(States) && c != MiteDex.Enums.States.NotApplicable).Select(c => c.ToFriendlyFullName()).ToList();
 
         public PolicyDetails PolicyDetails { get; set; }
 

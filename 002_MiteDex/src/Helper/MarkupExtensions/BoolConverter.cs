@@ -163,6 +163,24 @@ namespace MiteDex.Helper.MarkupExtensions
 
             return retval;
         }
+
+        /// <summary>
+        /// No markup-extension syntax is recognised in the values, so this gives null and the
+        /// caller falls through to the type converter.
+        /// </summary>
+        /// <param name="value">Value.</param>
+        private object TryParseMarkupExtension(string value)
+        {
+            return null;
+        }
+    }
+
+    /// <summary>
+    /// A markup extension that provides its value from a given input rather than a service provider.
+    /// </summary>
+    public interface IExtendedMarkupExtension<T>
+    {
+        object ProvideValue(T value);
     }
 
 }

@@ -1,5 +1,4 @@
 using System;
-using MiteDex.Helper.Constants;
 using Microsoft.AppCenter.Crashes;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -15,15 +14,22 @@ namespace MiteDex.Helper.MarkupExtensions
     {
         public string Source { get; set; }
 
+        /// <summary>
+        /// A null Source gives no image; otherwise the lookup goes through
+        /// Tools.GetImageFromResources.
+        /// </summary>
         public object ProvideValue(IServiceProvider serviceProvider)
         {
             try
             {
-                // The resource name prefixes Resources.Images with AppConstants.APP_NAME and is
+                // The resource name prefixes Resources.Images with the app's name and is
                 // resolved in this extension's assembly.
-                return ImageSource.FromResource(
-                    $"{AppConstants.APP_NAME}.Resources.Images.{this.Source}",
-                    this.GetType().Assembly);
+                if (Source == null)
+                {
+                    return null;
+                }
+
+                return Tools.GetImageFromResources(Source);
             }
             catch (Exception e)
             {
