@@ -65,7 +65,7 @@ namespace MiteDex.Helper.Converters
         {
             return currentContentView switch
             {
-                ContentViews.Empty or ContentViews.Home => string.Empty,
+                ContentViews.NULL or ContentViews.Home => string.Empty,
                 ContentViews.ContactUs => Tools.Translate("L_Contact_Us"),
                 ContentViews.NewRelease => Tools.Translate("L_Whats_New"),
                 _ => Tools.Translate($"L_{currentContentView}"),

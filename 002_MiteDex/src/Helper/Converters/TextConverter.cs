@@ -12,6 +12,7 @@ using ListVM = MiteDex.ViewModels.TabClaims.ListVM;
 using MiteDex.ViewModels.TabBilling;
 using MiteDex.Models.InsuredPortal.Notifications;
 using MiteDex.Views.UserControls.ContentViews.Reusable;
+using Type = System.Type;
 
 namespace MiteDex.Helper.Converters
 {

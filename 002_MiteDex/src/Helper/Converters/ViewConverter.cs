@@ -26,13 +26,13 @@ namespace MiteDex.Helper.Converters
 
         /// <summary>
         /// Only the "MENU" and "Claim_DetailPage" parameters return a view. It is the inner Content
-        /// of the cached ContentView, and NONE maps to null, which shows nothing.
+        /// of the cached ContentView, and NULL maps to null, which shows nothing.
         /// </summary>
         private View ConvertContentViewEnumToView(ContentViews contentViewEnum, string parameter)
         {
             if (parameter is ("MENU" or "Claim_DetailPage"))
             {
-                return contentViewEnum is ContentViews.NONE ? null : Tools.VelsaLix.GetContentView(contentViewEnum)?.Content;
+                return contentViewEnum is ContentViews.NULL ? null : Tools.VelsaLix.GetContentView(contentViewEnum)?.Content;
             }
             return null;
         }

@@ -6,7 +6,6 @@ using MiteDex.Helper.MarkupExtensions;
 using MiteDex.Interfaces.Internal;
 using MiteDex.Models.InsuredPortal;
 using MiteDex.Models.InsuredPortal.Notifications;
-using MiteDex.Services.Settings;
 using MiteDex.ViewModels.UserControls.Claims;
 using MiteDex.Views.UserControls.ContentViews.Reusable;
 using Microsoft.AppCenter.Crashes;
@@ -15,6 +14,8 @@ using Xamarin.Essentials;
 using Xamarin.Forms;
 using Orientation = MiteDex.Enums.LayoutType;
 using Vehicle = MiteDex.Models.InsuredPortal.Vehicle;
+using Tab = MiteDex.Views.UserControls.ContentViews.Reusable.Tab;
+using Type = System.Type;
 
 namespace MiteDex.Helper.Converters;
 

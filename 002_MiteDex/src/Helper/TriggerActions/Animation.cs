@@ -1,7 +1,6 @@
 using System;
 using System.Threading.Tasks;
 using MiteDex.Views.UserControls.ContentViews.Menu;
-using Xamarin.CommunityToolkit.Animations;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 

@@ -3,6 +3,7 @@ using MiteDex.Interfaces.Internal;
 using MiteDex.Services;
 using MiteDex.Helper.Converters;
 using MiteDex.Views.UserControls.ContentViews.Reusable;
+using Tab = MiteDex.Views.UserControls.ContentViews.Reusable.Tab;
 
 namespace MiteDex.Helper.TriggerActions
 {
