@@ -63,13 +63,13 @@ namespace MiteDex.Views.UserControls.ContentViews.Reusable
                 // The clipboard write runs on the main thread and is not awaited, so the
                 // background resets to transparent without waiting for the copy, and a copy
                 // failure is not caught by this handler's catch.
-                Tools.TryInvokeOnMainThreadAsync(async () => await Clipboard.SetTextAsync(Value).ConfigureAwait(false), methodName: nameof(TapGestureRecognizer_Tapped));
+                Tools.TryInvokeOnMainThreadAsync(async () => await Clipboard.SetTextAsync(Value).ConfigureAwait(false), caller: nameof(TapGestureRecognizer_Tapped));
 
                 ((Label)sender).BackgroundColor = Color.Transparent;
             }
             catch (Exception ex)
             {
-                _Log.Error("Copy to clipboard failed", exception: ex, methodName: nameof(TapGestureRecognizer_Tapped));
+                _Log.Error("Copy to clipboard failed", ex: ex, methodName: nameof(TapGestureRecognizer_Tapped));
             }
         }
     }
