@@ -118,7 +118,7 @@ namespace MiteDex.Views.UserControls.ContentViews.Reusable
             };
             horizontalFillGrid.SetBinding(Grid.ColumnSpacingProperty, new Binding("Text", converter: Converter("fontSizeConverter"), converterParameter: "Spacing", source: icon));
             horizontalFillGrid.SetBinding(VisualElement.IsVisibleProperty, new Binding("Orientation", converter: Converter("visibilityConverter"), converterParameter: "HORIZONTAL_FILL", source: button));
-            horizontalFillGrid.SetBinding(Layout.PaddingProperty, new Binding("ButtonPadding", source: button));
+            horizontalFillGrid.SetBinding(Xamarin.Forms.Layout.PaddingProperty, new Binding("ButtonPadding", source: button));
 
             var horizontalFillLabel = new Label { VerticalTextAlignment = TextAlignment.Center };
             Grid.SetColumn(horizontalFillLabel, 0);
@@ -152,7 +152,7 @@ namespace MiteDex.Views.UserControls.ContentViews.Reusable
             };
             horizontalGrid.SetBinding(Grid.ColumnSpacingProperty, new Binding("Text", converter: Converter("fontSizeConverter"), converterParameter: "Spacing", source: icon1));
             horizontalGrid.SetBinding(VisualElement.IsVisibleProperty, new Binding("Orientation", converter: Converter("visibilityConverter"), converterParameter: "HORIZONTAL", source: button));
-            horizontalGrid.SetBinding(Layout.PaddingProperty, new Binding("ButtonPadding", source: button));
+            horizontalGrid.SetBinding(Xamarin.Forms.Layout.PaddingProperty, new Binding("ButtonPadding", source: button));
 
             Grid.SetColumn(icon1, 0);
             icon1.SetBinding(Xamarin.Forms.Label.TextProperty, new Binding("Icon", source: button));
@@ -186,7 +186,7 @@ namespace MiteDex.Views.UserControls.ContentViews.Reusable
             };
             verticalGrid.SetBinding(Grid.RowSpacingProperty, new Binding("Text", converter: Converter("fontSizeConverter"), converterParameter: "Spacing", source: icon2));
             verticalGrid.SetBinding(VisualElement.IsVisibleProperty, new Binding("Orientation", converter: Converter("visibilityConverter"), converterParameter: "VERTICAL", source: button));
-            verticalGrid.SetBinding(Layout.PaddingProperty, new Binding("ButtonPadding", source: button));
+            verticalGrid.SetBinding(Xamarin.Forms.Layout.PaddingProperty, new Binding("ButtonPadding", source: button));
 
             Grid.SetRow(icon2, 0);
             icon2.SetBinding(Xamarin.Forms.Label.TextProperty, new Binding("Icon", source: button));
