@@ -1,8 +1,7 @@
 using MiteDex.Helper;
-using MiteDex.Helper.Tools;
+using static MiteDex.Helper.Tools;
 using Xamarin.Forms.Xaml;
 using MiteDex.Enums;
-using MiteDex.Models.ViewModels;
 using Newtonsoft.Json;
 using MiteDex.ViewModels;
 using Xamarin.Forms;

@@ -4,7 +4,6 @@ using MiteDex.Interfaces.External;
 using MiteDex.Interfaces.Internal;
 using MiteDex.Services;
 using MiteDex.Views.UserControls.ContentViews.Reusable;
-using MiteDex.Views.UserControls.Popups;
 using System;
 using System.Threading.Tasks;
 using Xamarin.Essentials;

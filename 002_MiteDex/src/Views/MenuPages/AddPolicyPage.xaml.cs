@@ -40,7 +40,7 @@ namespace MiteDex.Views.MenuPages
         protected override bool OnBackButtonPressed()
         {
             //when the device back hardware button is pressed
-            return ActivityIndicator.Instance.IsActive;
+            return Helper.MarkupExtensions.ActivityIndicator.Instance.IsActive;
         }
     }
 }

@@ -9,7 +9,6 @@ using MiteDex.Interfaces.Internal;
 using MiteDex.Models.InsuredPortal.Notifications;
 using MiteDex.Services;
 using MiteDex.ViewModels.UserControls.Menu;
-using Xamarin.CommunityToolkit.ObjectModel;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 
@@ -94,7 +93,7 @@ namespace MiteDex.ViewModels.Menu.Settings
 			{
 				if (!EmailAddress.IsValidEmail(false))
 				{
-					"Please enter a valid email address.".DisplayAlert();
+					Tools.DisplayAlert("Please enter a valid email address.");
 					return false;
 				}
 			}
@@ -102,7 +101,7 @@ namespace MiteDex.ViewModels.Menu.Settings
 			{
 				if (PhoneNumber.Trim().Length != 10)
 				{
-					"Please enter a valid phone number.".DisplayAlert();
+					Tools.DisplayAlert("Please enter a valid phone number.");
 					return false;
 				}
 			}
@@ -181,7 +180,7 @@ namespace MiteDex.ViewModels.Menu.Settings
 			{
 				case EMAIL:
 					result = CallService(() => InsuredPortalService.DeleteEmail(GetEmailObj()),
-						actionCompleted: () => _Log.Info(message: "Deleting Email Notification Completed."));
+						successAction: () => _Log.Info(msg: "Deleting Email Notification Completed."));
 
 					UpdateList = () =>
 					{
@@ -191,7 +190,7 @@ namespace MiteDex.ViewModels.Menu.Settings
 					break;
 				case SMS:
 					result = CallService(() => InsuredPortalService.DeleteSms(GetSmsObj()),
-						actionCompleted: () => _Log.Info(message: "Deleting SMS Notification Completed."));
+						successAction: () => _Log.Info(msg: "Deleting SMS Notification Completed."));
 
 					UpdateList = () =>
 					{
@@ -201,7 +200,7 @@ namespace MiteDex.ViewModels.Menu.Settings
 					break;
 				case PHONE:
 					result = CallService(() => InsuredPortalService.DeletePhone(GetPhoneObj()),
-						actionCompleted: () => _Log.Info(message: "Deleting Phone Notification Completed."));
+						successAction: () => _Log.Info(msg: "Deleting Phone Notification Completed."));
 
 					UpdateList = () =>
 					{
@@ -367,7 +366,7 @@ namespace MiteDex.ViewModels.Menu.Settings
 			{
 				case EMAIL:
 					var email = CallService(() => InsuredPortalService.AddOrUpdateEmail(GetEmailObj()),
-						actionCompleted: () => _Log.Info(message: param + " Email Notification Completed."));
+						successAction: () => _Log.Info(msg: param + " Email Notification Completed."));
 					result = email;
 
 					UpdateList = () =>
@@ -385,7 +384,7 @@ namespace MiteDex.ViewModels.Menu.Settings
 					break;
 				case SMS:
 					var sms = CallService(() => InsuredPortalService.AddOrUpdateSms(GetSmsObj()),
-						actionCompleted: () => _Log.Info(message: param + " SMS Notification Completed."));
+						successAction: () => _Log.Info(msg: param + " SMS Notification Completed."));
 					result = sms;
 
 					UpdateList = () =>
@@ -401,7 +400,7 @@ namespace MiteDex.ViewModels.Menu.Settings
 					break;
 				case PHONE:
 					var phone = CallService(() => InsuredPortalService.AddOrUpdatePhone(GetPhoneObj()),
-						actionCompleted: () => _Log.Info(message: param + " Phone Notification Completed."));
+						successAction: () => _Log.Info(msg: param + " Phone Notification Completed."));
 					result = phone;
 
 					UpdateList = () =>
@@ -429,7 +428,7 @@ namespace MiteDex.ViewModels.Menu.Settings
 
 				CurrentPage.Navigation.TryPopPage(false);
 				if (param == nameof(Save))
-					Tools.Translate("L_Successfully_updated").DisplayAlert();
+					Tools.DisplayAlert(Tools.Translate("L_Successfully_updated"));
 			}
 		}
 	}

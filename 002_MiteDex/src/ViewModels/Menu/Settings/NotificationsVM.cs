@@ -6,7 +6,6 @@ using MiteDex.Helper.MarkupExtensions;
 using MiteDex.Interfaces.External;
 using MiteDex.Interfaces.Internal;
 using MiteDex.Models;
-using MiteDex.Models.Components;
 using MiteDex.Models.InsuredPortal.Notifications;
 using MiteDex.Services;
 using MiteDex.Views.MenuPages.Settings;
@@ -51,7 +50,14 @@ namespace MiteDex.ViewModels.Menu.Settings
 
         #region Constructor
 
-        public NotificationsVM()
+        #endregion Constructor
+
+        #region Life Cycle
+
+        /// <summary>
+        /// Called by the page once it is built.
+        /// </summary>
+        public void Init()
         {
             // The detail page and its view model are created on the main thread; until that runs
             // both stay null and taps are ignored.
@@ -62,10 +68,6 @@ namespace MiteDex.ViewModels.Menu.Settings
                     _detailNotificationVM = _detailNotificationPage.VM as DetailNotificationsVM;
                 });
         }
-
-        #endregion Constructor
-
-        #region Life Cycle
 
         #endregion Life Cycle
 

@@ -1,26 +1,25 @@
 using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using MiteDex.Views.Pages.Main;
-using MiteDex.BackendServices;
 using MiteDex.Enums;
 using MiteDex.ViewModels.UserControls.Menu;
-using Xamarin.CommunityToolkit.UI.Views;
-using MiteDex.Resources.Localization;
-using Microsoft.AppCenter.Crashes;
-using MiteDex.Models.Inception;
-using MiteDex.Models.Send;
-using Microsoft.AppCenter.Analytics;
 using MiteDex.Helper.MarkupExtensions;
 using MiteDex.Helper.Effects;
+using MiteDex.Services;
 
 namespace MiteDex.Views.UserControls.ContentViews.Menu
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class HomeView : ContentView
     {
+        private Picker picker;
+        private Grid labelStack;
+        private Label note;
+
         public HomeView()
         {
+            // Builds the compiled layout; named elements stay null until this runs.
+            InitializeComponent();
         }
 
         /// <summary>
