@@ -1,6 +1,5 @@
 using Xamarin.Forms;
 
-using MiteDex.Extensions;
 using MiteDex.Helper;
 using MiteDex.Models;
 using MiteDex.Models.InsuredPortal;
@@ -8,7 +7,6 @@ using MiteDex.Services;
 using MiteDex.Interfaces.Internal;
 using MiteDex.ViewModels.UserControls;
 using MiteDex.Enums;
-using MiteDex.Models.Request;
 using MiteDex.Helper.TriggerActions;
 using MiteDex.Views.MenuPages;
 

@@ -4,7 +4,6 @@ using MiteDex.Helper.TriggerActions;
 using MiteDex.Helper.MarkupExtensions;
 using MiteDex.Models;
 using MiteDex.Models.InsuredPortal;
-using MiteDex.Models.Request;
 using MiteDex.Services;
 using MiteDex.ViewModels.UserControls;
 using MiteDex.ViewModels.UserControls.Tabs;

@@ -146,14 +146,14 @@ namespace MiteDex.ViewModels.Initial
                 _emailAddress = await SecureStorage.GetAsync("utoken").ConfigureAwait(false);
                 if (string.IsNullOrEmpty(_emailAddress) || string.IsNullOrEmpty(_password))
                 {
-                    _Log.Warn("Secure Storage returned null values.", message: $"Something went wrong while logging in with biometrics. Please try to log in manually.");
+                    _Log.Warn("Secure Storage returned null values.", msg: $"Something went wrong while logging in with biometrics. Please try to log in manually.");
                     Tools.DisplayAlert(Tools.Translate("L_Error_Biometrics_login", "bimetrics"), "L_Attention");
                     return;
                 }
             }
             catch (Exception err)
             {
-                Tools.DisplayAlertError(Tools.Translate("L_Error_SecureStorage", "Secure Storage"), error: err, log: _Log, message: "Unable to access Secure Storage.");
+                Tools.DisplayAlertError(Tools.Translate("L_Error_SecureStorage", "Secure Storage"), ex: err, log: _Log, logMsg: "Unable to access Secure Storage.");
                 return;
             }
 
@@ -176,7 +176,7 @@ namespace MiteDex.ViewModels.Initial
             }
             catch (Exception err)
             {
-                _Log.Warn($"While clearing login page. Nav: {navPage}", error: err);
+                _Log.Warn($"While clearing login page. Nav: {navPage}", ex: err);
             }
 
             Notify(nameof(EnableSubmitButton));
@@ -195,7 +195,7 @@ namespace MiteDex.ViewModels.Initial
             }
             catch (Exception err)
             {
-                _Log.Error($"Secure Storage saving values failed. EmailAddress: {_emailAddress}", error: err);
+                _Log.Error($"Secure Storage saving values failed. EmailAddress: {_emailAddress}", ex: err);
                 // Rethrown so the caller sees the failure after it is logged.
                 throw;
             }
@@ -255,7 +255,7 @@ namespace MiteDex.ViewModels.Initial
                     }
                     catch (Exception err)
                     {
-                        _Log.Error(error: err);
+                        _Log.Error(ex: err);
                     }
                 });
 
@@ -265,7 +265,7 @@ namespace MiteDex.ViewModels.Initial
             }
             catch (Exception err)
             {
-                _Log.Warn("PageLoadError", error: err);
+                _Log.Warn("PageLoadError", ex: err);
                 Tools.PageLoadError(_Log, err);
             }
         }
@@ -291,7 +291,7 @@ namespace MiteDex.ViewModels.Initial
                                                     "L_Loading_policy",
                                                     null,
                                                     "L_Error_Load_policy",
-                                                    () => _Log.Info(message: "GetPolicy was successful."),
+                                                    () => _Log.Info(msg: "GetPolicy was successful."),
                                                     nameof(LoginUser),
                                                     "Unable to load policy.");
                 if (policyResult != null)

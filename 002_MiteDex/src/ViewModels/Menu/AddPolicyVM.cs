@@ -59,7 +59,7 @@ namespace MiteDex.ViewModels.Menu
 		private void AddPolicy()
 		{
 			var searchResult = CallService(() => InsuredPortalService.AddPolicy(PolicyNumber, ZipCode),
-				logSuccess: () => _Log.Info(null, null, "Adding policy was successful."));
+				successAction: () => _Log.Info(null, null, "Adding policy was successful."));
 
 			// A null or empty result neither adds the policy nor closes the page; the button state
 			// is still refreshed afterwards.
@@ -70,7 +70,7 @@ namespace MiteDex.ViewModels.Menu
 					PolicyNumber = searchResult.PolicyNumber,
 					PolicyStatusDesc = searchResult.PolicyStatusDesc
 				});
-				Tools.TryPopPage(CurrentContentPageNavigation, false, sender: nameof(AddPolicy));
+				Tools.TryPopPage(CurrentContentPageNavigation, false, caller: nameof(AddPolicy));
 				DisplayAlert(Translate("L_Succesfully_added_policy"));
 			}
 

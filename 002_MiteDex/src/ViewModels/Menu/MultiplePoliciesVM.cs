@@ -47,10 +47,10 @@ namespace MiteDex.ViewModels.Menu
 			{
 				["PolicyNumber"] = policyNumber
 			}),
-				toastMsg: "L_Loading_policy",
-				errorMsg: "L_Error_Load_policy",
-				sender: nameof(OpenNewHomePage),
-				errorAction: $"Unable to load policy.");
+				loading: "L_Loading_policy",
+				error: "L_Error_Load_policy",
+				parentMethod: nameof(OpenNewHomePage),
+				logMsg: $"Unable to load policy.");
 
 			if (policyDetails != null)
 			{
@@ -59,7 +59,7 @@ namespace MiteDex.ViewModels.Menu
 				ParentVM.Title = true;
 				ParentVM.MenuVM.IsOpened = false;
 				Tools.ClearStaticFields();
-				Tools.TryPopPage(CurrentContentPageNavigation, false, sender: nameof(OpenNewHomePage));
+				Tools.TryPopPage(CurrentContentPageNavigation, false, caller: nameof(OpenNewHomePage));
 				Tools.EventRec += $"\nTime: {DateTime.Now}; Popped page";
 			}
 			else

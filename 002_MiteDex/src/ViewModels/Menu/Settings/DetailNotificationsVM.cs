@@ -157,6 +157,7 @@ namespace MiteDex.ViewModels.Menu.Settings
 			}
 
 			Notify("BuildView");
+			NotifyProperties();
 		}
 
 		static readonly ILog _Log = LoggerService.GetLog(nameof(DetailNotificationsVM));

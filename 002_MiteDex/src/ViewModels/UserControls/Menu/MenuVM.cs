@@ -50,8 +50,8 @@ namespace MiteDex.ViewModels.UserControls.Menu
                 {
                     //(null case)
                     case ContentViews.NULL:
-                        if (!Animation.StartAnimation)
-                            Animation.StartAnimation = true;
+                        if (!Helper.TriggerActions.Animation.StartAnimation)
+                            Helper.TriggerActions.Animation.StartAnimation = true;
                         IsOpened = !IsOpened;
                         break;
                     case ContentViews.ContactUs:

@@ -1,9 +1,7 @@
 using MiteDex.Services;
-using MiteDex.ViewModels.MenuPages.Settings;
+using MiteDex.ViewModels.Menu.Settings;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using Microsoft.AppCenter.Crashes;
-using MiteDex.Models.GarmeVo;
 
 namespace MiteDex.Views.MenuPages.Settings
 {
@@ -12,15 +10,18 @@ namespace MiteDex.Views.MenuPages.Settings
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class DetailNotificationsPage : ContentPage
     {
+        public DetailNotificationsVM VM;
+
         /// <summary>
-        /// Loads the compiled markup layout; nothing sets a binding context here, so bindings
-        /// resolve only once a caller assigns one.
+        /// Loads the compiled markup layout; the markup creates the DetailNotificationsVM binding
+        /// context, which NotificationsVM fills through BuildView before each push.
         /// </summary>
         public DetailNotificationsPage()
         {
             // Must run first so the named elements from the markup exist before any code touches
             // them.
             InitializeComponent();
+            VM = (DetailNotificationsVM)BindingContext;
         }
     }
 }
