@@ -70,6 +70,17 @@ namespace MiteDex.Views
         }
 
         /// <summary>
+        /// Adds the views through the layout's plain child list, which keeps the constraints set
+        /// on them beforehand (RelativeLayout's own Add overloads overwrite them).
+        /// </summary>
+        private static RelativeLayout AddChildren(RelativeLayout layout, params View[] views)
+        {
+            foreach (var view in views)
+                ((Layout<View>)layout).Children.Add(view);
+            return layout;
+        }
+
+        /// <summary>
         /// Builds the whole page in code: a gray root with the menu behind a card, and a tap
         /// overlay that is visible only while MenuVM.IsOpened, so any tap on the card closes the
         /// menu.
@@ -167,7 +178,7 @@ namespace MiteDex.Views
             RelativeLayout.SetHeightConstraint(menuView, Constraint.RelativeToParent(parent => parent.Height * 0.8));
             RelativeLayout.SetYConstraint(menuView, Constraint.RelativeToView(zalteTra, (parent, view) => view.Height));
 
-            var menuLayout = new RelativeLayout { Children = { zalteTra, menuView } };
+            var menuLayout = AddChildren(new RelativeLayout(), zalteTra, menuView);
             AbsoluteLayout.SetLayoutBounds(menuLayout, new Rectangle(0.5, 0.55, 1, 0.9));
             AbsoluteLayout.SetLayoutFlags(menuLayout, AbsoluteLayoutFlags.All);
 
@@ -187,7 +198,7 @@ namespace MiteDex.Views
             mainContent.SetBinding(ContentView.ContentProperty, new Binding("CurrentSelectedMenu", converter: (IValueConverter)FindStaticResource("viewConverter"), converterParameter: "MENU"));
             mainContent.SetBinding(VisualElement.IsEnabledProperty, new Binding("MenuVM.IsOpened", converter: visibilityConverter, converterParameter: "INVERT"));
 
-            var contentLayout = new RelativeLayout { Children = { mainContent } };
+            var contentLayout = AddChildren(new RelativeLayout(), mainContent);
             AbsoluteLayout.SetLayoutBounds(contentLayout, new Rectangle(0.5, 0.5, 0.9, 0.9));
             AbsoluteLayout.SetLayoutFlags(contentLayout, AbsoluteLayoutFlags.All);
 
@@ -238,7 +249,7 @@ namespace MiteDex.Views
             };
             RelativeLayout.SetWidthConstraint(headerGrid, Constraint.RelativeToParent(parent => parent.Width));
 
-            var headerLayout = new RelativeLayout { Children = { headerGrid } };
+            var headerLayout = AddChildren(new RelativeLayout(), headerGrid);
             AbsoluteLayout.SetLayoutBounds(headerLayout, new Rectangle(0.5, 0, 0.9, 0.1));
             AbsoluteLayout.SetLayoutFlags(headerLayout, AbsoluteLayoutFlags.All);
 
@@ -258,9 +269,9 @@ namespace MiteDex.Views
 
             var frameLayout = new RelativeLayout
             {
-                IsClippedToBounds = true,
-                Children = { timelineGrid, pageLayout, menuOverlay }
+                IsClippedToBounds = true
             };
+            AddChildren(frameLayout, timelineGrid, pageLayout, menuOverlay);
             frameLayout.SetDynamicResource(VisualElement.BackgroundColorProperty, "M_Background");
 
             // Card holding the content

@@ -71,7 +71,7 @@ namespace MiteDex.ViewModels.Menu
 					PolicyStatusDesc = searchResult.PolicyStatusDesc
 				});
 				Tools.TryPopPage(CurrentContentPageNavigation, false, caller: nameof(AddPolicy));
-				DisplayAlert(Translate("L_Succesfully_added_policy"));
+				DisplayAlert(Tools.Translate("L_Succesfully_added_policy"));
 			}
 
 			Notify(nameof(EnableSubmitButton));
@@ -83,12 +83,12 @@ namespace MiteDex.ViewModels.Menu
 			// and longer or non-digit input passes.
 			if (PolicyNumber.Trim().Length < 10)
 			{
-				DisplayAlert($"{Translate(msg)} {Translate("L_10_digit_policy_number")}");
+				DisplayAlert($"{Tools.Translate(msg)} {Tools.Translate("L_10_digit_policy_number")}");
 				return false;
 			}
 			if (ZipCode.Trim().Length < 5)
 			{
-				DisplayAlert($"{Translate(msg)} {Translate("L_5_digit_zip_code")}");
+				DisplayAlert($"{Tools.Translate(msg)} {Tools.Translate("L_5_digit_zip_code")}");
 				return false;
 			}
 			return true;

@@ -59,7 +59,7 @@ namespace MiteDex.ViewModels.UserControls.Menu
                     case ContentViews.Settings:
                         // The view is fetched before switching so its view model can get its
                         // parent and refresh on every visit.
-                        var context = VelsaLix.GetContentView(view)?.Content?.BindingContext;
+                        var context = Tools.VelsaLix.GetContentView(view)?.Content?.BindingContext;
 
                         ParentVM.CurrentSelectedMenu = view;
                         IsOpened = !IsOpened;
@@ -80,10 +80,10 @@ namespace MiteDex.ViewModels.UserControls.Menu
                         IsOpened = !IsOpened;
                         break;
                     case ContentViews.MultiplePolicies:
-                        if (VelsaLix.GetPage(NavPages.MultiplePoliciesPage) is MultiplePoliciesPage multiplePoliciesPage)
+                        if (Tools.VelsaLix.GetPage(NavPages.MultiplePoliciesPage) is MultiplePoliciesPage multiplePoliciesPage)
                         {
                             multiplePoliciesPage.VM.ParentVM = ParentVM;
-                            TryPushPage(ParentVM.CurrentContentPageNavigation, multiplePoliciesPage);
+                            Tools.TryPushPage(ParentVM.CurrentContentPageNavigation, multiplePoliciesPage);
                             // The title is hidden only after a successful push; every other menu
                             // tap turns it back on at the start.
                             ParentVM.Title = false;
@@ -124,7 +124,7 @@ namespace MiteDex.ViewModels.UserControls.Menu
         {
             // ConfigureAwait(false) means the code that follows may run off the UI thread, hence
             // the main page swap is marshalled back below.
-            if (!await CurrentPage.DisplayAlert(Translate("L_Log_Out"), Translate("L_sure_log_out"), Translate("L_Yes"), Translate("L_No")).ConfigureAwait(false))
+            if (!await CurrentPage.DisplayAlert(Tools.Translate("L_Log_Out"), Tools.Translate("L_sure_log_out"), Tools.Translate("L_Yes"), Tools.Translate("L_No")).ConfigureAwait(false))
                 return;
 
             var logout = ParentVM.CallService(() => FormVM.InsuredPortalService.LogoutUser());
@@ -137,7 +137,7 @@ namespace MiteDex.ViewModels.UserControls.Menu
                 await MainThread.InvokeOnMainThreadAsync(() => {
                     try
                     {
-                        App.Current.MainPage = VelsaLix.GetPage(NavPages.LoginPage);
+                        App.Current.MainPage = Tools.VelsaLix.GetPage(NavPages.LoginPage);
                     }
                     catch (Exception ex)
                     {

@@ -36,7 +36,7 @@ namespace MiteDex.ViewModels.UserControls.Menu
                 // toggled snaps back to the stored value until that callback fires.
                 if (EnableBiometrics != value)
                 {
-                    DependencyService.Get<Interfaces.External.IBiometrics>().Authenticate(() => SetBiometricPreference(value), Translate("L_Please_authenticate"));
+                    DependencyService.Get<Interfaces.External.IBiometrics>().Authenticate(() => SetBiometricPreference(value), Tools.Translate("L_Please_authenticate"));
                 }
                 else
                 {

@@ -75,7 +75,7 @@ namespace MiteDex.Views.MenuPages.Settings
             collectionView.GroupFooterTemplate = new DataTemplate(new GroupFooterTemplateLoader { root = this }.LoadDataTemplate);
 
             var footer = new StackLayout();
-            footer.SetDynamicResource(Layout.PaddingProperty, "Bottom_Thickness");
+            footer.SetDynamicResource(Xamarin.Forms.Layout.PaddingProperty, "Bottom_Thickness");
             collectionView.Footer = footer;
 
             Content = collectionView;
@@ -90,7 +90,7 @@ namespace MiteDex.Views.MenuPages.Settings
         {
             var root = new StackLayout();
             root.SetDynamicResource(StackLayout.SpacingProperty, "Spacing_Layout_Small");
-            root.SetDynamicResource(Layout.PaddingProperty, "Vertical_Thickness");
+            root.SetDynamicResource(Xamarin.Forms.Layout.PaddingProperty, "Vertical_Thickness");
 
             // Policy number and status
             var policyContainer = new ContentView
@@ -111,7 +111,7 @@ namespace MiteDex.Views.MenuPages.Settings
                 ControlTemplate = (ControlTemplate)FindResource("FramedContainer")
             };
             var contactStack = new StackLayout();
-            contactStack.SetDynamicResource(Layout.PaddingProperty, "Thickness");
+            contactStack.SetDynamicResource(Xamarin.Forms.Layout.PaddingProperty, "Thickness");
             contactStack.SetDynamicResource(StackLayout.SpacingProperty, "Spacing_Label");
 
             var contactsBullet = CreateBulletLabel("L_3_phone_nums_3_email_addresses_1_phone_num");
@@ -146,7 +146,7 @@ namespace MiteDex.Views.MenuPages.Settings
             Grid.SetColumn(agentPageButton, 1);
             Grid.SetRow(agentPageButton, 0);
             agentPageButton.SetDynamicResource(VisualElement.StyleProperty, "G_Frame");
-            agentPageButton.SetDynamicResource(Layout.PaddingProperty, "Thickness_Medium");
+            agentPageButton.SetDynamicResource(Xamarin.Forms.Layout.PaddingProperty, "Thickness_Medium");
             agentPageButton.SetDynamicResource(VisualElement.BackgroundColorProperty, "G_DarkGreen");
 
             var agentTap = new TapGestureRecognizer();
@@ -288,7 +288,7 @@ namespace MiteDex.Views.MenuPages.Settings
                 grid.SetBinding(VisualElement.IsVisibleProperty, new Binding("IsEmpty",
                     converter: FindResource("visibilityConverter") as IValueConverter,
                     converterParameter: "INVERT"));
-                grid.SetDynamicResource(Layout.PaddingProperty, "Thickness_Cell");
+                grid.SetDynamicResource(Xamarin.Forms.Layout.PaddingProperty, "Thickness_Cell");
 
                 var nameLabel = new Label();
                 Grid.SetColumn(nameLabel, 0);

@@ -26,7 +26,7 @@ namespace MiteDex.Views.UserControls.ContentViews.Menu
         {
             var outerStackStyle = new Style(typeof(StackLayout));
             outerStackStyle.Setters.Add(new Setter { Property = VisualElement.BackgroundColorProperty, Value = new DynamicResource("M_Background") });
-            outerStackStyle.Setters.Add(new Setter { Property = Layout.IsClippedToBoundsProperty, Value = true });
+            outerStackStyle.Setters.Add(new Setter { Property = Xamarin.Forms.Layout.IsClippedToBoundsProperty, Value = true });
             outerStackStyle.Setters.Add(new Setter { Property = StackLayout.SpacingProperty, Value = new DynamicResource("Spacing_Label") });
             outerStackStyle.Setters.Add(new Setter { Property = View.MarginProperty, Value = new Thickness(1, 1, 1, 1) });
 
@@ -54,7 +54,7 @@ namespace MiteDex.Views.UserControls.ContentViews.Menu
             outerStack.Children.Add(CreateHeader("L_Policy_Holder_Name", StackOrientation.Horizontal));
 
             var nameStack = new StackLayout();
-            nameStack.SetDynamicResource(Layout.PaddingProperty, "Thickness");
+            nameStack.SetDynamicResource(Xamarin.Forms.Layout.PaddingProperty, "Thickness");
             nameStack.Children.Add(CreateDetailLabel(new PDExtension { Text = "PolicyDetails.PolicyHolder.FullName" }));
             outerStack.Children.Add(nameStack);
 
@@ -68,7 +68,7 @@ namespace MiteDex.Views.UserControls.ContentViews.Menu
 
             var bodyStack = new StackLayout();
             bodyStack.SetDynamicResource(StackLayout.SpacingProperty, "Spacing_Layout");
-            bodyStack.SetDynamicResource(Layout.PaddingProperty, "Thickness");
+            bodyStack.SetDynamicResource(Xamarin.Forms.Layout.PaddingProperty, "Thickness");
             bodyStack.Children.Add(CreateField("L_Mailing_Address",
                 CreateDetailLabel(new PDExtension { Text = "PolicyDetails.PolicyInstance.MailingAddress.FullAddress" })));
             bodyStack.Children.Add(CreateField("L_Garaged_Address",
@@ -85,7 +85,7 @@ namespace MiteDex.Views.UserControls.ContentViews.Menu
 
             var bodyStack = new StackLayout();
             bodyStack.SetDynamicResource(StackLayout.SpacingProperty, "Spacing_Layout");
-            bodyStack.SetDynamicResource(Layout.PaddingProperty, "Thickness");
+            bodyStack.SetDynamicResource(Xamarin.Forms.Layout.PaddingProperty, "Thickness");
             bodyStack.SetDynamicResource(VisualElement.BackgroundColorProperty, "M_Background");
 
             // Column 0 holds the translated label, column 1 the colon and column 2 the number. The
@@ -152,7 +152,7 @@ namespace MiteDex.Views.UserControls.ContentViews.Menu
         {
             var header = new StackLayout { Orientation = orientation };
             header.SetDynamicResource(VisualElement.BackgroundColorProperty, "M_Gray1");
-            header.SetDynamicResource(Layout.PaddingProperty, "Thickness");
+            header.SetDynamicResource(Xamarin.Forms.Layout.PaddingProperty, "Thickness");
 
             var title = CreateTranslatedLabel(titleKey);
             title.SetDynamicResource(Label.FontSizeProperty, "Font_Micro");

@@ -36,7 +36,7 @@ namespace MiteDex.Views.UserControls.ContentViews.Menu
             picker.ItemDisplayBinding = new Binding("DisplayName");
             picker.SetBinding(Picker.SelectedItemProperty, new Binding("SelectedPickerItem", BindingMode.TwoWay));
             picker.Effects.Add(new PickerDoneButton());
-            relativeLayout.Children.Add(picker);
+            ((Layout<View>)relativeLayout).Children.Add(picker);
 
             labelStack = new Grid { BackgroundColor = Color.Transparent };
             RelativeLayout.SetWidthConstraint(labelStack, Constraint.RelativeToParent(parent => parent.Width));
@@ -61,7 +61,7 @@ namespace MiteDex.Views.UserControls.ContentViews.Menu
                 },
                 IsClippedToBounds = true
             };
-            welcomeGrid.SetDynamicResource(Layout.PaddingProperty, "Thickness");
+            welcomeGrid.SetDynamicResource(Xamarin.Forms.Layout.PaddingProperty, "Thickness");
             welcomeGrid.SetDynamicResource(VisualElement.BackgroundColorProperty, "M_Background");
             welcomeGrid.SetDynamicResource(Grid.RowSpacingProperty, "Spacing_Layout_Small");
 
@@ -94,12 +94,12 @@ namespace MiteDex.Views.UserControls.ContentViews.Menu
             policyNumberStatus.SetBinding(Misc.PolicyNumberStatusGrid.NumberProperty, PolicyBinding("PolicyDetails.PolicyInstance.InsuranceNumber"));
             policyNumberStatus.SetDynamicResource(Misc.PolicyNumberStatusGrid.LabelSizeProperty, "Font_Micro");
             policyNumberStatus.SetValue(Misc.PolicyNumberStatusGrid.AlignmentProperty, TextAlignment.Center);
-            policyNumberStatus.SetDynamicResource(Layout.PaddingProperty, "Horizontal_Thickness");
+            policyNumberStatus.SetDynamicResource(Xamarin.Forms.Layout.PaddingProperty, "Horizontal_Thickness");
             welcomeGrid.Children.Add(policyNumberStatus);
 
             welcomeFrame.Content = welcomeGrid;
             labelStack.Children.Add(welcomeFrame);
-            relativeLayout.Children.Add(labelStack);
+            ((Layout<View>)relativeLayout).Children.Add(labelStack);
 
             var actionGrid = new Grid
             {
@@ -169,7 +169,7 @@ namespace MiteDex.Views.UserControls.ContentViews.Menu
             claimButton.SetValue(Reusable.Button.CommandParameterProperty, NavPages.NewClaimPage);
             actionGrid.Children.Add(claimButton);
 
-            relativeLayout.Children.Add(actionGrid);
+            ((Layout<View>)relativeLayout).Children.Add(actionGrid);
             Content = relativeLayout;
         }
 
