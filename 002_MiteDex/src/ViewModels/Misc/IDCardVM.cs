@@ -7,8 +7,6 @@ using MiteDex.Interfaces.Internal;
 using MiteDex.Models;
 using MiteDex.Models.InsuredPortal;
 using MiteDex.Services;
-using MiteDex.Services.Interfaces;
-using MiteDex.Views.Menu;
 using MiteDex.Views.Misc;
 using Xamarin.Forms;
 
@@ -60,7 +58,7 @@ namespace MiteDex.ViewModels.Misc
 			switch (str)
 			{
 				case "POP_PAGE":
-					Tools.TryPopPage(CurrentPage.Navigation, isSnackbarActive: false, sender: "StringAction");
+					Tools.TryPopPage(CurrentPage.Navigation, isModalPage: false, caller: "StringAction");
 					break;
 				case "OPEN_ID_DOCUMENT":
 					Tools.OpenPlatformSpecificDocument(Description, FormId, this).ConfigureAwait(false);

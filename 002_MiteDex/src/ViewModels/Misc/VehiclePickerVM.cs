@@ -5,7 +5,6 @@ using MiteDex.Interfaces.Internal;
 using MiteDex.Models.InsuredPortal;
 using MiteDex.Services;
 using MiteDex.Views.Misc;
-using DateTimeExtensions = MiteDex.Helper.DateTimeExtensions;
 using Xamarin.Forms;
 using System;
 
@@ -36,7 +35,7 @@ namespace MiteDex.ViewModels.Misc
 						// already shows that vehicle's card.
 						page.VM.SetVehicle(value);//Can't process another task till this is finished
 						Tools.EventRec = Tools.EventRec + "\nSelectedPickerIDCard: " + page.VM.Vehicle.DisplayName;
-						Tools.TryPushPage(CurrentPage.Navigation, page, isSnackbarActive: false, sendHome: true);
+						Tools.TryPushPage(CurrentPage.Navigation, page, isModalPage: false, animation: true);
 					}
 				}
 			}
@@ -77,7 +76,7 @@ namespace MiteDex.ViewModels.Misc
 			catch (Exception ex)
 			{
 				Tools.EventRec += $"\nTime: {DateTime.Now}; In LogError; \nnote: ";
-				_Log.Warn("Policy Status: " + AppValues.Instance?.PolicyDetails?.PolicyInstance?.PolicyStatus?.Label, exception: ex);
+				_Log.Warn("Policy Status: " + AppValues.Instance?.PolicyDetails?.PolicyInstance?.PolicyStatus?.Label, ex: ex);
 			}
 		}
 		#endregion

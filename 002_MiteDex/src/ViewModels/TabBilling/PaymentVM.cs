@@ -279,8 +279,8 @@ namespace MiteDex.ViewModels.TabBilling
       // and card type. Only then is the payment made with the OneInc token. A null from any step
       // ends the flow.
       string result = CallService(() => InsuredPortalService.MakePaymentRequest(),
-        errorOccurredMsg: Tools.Translate("L_Payment_could_not_be_made"),
-        otherClientMsg: "Payment could not be made.");
+        error: Tools.Translate("L_Payment_could_not_be_made"),
+        logMsg: "Payment could not be made.");
 
       if (result == null) return;
       Tools.EventRec += $"\nRequest IP token";
@@ -296,7 +296,7 @@ namespace MiteDex.ViewModels.TabBilling
         ExpirationYear = expYear,
         Token = oneIncToken,
         Last4 = oneIncToken?.Substring(oneIncToken.Length - 4)
-      }), successMsg: () => _Log.Info(null, null, "CC Payment Completed."));
+      }), successAction: () => _Log.Info(null, null, "CC Payment Completed."));
 
       Tools.EventRec += $"\nMake payment on IP";
       UpdatePolicy(response);
@@ -309,7 +309,7 @@ namespace MiteDex.ViewModels.TabBilling
       _Log.Info($"EFT payment amount: {amount}");
       PolicyInstance response = CallService(() => InsuredPortalService.MakeEFTPayment(AppValues.Instance.PolicyDetails?.PolicyInstance?.InsuranceNumber, amount,
                                             new EFT() { AccountHolderName = Card_AccountHolderName, AccountNumber = Card_AccountNumber, AccountType = EFTType.Key, RoutingNumber = RoutingNumber }),
-                                            successMsg: () => _Log.Info(null, null, "EFT Payment Completed."));
+                                            successAction: () => _Log.Info(null, null, "EFT Payment Completed."));
 
       UpdatePolicy(response);
     }
@@ -328,8 +328,8 @@ namespace MiteDex.ViewModels.TabBilling
           Name = Card_AccountHolderName,
           PortalOneSessionKey = token,
           Zip = BillingZipCode
-      })), errorOccurredMsg: Tools.Translate(resource: "L_Please_check_the_details"),
-                otherClientMsg: "Please check the details that you have entered.");
+      })), error: Tools.Translate(key: "L_Please_check_the_details"),
+                logMsg: "Please check the details that you have entered.");
 
       if (dict != null)
       {
@@ -384,8 +384,8 @@ namespace MiteDex.ViewModels.TabBilling
     private void TrackError(string message, bool forceLogout = false, Exception ex = null)
     {
       const string v_str = "An error has occured. Please contact support at TechnicalSupport@insurer.example";
-      if (forceLogout) Tools.DoLogout(resource: "L_Error_Contact_Falcon");
-      _Log.Error($"Forced Logout; Reason: {message}; PaymentType: {SelectedPaymentType.Key}", visMssg: v_str, ex: ex);
+      if (forceLogout) Tools.DoLogout(message: "L_Error_Contact_Falcon");
+      _Log.Error($"Forced Logout; Reason: {message}; PaymentType: {SelectedPaymentType.Key}", msg: v_str, ex: ex);
     }
 
     private void OpenConfirmationPage()

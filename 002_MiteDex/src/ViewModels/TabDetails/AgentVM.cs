@@ -4,6 +4,7 @@ using MiteDex.Interfaces.Internal;
 using MiteDex.Services;
 using Xamarin.Essentials;
 using LogableService = MiteDex.Services.LoggerService;
+using MarkupExtensions = MiteDex.Helper.MarkupExtensions;
 
 namespace MiteDex.ViewModels.TabDetails
 {

@@ -38,7 +38,7 @@ namespace MiteDex.Views.Misc
         {
             // Returning true consumes the back press, so navigation is blocked only while the busy
             // indicator is active.
-            return ActivityIndicator.Instance.IsActive;
+            return Helper.MarkupExtensions.ActivityIndicator.Instance.IsActive;
         }
 
         private void OnItemClickedDroid(object sender, EventArgs e)

@@ -1,8 +1,5 @@
 using MiteDex.Enums;
 using MiteDex.Helper;
-using MiteDex.Views.UserControls.ContentViews.Reusable.ViewCells;
-using Plugin.Media;
-using Plugin.Media.Abstractions;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
 using Xamarin.Forms.Xaml;
@@ -59,7 +56,7 @@ namespace MiteDex.Views.TabBilling
             };
             grid.SetDynamicResource(Grid.RowSpacingProperty, "Spacing_Label");
             grid.SetDynamicResource(Grid.ColumnSpacingProperty, "Spacing_Label");
-            grid.SetDynamicResource(Layout.PaddingProperty, "Vertical_Thickness_Cell");
+            grid.SetDynamicResource(Xamarin.Forms.Layout.PaddingProperty, "Vertical_Thickness_Cell");
 
             // The setters target "Check" by name, so the grid needs its own name scope with the
             // check label registered in it; without it the setters cannot find their target.

@@ -4,7 +4,6 @@ using MiteDex.Models.InsuredPortal;
 using MiteDex.Services;
 using MiteDex.ViewModels.UserControls.Claims;
 using MiteDex.Views.TabDetails;
-using MiteDex.Views.Claims;
 using MiteDex.ViewModels.Misc;
 using MiteDex.Interfaces.Internal;
 using MiteDex.Views.TabClaims;
@@ -109,11 +108,11 @@ namespace MiteDex.ViewModels.UserControls.Tabs
         {
             if (!value.IsEmpty)
             {
-                if (VelsaLix.GetPage(NavPages.Vehicle_Driver_InfoPage) is Vehicle_Driver_InfoPage page)
+                if (Tools.VelsaLix.GetPage(NavPages.Vehicle_Driver_InfoPage) is Vehicle_Driver_InfoPage page)
                 {
                     page.VM.ListItem = value;
                     EventRec += $"\nSelectedPDetailItem|IsVehicle: {value is Vehicle}";
-                    TryPushPage(CurrentPage.Navigation, page, showModal: true);
+                    Tools.TryPushPage(CurrentPage.Navigation, page, isModalPage: true);
                 }
             }
         }

@@ -1,7 +1,6 @@
 using System.Runtime.CompilerServices;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using Xamarin.CommunityToolkit.ObjectModel;
 using MiteDex.Enums;
 using Xamarin.Forms.PlatformConfiguration;
 #nullable disable
