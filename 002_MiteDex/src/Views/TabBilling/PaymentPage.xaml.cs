@@ -9,6 +9,14 @@ namespace MiteDex.Views.TabBilling
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class PaymentPage : ContentPage
     {
+        public PaymentPage()
+        {
+            // The radio buttons in the XAML take this template; the PaymentVM binding context is
+            // set by the XAML.
+            Resources = new ResourceDictionary { { "radioButtonTemplate", new ControlTemplate(CreateRadioButtonTemplateContent) } };
+            InitializeComponent();
+        }
+
         /// <summary>
         /// Builds the radio-button control template: icon circle and check mark stacked in column
         /// 0, option content in column 1.

@@ -1,0 +1,18 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace MiteDex.Views.UserControls.ContentViews.Misc.ListViewTemplates.Details
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class HeaderView : StackLayout
+    {
+        /// <summary>
+        /// Header of the details list: policy declarations, ID cards and agent. Its binding context
+        /// is the tab's PDetailsVM.
+        /// </summary>
+        public HeaderView()
+        {
+            InitializeComponent();
+        }
+    }
+}
