@@ -1,11 +1,9 @@
 namespace MiteDex.Views.TabClaims
 {
     using MiteDex.Enums;
-    using MiteDex.Helpers;
     using MiteDex.Models;
     using Newtonsoft.Json;
     using System.Runtime.CompilerServices;
-    using Xamarin.CommunityToolkit.Extensions;
     using Xamarin.Essentials;
     using Xamarin.Forms;
     using Xamarin.Forms.Xaml;

@@ -12,11 +12,6 @@ namespace MiteDex.Views.TabClaims
     
     public partial class ListPage : ContentPage
     {
-        public ListPage()
-        {
-            InitializeComponent();
-        }
-
         /// <summary>
         /// Builds the cell for a single item, showing either the icon and name or the photo.
         /// </summary>
@@ -52,7 +47,7 @@ namespace MiteDex.Views.TabClaims
             // same layout; the converter decides using the parameter "Non_Photo_ListPage".
             photoItem.SetBinding(VisualElement.IsVisibleProperty, new Binding("BindingContext.PageTitle", converter: visibilityConverter, converterParameter: "Non_Photo_ListPage", source: this));
             photoItem.Orientation = StackOrientation.Horizontal;
-            photoItem.SetDynamicResource(Layout.PaddingProperty, "Thickness_Cell");
+            photoItem.SetDynamicResource(Xamarin.Forms.Layout.PaddingProperty, "Thickness_Cell");
             photoItem.SetDynamicResource(StackLayout.SpacingProperty, "Spacing_Label");
 
             var iconLabel = new Label();
@@ -74,7 +69,7 @@ namespace MiteDex.Views.TabClaims
             // Bound to photoItem's visibility with the "INVERT" parameter so that exactly one of
             // the two layouts is shown in each row.
             imageLayout.SetBinding(VisualElement.IsVisibleProperty, new Binding("IsVisible", converter: visibilityConverter, converterParameter: "INVERT", source: photoItem));
-            imageLayout.SetDynamicResource(Layout.PaddingProperty, "Horizontal_Thickness_Cell");
+            imageLayout.SetDynamicResource(Xamarin.Forms.Layout.PaddingProperty, "Horizontal_Thickness_Cell");
             imageLayout.Orientation = StackOrientation.Horizontal;
 
             var image = new Image();

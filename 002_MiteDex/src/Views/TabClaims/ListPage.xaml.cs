@@ -1,14 +1,8 @@
 using System;
-using Xamarin.CommunityToolkit.Extensions;
-using MiteDex.Model;
 using MiteDex.Helper;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using MiteDex.Helper.UserDialog;
-using MiteDex.ViewModels.WelcomePage;
 using Xamarin.Essentials;
-using MiteDex.Helper.GridRowHeight;
-using MiteDex.Helper.WindowDimensions;
 using MiteDex.Helper.Behaviors;
 using MiteDex.Helper.MarkupExtensions;
 using MiteDex.ViewModels.TabClaims;
@@ -19,9 +13,19 @@ namespace MiteDex.Views.TabClaims
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ListPage : ContentPage
     {
+        private ContentPage listPage;
+        private StackLayout nonPhotoActionStack;
+        private Label noItemsLabel;
+
+        public ListVM VM { get; }
+
         public ListPage()
         {
             InitializeComponent();
+
+            // BindingContext is the ListVM that InitializeComponent creates.
+            VM = (ListVM)BindingContext;
+            VM.CurrentNavigation = Navigation;
         }
 
         /// <summary>
@@ -61,7 +65,7 @@ namespace MiteDex.Views.TabClaims
 
             var header = new StackLayout { Spacing = 0 };
             header.SetDynamicResource(BackgroundColorProperty, "M_Gray1");
-            header.SetDynamicResource(Layout.PaddingProperty, "Top_Thickness_Medium");
+            header.SetDynamicResource(Xamarin.Forms.Layout.PaddingProperty, "Top_Thickness_Medium");
 
             var countColorLabel = new Label { IsVisible = false };
             countColorLabel.SetBinding(Label.TextColorProperty, new Binding("ItemsSource.Count", converter: GetConverter("colorConverter"), converterParameter: listPage));
@@ -72,7 +76,7 @@ namespace MiteDex.Views.TabClaims
                 Orientation = StackOrientation.Horizontal,
                 VerticalOptions = LayoutOptions.End
             };
-            nonPhotoActionStack.SetDynamicResource(Layout.PaddingProperty, "Thickness_Cell");
+            nonPhotoActionStack.SetDynamicResource(Xamarin.Forms.Layout.PaddingProperty, "Thickness_Cell");
             nonPhotoActionStack.SetDynamicResource(BackgroundColorProperty, "M_Background");
             nonPhotoActionStack.SetBinding(IsVisibleProperty, new Binding("PageTitle", converter: GetConverter("visibilityConverter"), converterParameter: "Non_Photo_ListPage"));
 
@@ -109,12 +113,12 @@ namespace MiteDex.Views.TabClaims
 
             var emptyListStack = new StackLayout { Spacing = 0 };
             emptyListStack.SetDynamicResource(BackgroundColorProperty, "M_Gray1");
-            emptyListStack.SetDynamicResource(Layout.PaddingProperty, "Horizontal_Thickness_Cell");
+            emptyListStack.SetDynamicResource(Xamarin.Forms.Layout.PaddingProperty, "Horizontal_Thickness_Cell");
 
             noItemsLabel = new Label();
             noItemsLabel.SetDynamicResource(Label.TextColorProperty, "M_Label");
             noItemsLabel.SetDynamicResource(Label.FontSizeProperty, "Font_Micro");
-            noItemsLabel.SetDynamicResource(MarginProperty, "Vertical_Thickness_Small");
+            noItemsLabel.SetDynamicResource(View.MarginProperty, "Vertical_Thickness_Small");
             noItemsLabel.SetBinding(IsVisibleProperty, new Binding("ItemsSource.Count", converter: GetConverter("visibilityConverter"), converterParameter: "COUNT"));
             var emptyText = new FormattedString();
             var currentlyNoSpan = new Span();
@@ -137,7 +141,7 @@ namespace MiteDex.Views.TabClaims
             deleteHintLabel.SetBinding(Label.TextProperty, new Binding(".", converter: GetConverter("textConverter"), converterParameter: "Device_Specific_Delete"));
             deleteHintLabel.HorizontalTextAlignment = TextAlignment.Center;
             deleteHintLabel.SetBinding(IsVisibleProperty, new Binding("IsVisible", converter: GetConverter("visibilityConverter"), converterParameter: "INVERT", source: noItemsLabel));
-            deleteHintLabel.SetDynamicResource(MarginProperty, "Vertical_Thickness_Small");
+            deleteHintLabel.SetDynamicResource(View.MarginProperty, "Vertical_Thickness_Small");
             emptyListStack.Children.Add(deleteHintLabel);
             header.Children.Add(emptyListStack);
 
@@ -155,7 +159,7 @@ namespace MiteDex.Views.TabClaims
                 Orientation = StackOrientation.Horizontal,
                 VerticalOptions = LayoutOptions.End
             };
-            row.SetDynamicResource(Layout.PaddingProperty, "Thickness_Cell");
+            row.SetDynamicResource(Xamarin.Forms.Layout.PaddingProperty, "Thickness_Cell");
 
             var tap = new TapGestureRecognizer();
             tap.SetBinding(TapGestureRecognizer.CommandProperty, new Binding("ActionAsync"));

@@ -60,12 +60,6 @@ namespace MiteDex.Views.TabClaims
 			return container;
 		}
 
-		private static BindingBase Translate(string key)
-		{
-			// ProvideValue is given no service provider, so TExtension must not depend on one.
-			return ((IMarkupExtension<BindingBase>)new TExtension { Text = key }).ProvideValue(null);
-		}
-
 		/// <summary>
 		/// Page resources win over application resources; a found key that isn't a converter yields
 		/// null, as does a missing key.

@@ -1,22 +1,16 @@
 using MiteDex.Models;
 using MiteDex.ViewModels;
-using Plugin.Media;
-using Plugin.Media.Abstractions;
 using System.Net.Http;
 using MiteDex.ViewModels.TabClaims;
-using MiteDex.ViewModels.UserControl;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using Xamarin.CommunityToolkit.Extensions;
-using MiteDex.Helper.GlobalResources;
 using MiteDex.Helper.Effects;
 using MiteDex.Helper.MarkupExtensions;
 using iOSSpecific = Xamarin.Forms.PlatformConfiguration.iOSSpecific;
 
 namespace MiteDex.Views.TabClaims
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class NewClaimPage : ContentPage
     {
         /// <summary>

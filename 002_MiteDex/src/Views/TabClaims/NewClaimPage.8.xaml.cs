@@ -6,15 +6,8 @@ using Xamarin.Forms.Xaml;
 
 namespace MiteDex.Views.TabClaims
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
-    [XamlFilePath("Views/TabClaims/NewClaimPage.xaml")]
     public partial class NewClaimPage : ContentPage
     {
-        public NewClaimPage()
-        {
-            InitializeComponent();
-        }
-
         /// <summary>
         /// Builds the framed section: two instruction labels above one navigation row each for
         /// vehicle, driver and passengers.
@@ -73,14 +66,6 @@ namespace MiteDex.Views.TabClaims
             cell.SetBinding(FrameCell.ValueLabelProperty, valuePath);
             cell.SetBinding(FrameCell.CommandParameterProperty, parameterPath);
             return cell;
-        }
-
-        private static BindingBase Translate(string key)
-        {
-            // The markup extension is called through its interface with no service provider, so it
-            // must not depend on XAML parsing context.
-            IMarkupExtension<BindingBase> extension = new TExtension { Text = key };
-            return extension.ProvideValue(null);
         }
     }
 }

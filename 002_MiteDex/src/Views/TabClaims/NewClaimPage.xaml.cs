@@ -2,7 +2,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using MiteDex.Helper;
 using MiteDex.Helper.MarkupExtensions;
-using MiteDex.Helper.Fonts;
 
 namespace MiteDex.Views.TabClaims
 {
@@ -15,6 +14,12 @@ namespace MiteDex.Views.TabClaims
         public NewClaimPage()
         {
             InitializeComponent();
+
+            // The four expanders' contents are built in code.
+            dateTimeExpander.ContentTemplate = new DataTemplate(CreateIncidentDateTimeView);
+            locationExpander.ContentTemplate = new DataTemplate(new AddressTemplate().LoadDataTemplate);
+            vehicleDriverExpander.ContentTemplate = new DataTemplate(CreateClaimDetailsView);
+            policeReportExpander.ContentTemplate = new DataTemplate(LoadPoliceReportTemplate);
         }
 
         protected override bool OnBackButtonPressed()

@@ -1,7 +1,6 @@
 namespace MiteDex.Views.UserControls.ContentViews.Claims
 {
     [Xamarin.Forms.Xaml.XamlCompilation(Xamarin.Forms.Xaml.XamlCompilationOptions.Compile)]
-    [Xamarin.Forms.Xaml.XamlFilePath("Views/UserControls/ContentViews/Claims/DriverView.xaml")]
     public partial class DriverView : Xamarin.Forms.ContentView
     {
         /// <summary>
