@@ -228,8 +228,6 @@ namespace MiteDex.ViewModels.TabClaims
         {
             switch (CurrentSelectedView)
             {
-                case ContentViews.Builder:
-                    break;
                 case ContentViews.Vehicle:
                     // Vehicle and Driver only save here. The other types also append the saved
                     // item to the list through listVM.Add.
@@ -279,8 +277,6 @@ namespace MiteDex.ViewModels.TabClaims
         {
             switch (CurrentSelectedView)
             {
-                case ContentViews.Builder:
-                    break;
                 case ContentViews.Vehicle:
                     CurrentObject.Delete();
                     break;
@@ -319,8 +315,6 @@ namespace MiteDex.ViewModels.TabClaims
         {
             switch (CurrentSelectedView)
             {
-                case ContentViews.Builder:
-                    break;
                 case ContentViews.Vehicle:
                     CurrentObject.Save();
                     break;

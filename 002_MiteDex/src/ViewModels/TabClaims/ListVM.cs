@@ -194,7 +194,8 @@ namespace MiteDex.ViewModels.TabClaims
                     _otherDetailVM.listVM = this;
 
                     // No extra condition needed, this block is only accessed when the type is correct
-                    Tools.TryPushPage(CurrentPage.Navigation, _otherdetailPage);
+                    // Modal, like every detail page: DetailVM closes it with PopModalAsync.
+                    Tools.TryPushPage(CurrentPage.Navigation, _otherdetailPage, true);
 
                     return;
                 case Picture picObj:
@@ -206,7 +207,7 @@ namespace MiteDex.ViewModels.TabClaims
 
             // Set before pushing so the detail page can reach this list as soon as it appears.
             _detailVM.listVM = this;
-            Tools.TryPushPage(CurrentPage.Navigation, _detailPage);
+            Tools.TryPushPage(CurrentPage.Navigation, _detailPage, true);
         }
 
         /// <summary>
@@ -297,9 +298,9 @@ namespace MiteDex.ViewModels.TabClaims
 
                 // Check photo back on success
                 var check = CallService((() => InsuredPortalService.UploadPhoto(model.GetModel(false))),
-                         errorMessage: Tools.Translate("L_Error_Upload_picture"),
-                         caller: nameof(AddPhotoToList),
-                         innerErrorMessage: "Unable to upload this picture.");
+                         error: Tools.Translate("L_Error_Upload_picture"),
+                         parentMethod: nameof(AddPhotoToList),
+                         logMsg: "Unable to upload this picture.");
 
                 if (check)
                 {
@@ -330,9 +331,9 @@ namespace MiteDex.ViewModels.TabClaims
             // The list entry is removed only after the service confirms the delete; on failure it
             // stays visible.
             var check = CallService((() => InsuredPortalService.RemovePhoto(picture.GetModel(true))),
-                     errorMessage: Tools.Translate("L_Error_Remove_picture"),
-                     caller: nameof(DeleteOnServer),
-                     innerErrorMessage: "Unable to remove this picture.");
+                     error: Tools.Translate("L_Error_Remove_picture"),
+                     parentMethod: nameof(DeleteOnServer),
+                     logMsg: "Unable to remove this picture.");
 
             if (check)
             {
@@ -382,8 +383,8 @@ namespace MiteDex.ViewModels.TabClaims
             catch (Exception e)
             {
                 Tools.DisplayAlertError(Tools.Translate("L_Error_Something_wrong_while_opening_camera"),
-                                      innerException: e,
-                                      logger: _Log,
+                                      ex: e,
+                                      log: _Log,
                                       caller: nameof(OpenCamera));
             }
         }
@@ -424,8 +425,8 @@ namespace MiteDex.ViewModels.TabClaims
             catch (Exception e)
             {
                 Tools.DisplayAlertError(Tools.Translate("L_Something_wrong_while_opening_photo_lib"),
-                                      innerException: e,
-                                      logger: _Log,
+                                      ex: e,
+                                      log: _Log,
                                       caller: nameof(OpenLibrary));
             }
         }

@@ -4,7 +4,6 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Threading.Tasks;
 
-using Plugin.Media.Abstractions;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 
@@ -529,10 +528,10 @@ namespace MiteDex.ViewModels.TabClaims
                 // Try submitting the DocClaim.
                 var id = CallService(
                     (() => InsuredPortalService.SubmitClaimsDocument(report)),
-                    errorMessage: Tools.Translate("L_Error_Submit_claim"),
-                    onSuccess: () => _Log.Info(caller: nameof(SubmitClaim), innerMessage: "Claim Submission Completed."),
-                    caller: nameof(SubmitClaim),
-                    innerErrorMessage: "Unable to submit the claim.");
+                    error: Tools.Translate("L_Error_Submit_claim"),
+                    successAction: () => _Log.Info(methodName: nameof(SubmitClaim), msg: "Claim Submission Completed."),
+                    parentMethod: nameof(SubmitClaim),
+                    logMsg: "Unable to submit the claim.");
 
                 // A null id means the submission failed; the form stays open and photo ids are
                 // kept.

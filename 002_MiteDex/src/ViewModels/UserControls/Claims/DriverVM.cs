@@ -58,7 +58,7 @@ namespace MiteDex.ViewModels.UserControls.Claims
             {
                 // The list page is created once and reused for later photo views of this driver.
                 if (_listPage == null)
-                    _listPage = VelsaLix.GetPage(NavPages.ListPage) as ListPage;
+                    _listPage = Tools.VelsaLix.GetPage(NavPages.ListPage) as ListPage;
 
                 // Licence photos are edited locally here, so deletes do not go to the service.
                 _listPage.VM.AllowDeleteOnService = false;
@@ -104,7 +104,7 @@ namespace MiteDex.ViewModels.UserControls.Claims
             item.PolicyNumber = PolicyNumber;
 
             item.DriversLicensePhotos.Clear();
-            AddRange(item.DriversLicensePhotos, DriversLicensePhotos);
+            item.DriversLicensePhotos.AddRange(DriversLicensePhotos);
 
             base.Save();
         }
@@ -125,7 +125,7 @@ namespace MiteDex.ViewModels.UserControls.Claims
             PolicyNumber = item.PolicyNumber;
 
             DriversLicensePhotos.Clear();
-            AddRange(DriversLicensePhotos, item.DriversLicensePhotos);
+            DriversLicensePhotos.AddRange(item.DriversLicensePhotos);
 
             base.SetObjectForView();
 

@@ -1,11 +1,9 @@
 using System;
-using MiteDex.Entities;
 using MiteDex.Enums;
 using MiteDex.Helper;
 using MiteDex.Interfaces.Internal;
 using MiteDex.Services;
 using MiteDex.Views;
-using MiteDex.Views.HomeTab;
 using MiteDex.Views.TabClaims;
 using Xamarin.Forms;
 

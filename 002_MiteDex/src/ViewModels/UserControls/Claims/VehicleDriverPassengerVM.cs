@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using MiteDex.Entities;
 using MiteDex.Enums;
 using MiteDex.Helper;
 using MiteDex.Interfaces.Internal;

@@ -1,5 +1,4 @@
 using System;
-using MiteDex.Entities;
 using MiteDex.Helper;
 using MiteDex.Interfaces.Internal;
 

@@ -4,7 +4,7 @@ namespace MiteDex.Views.UserControls.ContentViews.Claims
     public partial class DriverView : Xamarin.Forms.ContentView
     {
         /// <summary>
-        /// Code-behind for the XAML layout; the attributes above compile it at build time.
+        /// Code-behind for the XAML layout; the attribute above compiles it at build time.
         /// </summary>
         public DriverView()
         {

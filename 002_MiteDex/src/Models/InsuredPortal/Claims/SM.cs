@@ -1,0 +1,22 @@
+namespace MiteDex.Models.InsuredPortal.Claims
+{
+    /// <summary>
+    /// Three values sent together as one JSON object with the properties Item1, Item2 and Item3
+    /// (the accident address: street, city, state).
+    /// </summary>
+    public class SM<T1, T2, T3>
+    {
+        public SM(T1 item1, T2 item2, T3 item3)
+        {
+            Item1 = item1;
+            Item2 = item2;
+            Item3 = item3;
+        }
+
+        public T1 Item1 { get; set; }
+
+        public T2 Item2 { get; set; }
+
+        public T3 Item3 { get; set; }
+    }
+}
