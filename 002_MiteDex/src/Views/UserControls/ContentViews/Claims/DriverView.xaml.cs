@@ -1,11 +1,10 @@
 namespace MiteDex.Views.UserControls.ContentViews.Claims
 {
     [Xamarin.Forms.Xaml.XamlCompilation(Xamarin.Forms.Xaml.XamlCompilationOptions.Compile)]
-    [Xamarin.Forms.Xaml.XamlFilePath("Views/UserControls/ContentViews/Claims/DriverView.xaml")]
     public partial class DriverView : Xamarin.Forms.ContentView
     {
         /// <summary>
-        /// Code-behind for the XAML layout; the attributes above compile it at build time.
+        /// Code-behind for the XAML layout; the attribute above compiles it at build time.
         /// </summary>
         public DriverView()
         {
