@@ -66,7 +66,7 @@ namespace MiteDex
                 var presenter = new ContentPresenter();
                 presenter.SetBinding(VisualElement.IsEnabledProperty, new ActIndExtension
                 {
-                    Text = nameof(ActivityIndicator.IsActive),
+                    Text = nameof(Helper.MarkupExtensions.ActivityIndicator.IsActive),
                     Converter = (IValueConverter)root.converters["visibilityConverter"],
                     ConverterParameter = "INVERT"
                 }.ProvideValue(null));
@@ -81,7 +81,7 @@ namespace MiteDex
                     HorizontalOptions = LayoutOptions.CenterAndExpand,
                     HorizontalTextAlignment = TextAlignment.Center
                 };
-                label.SetBinding(Label.TextProperty, new ActIndExtension { Text = nameof(ActivityIndicator.Message) }.ProvideValue(null));
+                label.SetBinding(Label.TextProperty, new ActIndExtension { Text = nameof(Helper.MarkupExtensions.ActivityIndicator.Message) }.ProvideValue(null));
                 label.SetAppThemeColor(Label.TextColorProperty, Color.Black, Color.LightGray);
                 label.SetOnAppTheme(Label.FontAttributesProperty, FontAttributes.Bold, FontAttributes.None);
                 label.SetDynamicResource(Label.PaddingProperty, "Bottom_Thickness_VerySmall");
@@ -96,7 +96,7 @@ namespace MiteDex
 
                 var overlay = new Grid { Children = { frame } };
                 overlay.SetDynamicResource(VisualElement.BackgroundColorProperty, "G_Transparent_Gray");
-                overlay.SetBinding(VisualElement.IsVisibleProperty, new ActIndExtension { Text = nameof(ActivityIndicator.IsActive) }.ProvideValue(null));
+                overlay.SetBinding(VisualElement.IsVisibleProperty, new ActIndExtension { Text = nameof(Helper.MarkupExtensions.ActivityIndicator.IsActive) }.ProvideValue(null));
 
                 return new Grid { Children = { presenter, overlay } };
             }
