@@ -23,7 +23,7 @@ namespace MiteDex.Views.TabClaims
             var content = new StackLayout();
             content.SetDynamicResource(VisualElement.BackgroundColorProperty, "M_Background");
             content.SetDynamicResource(StackLayout.SpacingProperty, "Spacing_Layout_Small");
-            content.SetDynamicResource(Layout.PaddingProperty, "Thickness");
+            content.SetDynamicResource(Xamarin.Forms.Layout.PaddingProperty, "Thickness");
 
             var instructions = new StackLayout();
             instructions.SetDynamicResource(StackLayout.SpacingProperty, "Spacing_Label");
