@@ -28,6 +28,17 @@ namespace MiteDex.Helper
         public static IInsuredServices InsuredPortalService { get; internal set; }
 
         /// <summary>
+        /// Titles of the claim's person forms, as their view models' GetTitle returns them.
+        /// </summary>
+        public static class FM
+        {
+            public const string DRIVER = "Driver";
+            public const string PASSENGER = "Passenger";
+            public const string WITNESS = "Witness";
+            public const string INJURY = "Person";
+        }
+
+        /// <summary>
         /// calls the service function and returns the service response data.
         /// </summary>
         /// <typeparam name="T">data type</typeparam>
