@@ -1,8 +1,7 @@
 using MiteDex.Helper;
-using MiteDex.Helper.Tools;
+using static MiteDex.Helper.Tools;
 using Xamarin.Forms.Xaml;
 using MiteDex.Enums;
-using MiteDex.Models.ViewModels;
 using Newtonsoft.Json;
 using MiteDex.ViewModels;
 using Xamarin.Forms;
@@ -21,7 +20,7 @@ namespace MiteDex.Views
         {
             // Drops these pages from the navigation stack each time the page appears, so back
             // leads past them.
-            VelsaLix.Remove(NavPages.PaymentPage,
+            Tools.VelsaLix.Remove(NavPages.PaymentPage,
                                NavPages.NewClaimPage,
                                NavPages.DetailPage,
                                NavPages.ListPage,

@@ -1,26 +1,25 @@
 using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using MiteDex.Views.Pages.Main;
-using MiteDex.BackendServices;
 using MiteDex.Enums;
 using MiteDex.ViewModels.UserControls.Menu;
-using Xamarin.CommunityToolkit.UI.Views;
-using MiteDex.Resources.Localization;
-using Microsoft.AppCenter.Crashes;
-using MiteDex.Models.Inception;
-using MiteDex.Models.Send;
-using Microsoft.AppCenter.Analytics;
 using MiteDex.Helper.MarkupExtensions;
 using MiteDex.Helper.Effects;
+using MiteDex.Services;
 
 namespace MiteDex.Views.UserControls.ContentViews.Menu
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class HomeView : ContentView
     {
+        private Picker picker;
+        private Grid labelStack;
+        private Label note;
+
         public HomeView()
         {
+            // Builds the compiled layout; named elements stay null until this runs.
+            InitializeComponent();
         }
 
         /// <summary>
@@ -37,7 +36,7 @@ namespace MiteDex.Views.UserControls.ContentViews.Menu
             picker.ItemDisplayBinding = new Binding("DisplayName");
             picker.SetBinding(Picker.SelectedItemProperty, new Binding("SelectedPickerItem", BindingMode.TwoWay));
             picker.Effects.Add(new PickerDoneButton());
-            relativeLayout.Children.Add(picker);
+            ((Layout<View>)relativeLayout).Children.Add(picker);
 
             labelStack = new Grid { BackgroundColor = Color.Transparent };
             RelativeLayout.SetWidthConstraint(labelStack, Constraint.RelativeToParent(parent => parent.Width));
@@ -62,7 +61,7 @@ namespace MiteDex.Views.UserControls.ContentViews.Menu
                 },
                 IsClippedToBounds = true
             };
-            welcomeGrid.SetDynamicResource(Layout.PaddingProperty, "Thickness");
+            welcomeGrid.SetDynamicResource(Xamarin.Forms.Layout.PaddingProperty, "Thickness");
             welcomeGrid.SetDynamicResource(VisualElement.BackgroundColorProperty, "M_Background");
             welcomeGrid.SetDynamicResource(Grid.RowSpacingProperty, "Spacing_Layout_Small");
 
@@ -95,12 +94,12 @@ namespace MiteDex.Views.UserControls.ContentViews.Menu
             policyNumberStatus.SetBinding(Misc.PolicyNumberStatusGrid.NumberProperty, PolicyBinding("PolicyDetails.PolicyInstance.InsuranceNumber"));
             policyNumberStatus.SetDynamicResource(Misc.PolicyNumberStatusGrid.LabelSizeProperty, "Font_Micro");
             policyNumberStatus.SetValue(Misc.PolicyNumberStatusGrid.AlignmentProperty, TextAlignment.Center);
-            policyNumberStatus.SetDynamicResource(Layout.PaddingProperty, "Horizontal_Thickness");
+            policyNumberStatus.SetDynamicResource(Xamarin.Forms.Layout.PaddingProperty, "Horizontal_Thickness");
             welcomeGrid.Children.Add(policyNumberStatus);
 
             welcomeFrame.Content = welcomeGrid;
             labelStack.Children.Add(welcomeFrame);
-            relativeLayout.Children.Add(labelStack);
+            ((Layout<View>)relativeLayout).Children.Add(labelStack);
 
             var actionGrid = new Grid
             {
@@ -170,7 +169,7 @@ namespace MiteDex.Views.UserControls.ContentViews.Menu
             claimButton.SetValue(Reusable.Button.CommandParameterProperty, NavPages.NewClaimPage);
             actionGrid.Children.Add(claimButton);
 
-            relativeLayout.Children.Add(actionGrid);
+            ((Layout<View>)relativeLayout).Children.Add(actionGrid);
             Content = relativeLayout;
         }
 
