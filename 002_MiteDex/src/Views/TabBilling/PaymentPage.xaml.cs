@@ -1,8 +1,5 @@
 using MiteDex.Enums;
 using MiteDex.Helper;
-using MiteDex.Views.UserControls.ContentViews.Reusable.ViewCells;
-using Plugin.Media;
-using Plugin.Media.Abstractions;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
 using Xamarin.Forms.Xaml;
@@ -12,6 +9,14 @@ namespace MiteDex.Views.TabBilling
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class PaymentPage : ContentPage
     {
+        public PaymentPage()
+        {
+            // The radio buttons in the XAML take this template; the PaymentVM binding context is
+            // set by the XAML.
+            Resources = new ResourceDictionary { { "radioButtonTemplate", new ControlTemplate(CreateRadioButtonTemplateContent) } };
+            InitializeComponent();
+        }
+
         /// <summary>
         /// Builds the radio-button control template: icon circle and check mark stacked in column
         /// 0, option content in column 1.
@@ -59,7 +64,7 @@ namespace MiteDex.Views.TabBilling
             };
             grid.SetDynamicResource(Grid.RowSpacingProperty, "Spacing_Label");
             grid.SetDynamicResource(Grid.ColumnSpacingProperty, "Spacing_Label");
-            grid.SetDynamicResource(Layout.PaddingProperty, "Vertical_Thickness_Cell");
+            grid.SetDynamicResource(Xamarin.Forms.Layout.PaddingProperty, "Vertical_Thickness_Cell");
 
             // The setters target "Check" by name, so the grid needs its own name scope with the
             // check label registered in it; without it the setters cannot find their target.
