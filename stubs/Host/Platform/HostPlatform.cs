@@ -36,6 +36,9 @@ namespace MiteDex.Host
         /// <summary>Folder for the isolated store and other files the host keeps (MITEDEX_HOST_DATA, default: a temp folder).</summary>
         public static string DataFolder { get; private set; }
 
+        /// <summary>The app's cache folder, which Path.GetTempPath() returns in this process.</summary>
+        public static string CacheFolder { get; private set; }
+
         /// <summary>HTTP requests started and not yet finished, in this process.</summary>
         public static int HttpInFlight => HttpWatch.InFlight;
 
@@ -65,6 +68,11 @@ namespace MiteDex.Host
                 DataFolder = Environment.GetEnvironmentVariable("MITEDEX_HOST_DATA") is string dir && dir.Length > 0
                     ? dir : Path.Combine(Path.GetTempPath(), "MiteDex.Host");
                 Directory.CreateDirectory(DataFolder);
+                // The app's cache folder: Path.GetTempPath() is the app's own cache on Android (the app clears it at
+                // logout), so here it must not be the machine's shared temp folder.
+                CacheFolder = Path.Combine(DataFolder, "cache");
+                Directory.CreateDirectory(CacheFolder);
+                Environment.SetEnvironmentVariable("TMPDIR", CacheFolder);
                 Ui = new UiThread();
                 Ui.UnhandledException += ex => HostSession.Current?.ReportError(ex);
                 DiagnosticListener.AllListeners.Subscribe(new HttpWatch());

@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Globalization;
+using System.IO;
 using System.Linq;
 using System.Text;
 using System.Threading;
@@ -305,6 +306,7 @@ namespace MiteDex.Host
                 if (!HostPlatform.Ui.InvokeUnless(UpdateShownPages, Asking))
                     break;
             }
+            Directory.CreateDirectory(HostPlatform.CacheFolder);
         }
 
         /// <summary>What the phone's renderers do: pages that left the screen get Disappearing, new ones Appearing.</summary>

@@ -171,8 +171,10 @@ namespace MiteDex.Host
                         _lines.Add(Indent(depth) + "(loading)");
                     return;
                 case Image image:
-                    if (image.Source != null || taps.Count > 0)
-                        Add(depth, "Image", image, SourceName(image.Source), taps.Count > 0 ? () => SendTaps(image, taps) : (Action)null);
+                    if (taps.Count > 0)
+                        Add(depth, "Image", image, SourceName(image.Source), () => SendTaps(image, taps));
+                    else if (image.Source != null)
+                        _lines.Add($"{Indent(depth)}Image{(NameOf(image) != null ? " " + NameOf(image) : "")}: {SourceName(image.Source)}");
                     return;
                 case ListView list:
                     RenderListView(list, depth);
@@ -181,11 +183,35 @@ namespace MiteDex.Host
                     RenderItemsView(items, depth);
                     return;
             }
-            var children = ((IElementController)e).LogicalChildren;
-            if (taps.Count > 0)
-                Container(depth, e.GetType().Name, e, () => SendTaps((View)e, taps), () => WalkAll(children, depth + 1));
+            var children = Uncovered(e);
+            var overlays = e is Layout ? children.OfType<BoxView>().Where(b => b.IsVisible && TapsOf(b).Count > 0).ToList() : null;
+            if (overlays?.Count == 1)
+            {
+                // A tap area laid over its siblings (a custom button): the layout is the button, named as its control.
+                var box = overlays[0];
+                var owner = NameOf(e) == null && e.Parent is View parent && NameOf(parent) != null ? parent : e;
+                Container(depth, NameOf(owner) != null ? owner.GetType().Name : "Tap", owner, () => SendTaps(box, TapsOf(box)),
+                    () => WalkAll(children.Where(c => c != box), depth + 1), IsDisabled(box));
+            }
+            else if (taps.Count > 0)
+                Container(depth, e is BoxView || e is Layout && NameOf(e) == null ? "Tap" : e.GetType().Name, e, () => SendTaps((View)e, taps), () => WalkAll(children, depth + 1));
             else
                 WalkAll(children, depth);
+        }
+
+        /// <summary>
+        /// The children that are not drawn over: in an AbsoluteLayout, a child filling the whole layout (not moved,
+        /// scaled or faded) hides the children before it.
+        /// </summary>
+        private static List<Element> Uncovered(Element e)
+        {
+            var children = ((IElementController)e).LogicalChildren.ToList();
+            if (!(e is AbsoluteLayout))
+                return children;
+            var cover = children.FindLastIndex(c => c is View v && v.IsVisible && !v.InputTransparent && v.Opacity > 0.99 && Math.Abs(v.Scale - 1) < 0.01
+                && Math.Abs(v.TranslationX) < 1 && Math.Abs(v.TranslationY) < 1 && AbsoluteLayout.GetLayoutFlags(v).HasFlag(AbsoluteLayoutFlags.SizeProportional)
+                && AbsoluteLayout.GetLayoutBounds(v).Width >= 1 && AbsoluteLayout.GetLayoutBounds(v).Height >= 1);
+            return cover > 0 ? children.Skip(cover).ToList() : children;
         }
 
         private void WalkAll(IEnumerable<Element> children, int depth)
@@ -198,9 +224,9 @@ namespace MiteDex.Host
         {
             var spans = label.FormattedText?.Spans;
             var text = spans != null ? string.Concat(spans.Select(s => s.Text)) : label.Text;
-            if (string.IsNullOrWhiteSpace(text) && taps.Count == 0)
+            if (IsIcon(text) && taps.Count == 0)
                 return;
-            text = (text ?? "").Replace("\r", "").Replace("\n", " / ").Trim();
+            text = IsIcon(text) ? "(icon)" : text.Replace("\r", "").Replace("\n", " / ").Trim();
             _texts.Add(text);
             if (taps.Count > 0)
                 Add(depth, "Label", label, Quote(text), () => SendTaps(label, taps));
@@ -444,23 +470,26 @@ namespace MiteDex.Host
         /// A row or a tappable container. When nothing inside it can be acted on, it prints as one line with its texts;
         /// otherwise as a header line with its content below.
         /// </summary>
-        private void Container(int depth, string kind, Element element, Action tap, Action walkChildren)
+        private void Container(int depth, string kind, Element element, Action tap, Action walkChildren, bool disabled = false)
         {
-            ScreenItem item = tap != null ? Add(depth, kind, element, null, tap) : null;
+            ScreenItem item = tap != null ? Add(depth, kind, element, null, tap, disabled) : null;
             var header = _lines.Count - (item != null ? 1 : 0);
             var itemMark = Items.Count;
             var textMark = _texts.Count;
             walkChildren();
             var summary = string.Join(" | ", _texts.Skip(textMark).Where(t => !string.IsNullOrWhiteSpace(t)));
             if (item != null)
-                item.Text = summary;
+                item.Text = summary = summary.Length > 0 ? summary : "(empty area)";
             if (Items.Count == itemMark)
             {
                 _lines.RemoveRange(header, _lines.Count - header);
                 if (item != null || summary.Length > 0)
-                    _lines.Add(Indent(depth) + (item != null ? $"[{item.Index}] {kind}{(item.Disabled ? " (disabled)" : "")}: " : "- ") + summary);
+                    _lines.Add(Indent(depth) + (item != null ? $"[{item.Index}] {kind}{(item.Name != null ? " " + item.Name : "")}{(item.Disabled ? " (disabled)" : "")}: " : "- ") + summary);
             }
         }
+
+        /// <summary>Text made only of an icon font's glyphs (Unicode private use area).</summary>
+        private static bool IsIcon(string text) => string.IsNullOrWhiteSpace(text) || text.Trim().All(c => c >= '\uE000' && c <= '\uF8FF');
 
         private ScreenItem Add(int depth, string kind, Element element, string value, Action tap, bool disabled = false, string name = null)
         {
