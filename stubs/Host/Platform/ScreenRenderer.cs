@@ -226,7 +226,7 @@ namespace MiteDex.Host
             var text = spans != null ? string.Concat(spans.Select(s => s.Text)) : label.Text;
             if (IsIcon(text) && taps.Count == 0)
                 return;
-            text = IsIcon(text) ? "(icon)" : text.Replace("\r", "").Replace("\n", " / ").Trim();
+            text = IsIcon(text) ? "(icon)" : new string(text.Where(c => c < '\uE000' || c > '\uF8FF').ToArray()).Replace("\r", "").Replace("\n", " / ").Trim();
             _texts.Add(text);
             if (taps.Count > 0)
                 Add(depth, "Label", label, Quote(text), () => SendTaps(label, taps));
