@@ -59,7 +59,7 @@ namespace MiteDex.ViewModels.Menu
 		private void AddPolicy()
 		{
 			var searchResult = CallService(() => InsuredPortalService.AddPolicy(PolicyNumber, ZipCode),
-				logSuccess: () => _Log.Info(null, null, "Adding policy was successful."));
+				successAction: () => _Log.Info(null, null, "Adding policy was successful."));
 
 			// A null or empty result neither adds the policy nor closes the page; the button state
 			// is still refreshed afterwards.
@@ -70,8 +70,8 @@ namespace MiteDex.ViewModels.Menu
 					PolicyNumber = searchResult.PolicyNumber,
 					PolicyStatusDesc = searchResult.PolicyStatusDesc
 				});
-				Tools.TryPopPage(CurrentContentPageNavigation, false, sender: nameof(AddPolicy));
-				DisplayAlert(Translate("L_Succesfully_added_policy"));
+				Tools.TryPopPage(CurrentContentPageNavigation, false, caller: nameof(AddPolicy));
+				DisplayAlert(Tools.Translate("L_Succesfully_added_policy"));
 			}
 
 			Notify(nameof(EnableSubmitButton));
@@ -83,12 +83,12 @@ namespace MiteDex.ViewModels.Menu
 			// and longer or non-digit input passes.
 			if (PolicyNumber.Trim().Length < 10)
 			{
-				DisplayAlert($"{Translate(msg)} {Translate("L_10_digit_policy_number")}");
+				DisplayAlert($"{Tools.Translate(msg)} {Tools.Translate("L_10_digit_policy_number")}");
 				return false;
 			}
 			if (ZipCode.Trim().Length < 5)
 			{
-				DisplayAlert($"{Translate(msg)} {Translate("L_5_digit_zip_code")}");
+				DisplayAlert($"{Tools.Translate(msg)} {Tools.Translate("L_5_digit_zip_code")}");
 				return false;
 			}
 			return true;
