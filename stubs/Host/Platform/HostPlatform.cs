@@ -138,18 +138,10 @@ namespace MiteDex.Host
         /// </summary>
         public static string Ask(string title, string message, params string[] options)
         {
-            string answer = null;
-            var answered = new ManualResetEventSlim();
-            Dialogs.Show("Question", title, message, options ?? new string[0], options == null || options.Length == 0, a =>
-            {
-                answer = a;
-                answered.Set();
-            });
+            var answer = AskAsync(title, message, options);
             if (Ui.IsCurrent)
-                Ui.PumpUntil(() => answered.IsSet);
-            else
-                answered.Wait();
-            return answer;
+                Ui.PumpUntil(() => answer.IsCompleted);
+            return answer.GetAwaiter().GetResult();
         }
 
         /// <summary>Reports something a device part did (opened a link, dialled a number): shown above the next screen.</summary>
@@ -234,22 +226,11 @@ namespace MiteDex.Host
 
         private static string Hex(byte[] bytes) => Convert.ToHexString(bytes).ToLowerInvariant();
 
-        public double GetNamedSize(NamedSize size, Type targetElementType, bool useOldSizes)
+        public double GetNamedSize(NamedSize size, Type targetElementType, bool useOldSizes) => size switch
         {
-            switch (size)
-            {
-                case NamedSize.Micro: return 10;
-                case NamedSize.Small: return 12;
-                case NamedSize.Medium: return 16;
-                case NamedSize.Large: return 20;
-                case NamedSize.Body: return 16;
-                case NamedSize.Caption: return 12;
-                case NamedSize.Header: return 22;
-                case NamedSize.Title: return 24;
-                case NamedSize.Subtitle: return 18;
-                default: return 14;
-            }
-        }
+            NamedSize.Micro => 10, NamedSize.Small => 12, NamedSize.Medium => 16, NamedSize.Large => 20, NamedSize.Body => 16,
+            NamedSize.Caption => 12, NamedSize.Header => 22, NamedSize.Title => 24, NamedSize.Subtitle => 18, _ => 14,
+        };
 
         public Color GetNamedColor(string name) => Color.Default;
 
@@ -353,11 +334,7 @@ namespace MiteDex.Host
     {
         private readonly string _root;
 
-        public HostIsolatedStorage(string root)
-        {
-            _root = root;
-            Directory.CreateDirectory(root);
-        }
+        public HostIsolatedStorage(string root) => Directory.CreateDirectory(_root = root);
 
         private string Full(string path) => Path.Combine(_root, path);
 
@@ -369,8 +346,7 @@ namespace MiteDex.Host
 
         public Task<DateTimeOffset> GetLastWriteTimeAsync(string path) => Task.FromResult(new DateTimeOffset(File.GetLastWriteTimeUtc(Full(path))));
 
-        public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access) =>
-            Task.FromResult<Stream>(new FileStream(Full(path), mode, access));
+        public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access) => OpenFileAsync(path, mode, access, FileShare.Read);
 
         public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access, FileShare share) =>
             Task.FromResult<Stream>(new FileStream(Full(path), mode, access, share));

@@ -178,12 +178,14 @@ namespace MiteDex.Host
                 case "swipe":
                 {
                     var carousel = _carousels.FirstOrDefault();
-                    var count = carousel?.ItemsSource?.Cast<object>().Count() ?? 0;
-                    if (carousel == null || count == 0)
+                    var items = carousel?.ItemsSource?.Cast<object>().ToList();
+                    if (items == null || items.Count == 0)
                         return "? nothing to swipe";
                     var step = rest.StartsWith("l", StringComparison.OrdinalIgnoreCase) ? 1 : -1;
+                    var count = items.Count;
                     var position = carousel.Loop ? (carousel.Position + step + count) % count : Math.Max(0, Math.Min(count - 1, carousel.Position + step));
                     carousel.Position = position;
+                    carousel.CurrentItem = items[position];
                     return null;
                 }
                 case "back":
@@ -384,7 +386,7 @@ namespace MiteDex.Host
             {
                 lock (_dialogs)
                     _dialogs.Remove(dialog);
-                HostPlatform.Ui.Invoke(() => dialog.Resolve(null));
+                HostPlatform.Ui.Invoke(() => { dialog.Resolve(null); return true; });
             }
             if (Current == this)
                 Current = null;

@@ -414,7 +414,11 @@ namespace MiteDex.Host
             else if (view is CarouselView carousel)
             {
                 Carousels.Add(carousel);
-                var position = Math.Max(0, Math.Min(carousel.Position, items.Count - 1));
+                // As the phone's renderer: the current item decides the position shown.
+                var position = items.IndexOf(carousel.CurrentItem);
+                position = position >= 0 ? position : Math.Max(0, Math.Min(carousel.Position, items.Count - 1));
+                if (carousel.Position != position)
+                    carousel.Position = position;
                 _lines.Add(Indent(depth) + $"Carousel {position + 1}/{items.Count} (`swipe left` / `swipe right`)");
                 Row(items[position], view.ItemTemplate, depth + 1, false);
             }

@@ -41,7 +41,7 @@ namespace MiteDex.Host
         #region Methods
         public override void Post(SendOrPostCallback d, object state) => Enqueue(() => d(state));
 
-        public override void Send(SendOrPostCallback d, object state) => Invoke(() => d(state));
+        public override void Send(SendOrPostCallback d, object state) => Invoke(() => { d(state); return true; });
 
         public override SynchronizationContext CreateCopy() => this;
 
@@ -54,8 +54,6 @@ namespace MiteDex.Host
 
         /// <summary>Runs work on the UI thread and waits for it (runs it at once when already there).</summary>
         public T Invoke<T>(Func<T> func) => InvokeUnless(func, () => false);
-
-        public void Invoke(Action action) => Invoke(() => { action(); return true; });
 
         /// <summary>
         /// Waits on the UI thread, still running queued work, until <paramref name="done"/> holds: a modal question
