@@ -35,7 +35,7 @@ namespace MiteDex.Host
             }
             Console.WriteLine(session.Start());
             string line;
-            while (!session.Ended && (line = input.ReadLine()) != null)
+            while (!session.Ended && (echo || Prompt()) && (line = input.ReadLine()) != null)
             {
                 line = line.Trim();
                 if (line.Length == 0)
@@ -50,6 +50,12 @@ namespace MiteDex.Host
                 Console.WriteLine();
             }
             return session.Errors.Count == 0 ? 0 : 1;
+        }
+
+        private static bool Prompt()
+        {
+            Console.Write("> ");
+            return true;
         }
     }
 }
