@@ -73,6 +73,8 @@ namespace MiteDex.Host
                 CacheFolder = Path.Combine(DataFolder, "cache");
                 Directory.CreateDirectory(CacheFolder);
                 Environment.SetEnvironmentVariable("TMPDIR", CacheFolder);
+                // The app's documents folder (MyDocuments, which exists on a phone; .NET gives "" for a missing one).
+                Environment.SetEnvironmentVariable("XDG_DOCUMENTS_DIR", Directory.CreateDirectory(Path.Combine(DataFolder, "documents")).FullName);
                 Ui = new UiThread();
                 Ui.UnhandledException += ex => HostSession.Current?.ReportError(ex);
                 DiagnosticListener.AllListeners.Subscribe(new HttpWatch());

@@ -7,7 +7,7 @@ namespace MiteDex.Views.UserControls.ContentViews.Misc.ListViewTemplates.Details
     public partial class HeaderView : StackLayout
     {
         /// <summary>
-        /// Header of the details list: policy declarations, ID cards and agent. Its binding context
+        /// Header of the details list: policy declarations and ID cards. Its binding context
         /// is the tab's PDetailsVM.
         /// </summary>
         public HeaderView()
