@@ -136,9 +136,9 @@ namespace MiteDex.Helper.Converters
             switch (param)
             {
                 case "AddOrSave":
-                    return commonSubscriptions.IsPrimary ? "Save" : "Add";
+                    return commonSubscriptions.Id != 0 ? "Save" : "Add";
                 case "AddOrSave_Translate":
-                    return commonSubscriptions.IsPrimary ? Tools.Translate("L_Save") : Tools.Translate("L_Add");
+                    return commonSubscriptions.Id != 0 ? Tools.Translate("L_Save") : Tools.Translate("L_Add");
                 default:
                     return string.Empty;
             }
