@@ -40,6 +40,7 @@ namespace MiteDex.Host
         #region Fields
         private static readonly ConditionalWeakTable<ItemsView, Dictionary<(object, DataTemplate), View>> _ItemViews =
             new ConditionalWeakTable<ItemsView, Dictionary<(object, DataTemplate), View>>();
+        private static readonly ConditionalWeakTable<ItemsView, IEnumerable> _ItemSources = new ConditionalWeakTable<ItemsView, IEnumerable>();
         private readonly List<string> _lines = new List<string>();
         private readonly List<string> _texts = new List<string>();
         #endregion Fields
@@ -368,6 +369,14 @@ namespace MiteDex.Host
             var structured = view as StructuredItemsView;
             var cache = _ItemViews.GetValue(view, _ => new Dictionary<(object, DataTemplate), View>(new SameItem()));
             var used = new HashSet<(object, DataTemplate)>(new SameItem());
+            // As a phone's renderer, a new ItemsSource gets new item views (bound afresh).
+            if (_ItemSources.TryGetValue(view, out var source) && !ReferenceEquals(source, view.ItemsSource))
+            {
+                foreach (var old in cache.Values)
+                    view.RemoveLogicalChild(old);
+                cache.Clear();
+            }
+            _ItemSources.AddOrUpdate(view, view.ItemsSource);
             View Cached(object item, DataTemplate template)
             {
                 var key = (item, template);
