@@ -29,5 +29,8 @@ namespace MiteDex.Host
         }
 
         internal static Application CreateApp() => new MiteDex.App();
+
+        /// <summary>The app's UI-test back door, as the platform exposes it to a test runner.</summary>
+        internal static string BackDoor(string method, string arg) => MiteDex.Helper.Tools.BackDoor.PerformBackDoorAction(method, arg);
     }
 }

@@ -56,9 +56,7 @@ namespace MiteDex.Host
         /// </summary>
         public static void Init(params Assembly[] appAssemblies)
         {
-#if !HOST_WITHOUT_APP
             appAssemblies = appAssemblies.Concat(AppStart.Assemblies()).ToArray();
-#endif
             lock (_Lock)
             {
                 foreach (var asm in appAssemblies.Where(a => a != null && !_Assemblies.Contains(a)))
@@ -85,9 +83,7 @@ namespace MiteDex.Host
                 Subscribe();
                 if (Environment.GetEnvironmentVariable("MITEDEX_HOST_TRACE") == "1")
                     Log.Listeners.Add(new DelegateLogListener((category, message) => Console.Error.WriteLine($"[forms {category}] {message}")));
-#if !HOST_WITHOUT_APP
                 AppStart.Hook();
-#endif
             }
         }
 
@@ -212,7 +208,7 @@ namespace MiteDex.Host
 
         public string RuntimePlatform => Device.Android;
 
-        public OSAppTheme RequestedTheme => OSAppTheme.Light;
+        public OSAppTheme RequestedTheme => Xamarin.Essentials.AppInfo.RequestedTheme == Xamarin.Essentials.AppTheme.Dark ? OSAppTheme.Dark : OSAppTheme.Light;
 
         public void BeginInvokeOnMainThread(Action action) => HostPlatform.Ui.Enqueue(action);
 

@@ -146,7 +146,7 @@ namespace MiteDex.Host
 
         public const string Help =
             "show | tap <n|text|name> | type <n|name> <text> | pick <n|name> <item or #k> | toggle <n|name> | answer <button or text>\n"
-            + "swipe left|right | back | menu | sleep | resume | wait <seconds> | quit   (# starts a comment)";
+            + "swipe left|right | back | menu | sleep | resume | wait <seconds> | theme dark|light | backdoor <method> [arg] | quit   (# starts a comment)";
 
         private string Execute(string verb, string rest)
         {
@@ -218,6 +218,20 @@ namespace MiteDex.Host
                     return "(app back in front)";
                 case "wait":
                     return null;
+                case "theme":
+                {
+                    // The system's dark/light setting changes, as the phone's settings would change it.
+                    var dark = rest.Equals("dark", StringComparison.OrdinalIgnoreCase);
+                    Xamarin.Essentials.AppInfo.RequestedTheme = dark ? Xamarin.Essentials.AppTheme.Dark : Xamarin.Essentials.AppTheme.Light;
+                    App.TriggerThemeChanged(new AppThemeChangedEventArgs(dark ? OSAppTheme.Dark : OSAppTheme.Light));
+                    return "(system theme: " + (dark ? "dark" : "light") + ")";
+                }
+                case "backdoor":
+                {
+                    // The UI-test hook the platform exposes: a named back-door method of the app and its argument.
+                    var space = rest.IndexOf(' ');
+                    return AppStart.BackDoor(space < 0 ? rest : rest.Substring(0, space), space < 0 ? "" : rest.Substring(space + 1));
+                }
                 case "quit":
                     Quit();
                     return null;
@@ -396,11 +410,7 @@ namespace MiteDex.Host
 
         private static Application DefaultApp()
         {
-#if HOST_WITHOUT_APP
-            throw new InvalidOperationException("this build of the host has no app (HostWithoutApp); pass createApp");
-#else
             return AppStart.CreateApp();
-#endif
         }
     }
 }
