@@ -278,7 +278,7 @@ namespace MiteDex.Helper.Converters
         {
             // The order of the checks matters, because the first type that matches wins. A null
             // value falls through to ConvertNullToString, so "TabIcon" still moves the icon
-            // rotation forward and "AddOrSave" reads as not primary.
+            // rotation forward and "AddOrSave" reads as a new subscription.
             return value is ContentView cv ? ConvertCVToString(cv, param) :
                    value is int intVal ? ConvertIntToString(intVal, param) :
                    value is CommonSubscriptions commonSubscriptions ? ConvertCommonSubscriptionsToString(commonSubscriptions, param) :
