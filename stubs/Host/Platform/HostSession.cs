@@ -8,6 +8,7 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using System.Threading;
+using System.Threading.Tasks;
 using Xamarin.Forms;
 
 namespace MiteDex.Host
@@ -54,6 +55,7 @@ namespace MiteDex.Host
         private List<Page> _shown = new List<Page>();
         private List<ScreenItem> _items = new List<ScreenItem>();
         private List<CarouselView> _carousels = new List<CarouselView>();
+        private readonly HashSet<NavigationPage> _navigations = new HashSet<NavigationPage>();
         #endregion Fields
 
         /// <summary>A session for the app that <paramref name="createApp"/> makes (default: <c>new MiteDex.App()</c>).</summary>
@@ -317,6 +319,9 @@ namespace MiteDex.Host
             var now = ScreenRenderer.ShownPages(ScreenRenderer.TopPage(App)).Distinct().ToList();
             foreach (var page in now)
                 page.IsPlatformEnabled = true;
+            // A phone's navigation renderer ends a pop after its animation, not within the PopAsync call.
+            foreach (var navigation in now.OfType<NavigationPage>().Where(_navigations.Add))
+                ((INavigationPageController)navigation).PopRequested += (sender, e) => e.Task = PopAfterAnimation();
             var gone = _shown.Except(now).Reverse().ToList();
             var added = now.Except(_shown).ToList();
             _shown = now;
@@ -325,6 +330,12 @@ namespace MiteDex.Host
             foreach (var page in added)
                 page.SendAppearing();
             return gone.Count + added.Count > 0;
+        }
+
+        private static async Task<bool> PopAfterAnimation()
+        {
+            await Task.Yield();
+            return true;
         }
 
         private string Show(string message)
