@@ -82,9 +82,9 @@ namespace MiteDex.Tests
             using (var app = SignedIn())
             {
                 Menu(app, "Settings");
-                app.Run("tap Language", "tap Español");
-                Assert.Equal("Change to Español", app.Host.Alerts.Single().Buttons[0]);
-                Assert.Contains("Notificaciones", app.Run("answer Change to Español"));
+                app.Run("tap Language", "tap Spanish");
+                Assert.Equal("Change to Spanish", app.Host.Alerts.Single().Buttons[0]);
+                Assert.Contains("Notificaciones", app.Run("answer Change to Spanish"));
                 Assert.Contains("Row: Ayuda general", Menu(app, "Contáctenos"));
                 Assert.Contains("Hola, Jordan", Menu(app, "Inicio"));
             }
