@@ -1,7 +1,8 @@
-// Stand-in for Microsoft.AppCenter.Crashes: TrackError and unhandled exceptions are written to the App Center log
+// Stand-in for Microsoft.AppCenter.Crashes: TrackError and unhandled exceptions (sent at the next start) are written to the App Center log
 // file (see ReportLog) and kept in memory for tests.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Text;
 
@@ -44,26 +45,28 @@ namespace Microsoft.AppCenter.Crashes
         }
 
         /// <summary>
-        /// Called by AppCenter.Start: an unhandled exception becomes a crash report, passed through
-        /// ShouldProcessErrorReport and GetErrorAttachments.
+        /// Called by AppCenter.Start. An unhandled exception is stored as a crash (beside the log file); the start
+        /// after it sends the crash as a report, passed through ShouldProcessErrorReport and GetErrorAttachments.
         /// </summary>
         internal static void Enable()
         {
             lock (_Lock)
             {
-                if (_enabled)
-                    return;
+                if (!_enabled)
+                    AppDomain.CurrentDomain.UnhandledException += (s, e) => File.WriteAllText(CrashFile, e.ExceptionObject?.ToString() ?? "");
                 _enabled = true;
             }
-            AppDomain.CurrentDomain.UnhandledException += (s, e) =>
-            {
-                var report = new ErrorReport(e.ExceptionObject?.ToString());
-                if (ShouldProcessErrorReport?.Invoke(report) == false)
-                    return;
-                var attachments = GetErrorAttachments?.Invoke(report)?.ToArray();
-                Record("crash", report.StackTrace, null, attachments);
-            };
+            if (!File.Exists(CrashFile))
+                return;
+            var report = new ErrorReport(File.ReadAllText(CrashFile));
+            File.Delete(CrashFile);
+            if (ShouldProcessErrorReport?.Invoke(report) == false)
+                return;
+            var attachments = GetErrorAttachments?.Invoke(report)?.ToArray();
+            Record("crash", report.StackTrace, null, attachments);
         }
+
+        private static string CrashFile => ReportLog.FilePath + ".crash";
 
         private static void Record(string kind, string exception, IDictionary<string, string> properties, ErrorAttachmentLog[] attachments)
         {

@@ -1,6 +1,6 @@
 // Stand-in for the Android host: the app's side of the start, as MainActivity does it on a phone: the app's assemblies
 // for DependencyService, the device stand-ins' hooks into the host (main thread, camera, biometric sensor, review
-// card), and `new App()`.
+// card), the app's crash handlers, and `new App()`.
 using System;
 using System.Reflection;
 using Xamarin.Forms;
@@ -18,7 +18,10 @@ namespace MiteDex.Host
             catch (Exception) { return null; }
         }
 
-        /// <summary>Hooks the device stand-ins to the host: their questions go to the user as dialogs.</summary>
+        /// <summary>
+        /// Hooks the device stand-ins to the host: their questions go to the user as dialogs; and, as MainActivity
+        /// does, the app's crash handlers to the runtime.
+        /// </summary>
         internal static void Hook()
         {
             Xamarin.Essentials.MainThread.IsMainThreadHook = () => HostPlatform.Ui.IsCurrent;
@@ -26,6 +29,8 @@ namespace MiteDex.Host
             Plugin.Media.CrossMedia.AskForFile = question => HostPlatform.AskAsync("Photo", question + " (empty: cancel)");
             AndroidX.Biometric.BiometricPrompt.AskUser = title => HostPlatform.Ask("Fingerprint", title, "succeed", "fail", "cancel");
             Com.Google.Android.Play.Core.Review.ReviewManagerFactory.AskUser = title => HostPlatform.Ask("Review", title, "rate", "later");
+            AppDomain.CurrentDomain.UnhandledException += MiteDex.Helper.PlatformTools.CurrentDomainOnUnhandledException;
+            System.Threading.Tasks.TaskScheduler.UnobservedTaskException += MiteDex.Helper.PlatformTools.TaskSchedulerOnUnobservedTaskException;
         }
 
         internal static Application CreateApp() => new MiteDex.App();

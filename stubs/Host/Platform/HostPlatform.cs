@@ -73,6 +73,9 @@ namespace MiteDex.Host
                 CacheFolder = Path.Combine(DataFolder, "cache");
                 Directory.CreateDirectory(CacheFolder);
                 Environment.SetEnvironmentVariable("TMPDIR", CacheFolder);
+                // The app's documents folder (SpecialFolder.MyDocuments), which a phone always has; .NET gives "" for it
+                // when the folder is missing.
+                Environment.SetEnvironmentVariable("XDG_DOCUMENTS_DIR", Directory.CreateDirectory(Path.Combine(DataFolder, "documents")).FullName);
                 Ui = new UiThread();
                 Ui.UnhandledException += ex => HostSession.Current?.ReportError(ex);
                 DiagnosticListener.AllListeners.Subscribe(new HttpWatch());
