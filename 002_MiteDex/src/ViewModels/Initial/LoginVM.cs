@@ -147,7 +147,7 @@ namespace MiteDex.ViewModels.Initial
                 if (string.IsNullOrEmpty(_emailAddress) || string.IsNullOrEmpty(_password))
                 {
                     _Log.Warn("Secure Storage returned null values.", msg: $"Something went wrong while logging in with biometrics. Please try to log in manually.");
-                    Tools.DisplayAlert(Tools.Translate("L_Error_Biometrics_login", "bimetrics"), "L_Attention");
+                    Tools.DisplayAlert(Tools.Translate("L_Error_Biometrics_login", "biometrics"), "L_Attention");
                     return;
                 }
             }
