@@ -132,6 +132,11 @@ namespace MiteDex.Host
 
         private void WalkElement(Element e, int depth)
         {
+            if (e is Picker shownOrHidden)
+            {
+                shownOrHidden.FocusChangeRequested -= OpenPickerOnFocus;
+                shownOrHidden.FocusChangeRequested += OpenPickerOnFocus;
+            }
             if (e is VisualElement ve && !ve.IsVisible)
                 return;
             var taps = TapsOf(e as View);
@@ -275,6 +280,23 @@ namespace MiteDex.Host
                     throw new ArgumentException($"no item '{text}' in the picker");
                 picker.SelectedIndex = index;
             };
+        }
+
+        /// <summary>As on Android, Focus() on a Picker (shown or hidden) opens its choice dialog; `back` cancels it.</summary>
+        private static void OpenPickerOnFocus(object sender, VisualElement.FocusRequestArgs args)
+        {
+            var picker = (Picker)sender;
+            if (!args.Focus)
+                return;
+            args.Result = true;
+            picker.SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, true);
+            var items = picker.Items.ToList();
+            HostPlatform.Dialogs.Show("Picker", picker.Title, null, items.ToArray(), false, answer =>
+            {
+                if (answer != null)
+                    picker.SelectedIndex = items.IndexOf(answer);
+                picker.SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, false);
+            });
         }
 
         /// <summary>Index of the item the user meant: same text, else #k (k-th), else the one item containing the text.</summary>
