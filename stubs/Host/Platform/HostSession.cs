@@ -8,6 +8,7 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using System.Threading;
+using System.Threading.Tasks;
 using Xamarin.Forms;
 
 namespace MiteDex.Host
@@ -54,6 +55,7 @@ namespace MiteDex.Host
         private List<Page> _shown = new List<Page>();
         private List<ScreenItem> _items = new List<ScreenItem>();
         private List<CarouselView> _carousels = new List<CarouselView>();
+        private readonly HashSet<NavigationPage> _navigations = new HashSet<NavigationPage>();
         #endregion Fields
 
         /// <summary>A session for the app that <paramref name="createApp"/> makes (default: <c>new MiteDex.App()</c>).</summary>
@@ -146,7 +148,7 @@ namespace MiteDex.Host
 
         public const string Help =
             "show | tap <n|text|name> | type <n|name> <text> | pick <n|name> <item or #k> | toggle <n|name> | answer <button or text>\n"
-            + "swipe left|right | back | menu | sleep | resume | wait <seconds> | quit   (# starts a comment)";
+            + "swipe left|right | back | menu | sleep | resume | wait <seconds> | theme dark|light | backdoor <method> [arg] | quit   (# starts a comment)";
 
         private string Execute(string verb, string rest)
         {
@@ -218,6 +220,20 @@ namespace MiteDex.Host
                     return "(app back in front)";
                 case "wait":
                     return null;
+                case "theme":
+                {
+                    // The system's dark/light setting changes, as the phone's settings would change it.
+                    var dark = rest.Equals("dark", StringComparison.OrdinalIgnoreCase);
+                    Xamarin.Essentials.AppInfo.RequestedTheme = dark ? Xamarin.Essentials.AppTheme.Dark : Xamarin.Essentials.AppTheme.Light;
+                    App.TriggerThemeChanged(new AppThemeChangedEventArgs(dark ? OSAppTheme.Dark : OSAppTheme.Light));
+                    return "(system theme: " + (dark ? "dark" : "light") + ")";
+                }
+                case "backdoor":
+                {
+                    // The UI-test hook the platform exposes: a named back-door method of the app and its argument.
+                    var space = rest.IndexOf(' ');
+                    return AppStart.BackDoor(space < 0 ? rest : rest.Substring(0, space), space < 0 ? "" : rest.Substring(space + 1));
+                }
                 case "quit":
                     Quit();
                     return null;
@@ -317,6 +333,9 @@ namespace MiteDex.Host
             var now = ScreenRenderer.ShownPages(ScreenRenderer.TopPage(App)).Distinct().ToList();
             foreach (var page in now)
                 page.IsPlatformEnabled = true;
+            // A phone's navigation renderer ends a pop after its animation, not within the PopAsync call.
+            foreach (var navigation in now.OfType<NavigationPage>().Where(_navigations.Add))
+                ((INavigationPageController)navigation).PopRequested += (sender, e) => e.Task = PopAfterAnimation();
             var gone = _shown.Except(now).Reverse().ToList();
             var added = now.Except(_shown).ToList();
             _shown = now;
@@ -325,6 +344,12 @@ namespace MiteDex.Host
             foreach (var page in added)
                 page.SendAppearing();
             return gone.Count + added.Count > 0;
+        }
+
+        private static async Task<bool> PopAfterAnimation()
+        {
+            await Task.Yield();
+            return true;
         }
 
         private string Show(string message)
@@ -396,11 +421,7 @@ namespace MiteDex.Host
 
         private static Application DefaultApp()
         {
-#if HOST_WITHOUT_APP
-            throw new InvalidOperationException("this build of the host has no app (HostWithoutApp); pass createApp");
-#else
             return AppStart.CreateApp();
-#endif
         }
     }
 }
