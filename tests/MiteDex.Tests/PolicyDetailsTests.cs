@@ -4,8 +4,6 @@ using MiteDex.Helper;
 using MiteDex.Helper.Converters;
 using MiteDex.Helper.MarkupExtensions;
 using MiteDex.Models.InsuredPortal;
-using MiteDex.ViewModels;
-using MiteDex.ViewModels.UserControls.Tabs;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xunit;
@@ -78,23 +76,18 @@ namespace MiteDex.Tests
         }
 
         [Fact]
-        public void DeclarationsOpenTheOnePickedByTitleOrTheFirst()
+        public void DeclarationsOpenTheOnlyOneOrTheOnePickedByTitle()
         {
             using var app = new TestApp();
             app.SignIn();
             app.Run("tap My Policy", "tap Policy Declarations");
-            Assert.Equal(new[] { "Effective 09/01/2026", "Effective 03/01/2026", "Cancel" }, app.Host.Alerts.Last().Buttons);
-            app.Run("answer Effective 03/01/2026");
-            Assert.Contains("Policy number: MDX0100001", OpenedPdf("Declarations Page Effective 03_01_2026.pdf"));
+            Assert.Contains("Policy number: MDX0100001", OpenedPdf("Declarations Page Effective 09_01_2026.pdf"));
 
-            app.OnUi(() =>
-            {
-                var carousel = (PolicyCarouselVM)((NavigationPage)Application.Current.MainPage).CurrentPage.BindingContext;
-                ((PDetailsVM)carousel.Tabs[0].Content.BindingContext).StringAction(PDetailsVM.POLICY_DEC);
-                return true;
-            });
-            app.Host.Settle();
-            Assert.Contains("DECLARATIONS", OpenedPdf("Declarations Page Effective 09_01_2026.pdf"));
+            app.Run("back", "tap menuButton", "tap Other Policies", "tap Add Policy", "type 1 MDX0100002", "type 2 80202", "tap Add",
+                "answer OK", "tap MDX0100002", "tap My Policy", "tap Policy Declarations");
+            Assert.Equal(new[] { "Effective 11/15/2026", "Effective 12/01/2026", "Cancel" }, app.Host.Alerts.Last().Buttons);
+            app.Run("answer Effective 12/01/2026");
+            Assert.Contains("Policy number: MDX0100002", OpenedPdf("Amended Declarations Page Effective 12_01_2026.pdf"));
         }
 
         #endregion
