@@ -30,6 +30,7 @@ namespace MiteDex.Tests
             Assert.Contains("1FTEW1EF5GFA12345", info);
             Assert.Contains("$1,000/$1,000", info);
             Assert.Contains("$25,000/$50,000", info);
+            Assert.DoesNotContain("Personal Injury Protection", info);
         }
 
         [Fact]

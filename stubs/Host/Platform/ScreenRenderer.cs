@@ -131,6 +131,10 @@ namespace MiteDex.Host
             }
         }
 
+        /// <summary>A child of a grid row whose height is set to 0 takes no room on a phone: it is not shown.</summary>
+        private static bool InZeroHeightRow(VisualElement e) => e.Parent is Grid grid && Grid.GetRow(e) < grid.RowDefinitions.Count
+            && grid.RowDefinitions[Grid.GetRow(e)].Height is { IsAbsolute: true, Value: 0 };
+
         private void WalkElement(Element e, int depth)
         {
             if (e is Picker shownOrHidden)
@@ -138,7 +142,7 @@ namespace MiteDex.Host
                 shownOrHidden.FocusChangeRequested -= OpenPickerOnFocus;
                 shownOrHidden.FocusChangeRequested += OpenPickerOnFocus;
             }
-            if (e is VisualElement ve && !ve.IsVisible)
+            if (e is VisualElement ve && (!ve.IsVisible || InZeroHeightRow(ve)))
                 return;
             var taps = TapsOf(e as View);
             switch (e)
