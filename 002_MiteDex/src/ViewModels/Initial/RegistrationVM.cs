@@ -39,6 +39,7 @@ namespace MiteDex.ViewModels.Initial
         /// </summary>
         public override string EmailAddress
         {
+            get => base.EmailAddress;
             set
             {
                 // Any change to the email clears its confirmation so the two must be typed again.
