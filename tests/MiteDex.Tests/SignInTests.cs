@@ -99,6 +99,7 @@ namespace MiteDex.Tests
             app.Run("tap cancelButton");
             Assert.Contains(Translate("L_Warn_Reset_password"), Assert.Single(app.Host.Alerts).Message);
             Assert.IsType<ResetPasswordPage>(app.OnUi(Top));
+            Assert.Contains("LoginPage", app.Run("answer " + Translate("L_Yes_Cancel_This_Action")));
         }
 
         [Fact]
