@@ -104,8 +104,6 @@ namespace MiteDex.Host
             HostPlatform.Ui.InvokeUnless(() =>
             {
                 App = _createApp();
-                Animate(App.MainPage);
-                App.DescendantAdded += (s, e) => Animate(e.Element);
                 App.SendStart();
                 return true;
             }, Asking);
@@ -293,31 +291,6 @@ namespace MiteDex.Host
                 _dialogs.Remove(dialog);
             dialog.Resolve(choice);
             return null;
-        }
-
-        /// <summary>
-        /// A phone animates an animated pop, so it ends after the UI thread's current work, not at once
-        /// (Tools.TryPopPage relies on that order).
-        /// </summary>
-        private static void Animate(Element element)
-        {
-            if (element is INavigationPageController navigation)
-            {
-                navigation.PopRequested -= Popping;
-                navigation.PopRequested += Popping;
-            }
-        }
-
-        private static void Popping(object sender, Xamarin.Forms.Internals.NavigationRequestedEventArgs e)
-        {
-            if (e.Animated)
-                e.Task = Later();
-
-            static async System.Threading.Tasks.Task<bool> Later()
-            {
-                await System.Threading.Tasks.Task.Yield();
-                return true;
-            }
         }
 
         private static string Unquote(string text)
