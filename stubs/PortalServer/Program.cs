@@ -6,7 +6,7 @@
 //   POST /api/api/Card/Save                                    card-save endpoint (needs a session key from MakePaymentRequest)
 //
 // Seeded accounts and policies (seed.json, copied beside the program):
-//   demo@mitedex.test / Passw0rd!   owns MDX0100001 (active, IL, ZIP 60610, two vehicles)
+//   demo@example.com / Passw0rd!   owns MDX0100001 (active, IL, ZIP 60610, two vehicles)
 //                                   and MDX0100003 (cancelled non-owner policy, IL, ZIP 62704)
 //   MDX0100002 (active, CO, ZIP 80202) has no account: link it with Register or Add policy (policy number + ZIP).
 //   Test cards: 4111111111111111 (Visa), 5555555555554444 (MasterCard), 378282246310005 (Amex), 6011111111111117 (Discover).

@@ -50,7 +50,7 @@ namespace MiteDex.Tests
             Assert.Contains("Jordan A Rivera", screen);
             Assert.Contains("1450 N Lake Shore Dr, Apt 12B, Chicago, IL 60610", screen);
             Assert.Contains("(312) 555-0187", screen);
-            Assert.Contains("demo@mitedex.test", screen);
+            Assert.Contains("demo@example.com", screen);
         }
 
         [Fact]

@@ -27,7 +27,7 @@ namespace MiteDex.Tests
             Assert.Contains("NotificationsPage", screen);
             Assert.Contains("Policy Number: MDX0100001", screen);
             Assert.Contains("Status: Active", screen);
-            Assert.Contains("Item: demo@mitedex.test (Primary) | Active", screen);
+            Assert.Contains("Item: demo@example.com (Primary) | Active", screen);
             Assert.Contains("Item: jordan.rivera@example.com | Active", screen);
             Assert.Contains("Item: 3125550187 (Primary) | Active", screen);
             Assert.Contains("Item: 3125550143 (Primary) | Active", screen);

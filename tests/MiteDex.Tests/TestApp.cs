@@ -20,7 +20,7 @@ namespace MiteDex.Tests
     /// </summary>
     public sealed class TestApp : IDisposable
     {
-        public const string Email = "demo@mitedex.test";
+        public const string Email = "demo@example.com";
         public const string Password = "Passw0rd!";
 
         private static readonly int Port;
