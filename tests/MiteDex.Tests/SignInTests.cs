@@ -89,7 +89,7 @@ namespace MiteDex.Tests
         public void ResetPasswordChecksTheEmailAndAsksBeforeCancellingTheSecondStep()
         {
             using var app = new TestApp();
-            app.Run("tap forgotPassword", "type email " + TestApp.Email, "tap submitButton");
+            app.Run("tap forgotPassword", "type email demo@mitedex.test", "tap submitButton");
             Assert.Equal(Translate("L_Invalid_email"), Assert.Single(app.Host.Alerts).Message);
             app.Run("answer OK");
             var vm = app.OnUi(() => (ResetPasswordVM)Top().BindingContext);
