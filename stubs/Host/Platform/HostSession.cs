@@ -54,6 +54,8 @@ namespace MiteDex.Host
         private List<Page> _shown = new List<Page>();
         private List<ScreenItem> _items = new List<ScreenItem>();
         private List<CarouselView> _carousels = new List<CarouselView>();
+        private static readonly System.Runtime.CompilerServices.ConditionalWeakTable<NavigationPage, object> _Animated =
+            new System.Runtime.CompilerServices.ConditionalWeakTable<NavigationPage, object>();
         #endregion Fields
 
         /// <summary>A session for the app that <paramref name="createApp"/> makes (default: <c>new MiteDex.App()</c>).</summary>
@@ -316,7 +318,11 @@ namespace MiteDex.Host
         {
             var now = ScreenRenderer.ShownPages(ScreenRenderer.TopPage(App)).Distinct().ToList();
             foreach (var page in now)
+            {
                 page.IsPlatformEnabled = true;
+                if (page is NavigationPage navigation)
+                    AnimateLater(navigation);
+            }
             var gone = _shown.Except(now).Reverse().ToList();
             var added = now.Except(_shown).ToList();
             _shown = now;
@@ -325,6 +331,26 @@ namespace MiteDex.Host
             foreach (var page in added)
                 page.SendAppearing();
             return gone.Count + added.Count > 0;
+        }
+
+        /// <summary>
+        /// As a phone's renderer does: a push or pop on a NavigationPage ends after the UI thread's current work (the
+        /// animation's time), not within the call.
+        /// </summary>
+        private static void AnimateLater(NavigationPage page)
+        {
+            if (_Animated.TryGetValue(page, out _))
+                return;
+            _Animated.Add(page, null);
+            var controller = (INavigationPageController)page;
+            controller.PushRequested += (s, e) => e.Task = Later();
+            controller.PopRequested += (s, e) => e.Task = Later();
+        }
+
+        private static async System.Threading.Tasks.Task<bool> Later()
+        {
+            await System.Threading.Tasks.Task.Yield();
+            return true;
         }
 
         private string Show(string message)

@@ -175,6 +175,9 @@ namespace MiteDex.Host
                         Add(depth, "Image", image, SourceName(image.Source), () => SendTaps(image, taps));
                     else if (image.Source != null)
                         _lines.Add($"{Indent(depth)}Image{(NameOf(image) != null ? " " + NameOf(image) : "")}: {SourceName(image.Source)}");
+                    // A photo file in a list row is what the row shows.
+                    if (image.Source is FileImageSource photo)
+                        _texts.Add("Image " + photo.File);
                     return;
                 case ListView list:
                     RenderListView(list, depth);
@@ -334,7 +337,13 @@ namespace MiteDex.Host
             };
             var selected = list.SelectedItem != null && ReferenceEquals(list.SelectedItem, cell.BindingContext) ? "Row (selected)" : "Row";
             Container(depth, selected, cell, cell.IsEnabled && (list.SelectionMode != ListViewSelectionMode.None || HasItemTapped(list)) ? tap : null,
-                () => RenderCell(cell, depth + 1));
+                () =>
+                {
+                    RenderCell(cell, depth + 1);
+                    // The row's context actions (press and hold on a phone).
+                    foreach (var action in cell.ContextActions)
+                        Add(depth + 1, "Hold", action, Quote(action.Text), ((IMenuItemController)action).Activate, !action.IsEnabled);
+                });
         }
 
         private static bool HasItemTapped(ListView list) =>
