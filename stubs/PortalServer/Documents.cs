@@ -47,6 +47,8 @@ namespace PortalServer
                 "MiteDex Auto Insurance",
                 $"Claim number: {S(report, "ClaimNumber")}    Reported: {S(report, "ReportedDate")}",
                 $"Policy number: {S(report, "PolicyNumber")}    Status: Submitted",
+                // The app sends the accident's address as Item1..Item3: street, city, state.
+                $"Accident address: {string.Join(", ", new[] { "Item1", "Item2", "Item3" }.Select(k => S(report["AccidentInfo"], k)).Where(x => !string.IsNullOrEmpty(x)))}",
                 ""
             };
             Flatten(lines, report, "");
@@ -132,11 +134,11 @@ namespace PortalServer
         {
             foreach (var p in ((JObject)token).Properties())
             {
-                if (p.Name is "Id" or "ParentId" or "Model" or "ClaimNumber" or "ReportedDate" or "PolicyNumber" && indent == "" || p.Name is "Id" or "ParentId")
+                if (p.Name is "Id" or "ParentId" or "Model" or "ClaimNumber" or "ReportedDate" or "PolicyNumber" or "AccidentInfo" && indent == "" || p.Name is "Id" or "ParentId")
                     continue;
                 switch (p.Value)
                 {
-                    case JObject o when o.HasValues:
+                    case JObject o when o.Descendants().OfType<JValue>().Any(v => v.Type != JTokenType.Null && v.ToString() != ""):
                         lines.Add($"{indent}{p.Name}:");
                         Flatten(lines, o, indent + "  ");
                         break;

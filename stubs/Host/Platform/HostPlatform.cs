@@ -73,6 +73,8 @@ namespace MiteDex.Host
                 CacheFolder = Path.Combine(DataFolder, "cache");
                 Directory.CreateDirectory(CacheFolder);
                 Environment.SetEnvironmentVariable("TMPDIR", CacheFolder);
+                // The app's documents folder (SpecialFolder.MyDocuments), where it saves the PDFs it opens.
+                Environment.SetEnvironmentVariable("XDG_DOCUMENTS_DIR", Directory.CreateDirectory(Path.Combine(DataFolder, "Documents")).FullName);
                 Ui = new UiThread();
                 Ui.UnhandledException += ex => HostSession.Current?.ReportError(ex);
                 DiagnosticListener.AllListeners.Subscribe(new HttpWatch());
