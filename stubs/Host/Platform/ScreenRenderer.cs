@@ -40,6 +40,7 @@ namespace MiteDex.Host
         #region Fields
         private static readonly ConditionalWeakTable<ItemsView, Dictionary<(object, DataTemplate), View>> _ItemViews =
             new ConditionalWeakTable<ItemsView, Dictionary<(object, DataTemplate), View>>();
+        private static readonly ConditionalWeakTable<ItemsView, IEnumerable> _ItemSources = new ConditionalWeakTable<ItemsView, IEnumerable>();
         private readonly List<string> _lines = new List<string>();
         private readonly List<string> _texts = new List<string>();
         #endregion Fields
@@ -132,6 +133,11 @@ namespace MiteDex.Host
 
         private void WalkElement(Element e, int depth)
         {
+            if (e is Picker shownOrHidden)
+            {
+                shownOrHidden.FocusChangeRequested -= OpenPickerOnFocus;
+                shownOrHidden.FocusChangeRequested += OpenPickerOnFocus;
+            }
             if (e is VisualElement ve && !ve.IsVisible)
                 return;
             var taps = TapsOf(e as View);
@@ -280,6 +286,23 @@ namespace MiteDex.Host
             };
         }
 
+        /// <summary>As on Android, Focus() on a Picker (shown or hidden) opens its choice dialog; `back` cancels it.</summary>
+        private static void OpenPickerOnFocus(object sender, VisualElement.FocusRequestArgs args)
+        {
+            var picker = (Picker)sender;
+            if (!args.Focus)
+                return;
+            args.Result = true;
+            picker.SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, true);
+            var items = picker.Items.ToList();
+            HostPlatform.Dialogs.Show("Picker", picker.Title, null, items.ToArray(), false, answer =>
+            {
+                if (answer != null)
+                    picker.SelectedIndex = items.IndexOf(answer);
+                picker.SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, false);
+            });
+        }
+
         /// <summary>Index of the item the user meant: same text, else #k (k-th), else the one item containing the text.</summary>
         internal static int Choose(IList<string> items, string text)
         {
@@ -377,6 +400,14 @@ namespace MiteDex.Host
             var structured = view as StructuredItemsView;
             var cache = _ItemViews.GetValue(view, _ => new Dictionary<(object, DataTemplate), View>(new SameItem()));
             var used = new HashSet<(object, DataTemplate)>(new SameItem());
+            // As a phone's renderer, a new ItemsSource gets new item views (bound afresh).
+            if (_ItemSources.TryGetValue(view, out var source) && !ReferenceEquals(source, view.ItemsSource))
+            {
+                foreach (var old in cache.Values)
+                    view.RemoveLogicalChild(old);
+                cache.Clear();
+            }
+            _ItemSources.AddOrUpdate(view, view.ItemsSource);
             View Cached(object item, DataTemplate template)
             {
                 var key = (item, template);
