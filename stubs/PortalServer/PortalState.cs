@@ -242,7 +242,6 @@ namespace PortalServer
                 throw Error("Enter a valid e-mail address.");
             if (FindAccount(email) != null)
                 throw Error($"An account already exists for {email}.");
-            CheckPassword(password);
             var number = MatchPolicy(Str(b, "policyNumber"), Str(b, "zipCode"));
             if (Owner(number) != null)
                 throw Error($"Policy {number} is already registered to an account.");
@@ -269,16 +268,9 @@ namespace PortalServer
             if (account?.TemporaryPassword == null || account.TemporaryPassword != Str(b, "temporaryPassword"))
                 throw Error("The temporary password is not valid. Request a new one.");
             var password = Str(b, "newPassword");
-            CheckPassword(password);
             account.Password = password;
             account.TemporaryPassword = null;
             return LoginData(account);
-        }
-
-        private static void CheckPassword(string password)
-        {
-            if ((password?.Length ?? 0) < 8)
-                throw Error("The password must be at least 8 characters long.");
         }
 
         private Account FindAccount(string email)
