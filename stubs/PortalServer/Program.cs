@@ -10,6 +10,7 @@
 //                                   and MDX0100003 (cancelled non-owner policy, IL, ZIP 62704)
 //   MDX0100002 (active, CO, ZIP 80202; declarations and amended declarations) has no account: link it with Register
 //                                   or Add policy (policy number + ZIP).
+//   MDX0100004 (active non-owner, IL, ZIP 60611) has no account either.
 //   Test cards: 4111111111111111 (Visa), 5555555555554444 (MasterCard), 378282246310005 (Amex), 6011111111111117 (Discover).
 //   A reset-password request prints the temporary password on this console.
 //
