@@ -15,28 +15,13 @@ namespace Xamarin.Essentials
 
         public static DeviceIdiom Idiom => DeviceIdiom.Phone;
 
-        public static string Manufacturer => ReadDmi("sys_vendor") ?? Environment.OSVersion.Platform.ToString();
+        public static string Manufacturer => Environment.OSVersion.Platform.ToString();
 
         public static string Name => Environment.MachineName;
 
-        public static string Model => ReadDmi("product_name") ?? RuntimeInformation.OSDescription;
+        public static string Model => RuntimeInformation.OSDescription;
 
         public static string VersionString => Environment.OSVersion.Version.ToString();
-        #endregion
-
-        #region Methods
-        private static string ReadDmi(string name)
-        {
-            try
-            {
-                var path = Path.Combine("/sys/class/dmi/id", name);
-                return File.Exists(path) ? File.ReadAllText(path).Trim() : null;
-            }
-            catch (Exception)
-            {
-                return null;
-            }
-        }
         #endregion
     }
 

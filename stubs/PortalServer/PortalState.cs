@@ -189,11 +189,6 @@ namespace PortalServer
             var type = number.All(char.IsDigit) && Luhn(number) ? CardType(number) : null;
             if (type == null)
                 return (400, new JObject { ["Message"] = "The card number is not valid." });
-            int month = Int(card, "ExpirationMonth"), year = Int(card, "ExpirationYear");
-            if (month is < 1 or > 12 || year is < 2000 or > 2100 || new DateTime(year, month, 1).AddMonths(1) <= DateTime.Today)
-                return (400, new JObject { ["Message"] = "The card has expired or its expiration date is not valid." });
-            if (string.IsNullOrWhiteSpace(Str(Get(card, "Holder"), "Name")))
-                return (400, new JObject { ["Message"] = "The cardholder name is missing." });
 
             var token = RandomNumberGenerator.GetHexString(16, true) + number[^4..];
             _cards[token] = new CardRecord(account, type, number[^4..]);
@@ -238,8 +233,6 @@ namespace PortalServer
         private bool Register(JToken b)
         {
             string email = Str(b, "username")?.Trim(), password = Str(b, "password");
-            if (string.IsNullOrEmpty(email) || !email.Contains('@'))
-                throw Error("Enter a valid e-mail address.");
             if (FindAccount(email) != null)
                 throw Error($"An account already exists for {email}.");
             var number = MatchPolicy(Str(b, "policyNumber"), Str(b, "zipCode"));
@@ -375,15 +368,11 @@ namespace PortalServer
         {
             var number = OwnedPolicy(s, Str(b, "insuranceNumber"));
             var eft = Get(b, "eft");
-            string routing = Str(eft, "RoutingNumber") ?? "", account = Str(eft, "AccountNumber") ?? "";
+            string account = Str(eft, "AccountNumber") ?? "";
             if (!Bool(Instance(number), "AllowElectronicPayments"))
                 throw Error("Bank account payments are not allowed for this policy.");
-            if (routing.Length != 9 || !routing.All(char.IsDigit))
-                throw Error("The routing number must have 9 digits.");
-            if (account.Length is < 4 or > 17 || !account.All(char.IsDigit))
-                throw Error("The bank account number is not valid.");
             var kind = Int(eft, "AccountType") == 2 ? "Savings" : "Checking";
-            return Pay(s, number, Dec(b, "amountToPay"), $"{kind} account ending {account[^4..]}");
+            return Pay(s, number, Dec(b, "amountToPay"), $"{kind} account ending {(account.Length > 4 ? account[^4..] : account)}");
         }
 
         /// <summary>
@@ -490,8 +479,6 @@ namespace PortalServer
         {
             var user = (JObject)Subscription(s)["UserSubscription"][0];
             var item = b as JObject ?? throw Error("The subscription is missing.");
-            if (list == "EmailSubscriptions" ? Str(item, "EmailAddress")?.Contains('@') != true : (Str(item, "PhoneNumber") ?? "").Count(char.IsDigit) < 10)
-                throw Error(list == "EmailSubscriptions" ? "Enter a valid e-mail address." : "Enter a valid 10-digit phone number.");
             item["UserSubscriptionId"] = user["Id"];
             if (string.IsNullOrEmpty(Str(item, "PolicyNumber")))
                 item["PolicyNumber"] = s.Current;
