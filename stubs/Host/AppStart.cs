@@ -1,6 +1,6 @@
 // Stand-in for the Android host: the app's side of the start, as MainActivity does it on a phone: the app's assemblies
 // for DependencyService, the device stand-ins' hooks into the host (main thread, camera, biometric sensor, review
-// card), the app's crash handlers, and `new App()`.
+// card), the app's crash handlers, and `new App()` with the app's language put on the Android context.
 using System;
 using System.Reflection;
 using Xamarin.Forms;
@@ -33,7 +33,13 @@ namespace MiteDex.Host
             System.Threading.Tasks.TaskScheduler.UnobservedTaskException += MiteDex.Helper.PlatformTools.TaskSchedulerOnUnobservedTaskException;
         }
 
-        internal static Application CreateApp() => new MiteDex.App();
+        /// <summary>`new App()`, then, as the activity does, the app's language put on the Android context.</summary>
+        internal static Application CreateApp()
+        {
+            var app = new MiteDex.App();
+            MiteDex.Droid.Helper.StaticTools.SetLocale(Android.App.Application.Context, new Java.Util.Locale(MiteDex.Helper.UserAppPreference.Language));
+            return app;
+        }
 
         /// <summary>The app's UI-test back door, as the platform exposes it to a test runner.</summary>
         internal static string BackDoor(string method, string arg) => MiteDex.Helper.Tools.BackDoor.PerformBackDoorAction(method, arg);

@@ -1,6 +1,7 @@
 // Stand-in for the insurer's portal API, log and card-save servers (working replacement, in-memory).
 using System.Globalization;
 using System.Text;
+using System.Text.RegularExpressions;
 using Newtonsoft.Json.Linq;
 
 namespace PortalServer
@@ -21,12 +22,16 @@ namespace PortalServer
             var instance = (JObject)details["PolicyInstance"];
             var holder = details["PolicyHolder"];
             var description = S(doc, "Description");
+            // A document that names its own period ("... Effective 03/01/2026 - 09/01/2026") belongs to it.
+            var period = Regex.Match(description ?? "", @"Effective (\S+) - (\S+)");
+            string from = period.Success ? period.Groups[1].Value : DateText(instance["EffectiveDate"]),
+                to = period.Success ? period.Groups[2].Value : DateText(instance["ExpirationDate"]);
             var lines = new List<string>
             {
                 "MiteDex Auto Insurance",
                 $"Policy number: {S(instance, "InsuranceNumber")}    Form: {S(doc, "PolicyFormNumber")}    Issued: {DateText(doc["AddedDate"])}",
                 $"Named insured: {Name(holder)}",
-                $"Policy period: {DateText(instance["EffectiveDate"])} to {DateText(instance["ExpirationDate"])}    State: {Label(instance["State"])}",
+                $"Policy period: {from} to {to}    State: {Label(instance["State"])}",
                 $"Agency: {S(instance["AgencyInfo"], "Name")}, {PhoneText(instance["AgencyInfo"]?["WorkPhone"])}",
                 ""
             };
@@ -72,10 +77,10 @@ namespace PortalServer
             }
             lines.Add($"Receipt number: {S(doc, "PolicyFormNumber")}");
             lines.Add($"Payment date: {DateText(payment["TransactionDate"])}");
-            lines.Add($"Amount paid: ${S(payment, "PaidAmount")}");
+            lines.Add($"Amount paid: {Money(payment, "PaidAmount")}");
             lines.Add($"Paid with: {S(payment, "TypeDescription") ?? "-"}");
             lines.Add($"Paid by: {S(payment, "User") ?? "-"}");
-            lines.Add($"Balance after payment: ${S(payment, "Balance")}");
+            lines.Add($"Balance after payment: {Money(payment, "Balance")}");
             lines.Add("");
             lines.Add("Thank you for your payment.");
         }
@@ -122,9 +127,9 @@ namespace PortalServer
                 lines.Add($"  {Name(d)}, born {DateText(d["DateOfBirth"])}, license {S(d, "LicenseNumber")}");
             lines.Add("");
             var schedule = instance["PaymentSchedule"];
-            lines.Add($"Premium: ${S(schedule?["CurrentPayPlan"]?["Premium"], "Total")}    Pay plan: {Label(instance["PayPlanType"])}, "
+            lines.Add($"Premium: {Money(schedule?["CurrentPayPlan"]?["Premium"], "Total")}    Pay plan: {Label(instance["PayPlanType"])}, "
                 + $"{S(schedule?["CurrentPayPlan"], "NumberOfPayments")} payment(s)");
-            lines.Add($"Outstanding balance: ${S(schedule, "CurrentOutstandingAmount")}    Next installment due: {DateText(schedule?["NextInstallmentDue"])}");
+            lines.Add($"Outstanding balance: {Money(schedule, "CurrentOutstandingAmount")}    Next installment due: {DateText(schedule?["NextInstallmentDue"])}");
         }
 
         /// <summary>
@@ -162,6 +167,9 @@ namespace PortalServer
         #region Text helpers
 
         private static string S(JToken t, string name) => PortalState.Str(t, name);
+
+        private static string Money(JToken t, string name) =>
+            decimal.TryParse(S(t, name), NumberStyles.Number, Inv, out var amount) ? "$" + amount.ToString("0.00", Inv) : "-";
 
         private static string Label(JToken e) => S(e, "Label") ?? "-";
 

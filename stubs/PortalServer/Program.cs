@@ -6,11 +6,11 @@
 //   POST /api/api/Card/Save                                    card-save endpoint (needs a session key from MakePaymentRequest)
 //
 // Seeded accounts and policies (seed.json, copied beside the program):
-//   demo@example.com / Passw0rd!   owns MDX0100001 (active, IL, ZIP 60610, two vehicles; ID cards of this term and the last)
-//                                   and MDX0100003 (cancelled non-owner policy, IL, ZIP 62704)
-//   MDX0100002 (active, CO, ZIP 80202; declarations and amended declarations) has no account: link it with Register
+//   demo@example.com / Passw0rd!   owns 6100100001 (active, IL, ZIP 60610, two vehicles; ID cards of this term and the last)
+//                                   and 6100100003 (cancelled non-owner policy, IL, ZIP 62704)
+//   6100100002 (active, CO, ZIP 80202; declarations and amended declarations) has no account: link it with Register
 //                                   or Add policy (policy number + ZIP).
-//   MDX0100004 (active non-owner, IL, ZIP 60611) has no account either.
+//   6100100004 (active non-owner, IL, ZIP 60611) has no account either.
 //   Test cards: 4111111111111111 (Visa), 5555555555554444 (MasterCard), 378282246310005 (Amex), 6011111111111117 (Discover).
 //   A reset-password request prints the temporary password on this console.
 //

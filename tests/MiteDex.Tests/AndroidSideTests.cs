@@ -14,7 +14,7 @@ namespace MiteDex.Tests
             var cached = Path.Combine(Path.GetTempPath(), "cached.txt");
             File.WriteAllText(cached, "x");
             var cleared = Android.Webkit.CookieManager.Instance.ClearedCount;
-            Assert.Contains("MDX0100001", app.SignIn());
+            Assert.Contains("6100100001", app.SignIn());
             Assert.Equal(cleared + 1, Android.Webkit.CookieManager.Instance.ClearedCount);
             Assert.False(File.Exists(cached));
         }
@@ -45,7 +45,7 @@ namespace MiteDex.Tests
             Assert.Equal("Fingerprint", app.Host.Alerts.Single().Title);
             Assert.Contains("LoginPage", app.Run("answer fail"));
             Assert.Contains("LoginPage", app.Run("tap Log in with Biometric Info", "answer cancel"));
-            Assert.Contains("MDX0100001", app.Run("tap Log in with Biometric Info", "answer succeed"));
+            Assert.Contains("6100100001", app.Run("tap Log in with Biometric Info", "answer succeed"));
         }
 
         [Fact]

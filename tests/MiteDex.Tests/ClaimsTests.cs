@@ -19,7 +19,7 @@ namespace MiteDex.Tests
             app.SignIn();
             var screen = app.Run("tap My Policy", "tap Claims");
             Assert.Contains("CLM-2025-00417 | Status | : | Closed", screen);
-            screen = app.Run("back", "tap menuButton", "tap Other Policies", "tap MDX0100003", "tap My Policy", "tap Claims");
+            screen = app.Run("back", "tap menuButton", "tap Other Policies", "tap 6100100003", "tap My Policy", "tap Claims");
             Assert.DoesNotContain("CLM-2025-00417", screen);
             Assert.Contains("None", screen);
         }
@@ -76,7 +76,7 @@ namespace MiteDex.Tests
             Assert.IsType<ConfirmationPage>(app.OnUi(() => ((NavigationPage)Application.Current.MainPage).CurrentPage));
             Assert.Contains("100 Main St, Chicago, Illinois", screen);
             Assert.Contains("Honda Civic 2019", screen);
-            app.Run("tap OK", "tap menuButton", "tap Other Policies", "tap MDX0100003", "tap menuButton", "tap Other Policies", "tap MDX0100001");
+            app.Run("tap OK", "tap menuButton", "tap Other Policies", "tap 6100100003", "tap menuButton", "tap Other Policies", "tap 6100100001");
             Assert.Matches(@"CLM-\d{4}-\d{5} \| Status \| : \| Submitted", app.Run("tap My Policy", "tap Claims"));
         }
 
@@ -88,12 +88,12 @@ namespace MiteDex.Tests
             // A licence photo added and cancelled with its driver is removed from the server.
             app.Run("tap Your Vehicle", "tap 6", "tap Driver's License", "tap Take a Picture", "answer " + Photo("licence.png"), "back", "tap Cancel");
             app.Run("tap Accident Photos", "tap Take a Picture", "answer " + Photo("front.png"), "back");
-            app.Run("tap Witnesses", "tap Add Witness", "type 1 Chris Park", "tap Add", "back");
+            app.Run("tap Witnesses", "tap Add Witness", "type 1 Chris Park", "type 5 60202", "tap Add", "back");
             var file = Path.Combine(Environment.GetEnvironmentVariable("XDG_DOCUMENTS_DIR"), "Claim.pdf");
             File.Delete(file);
             app.Run("tap Submit", "tap open your claim document");
             var pdf = Encoding.Latin1.GetString(File.ReadAllBytes(file));
-            foreach (var text in new[] { "Accident address: 100 Main St, Chicago, Illinois", "DescriptionOfEvent: Rear-ended", "Make: Honda", "FullName: Chris Park", "Photos: 1", "front.png" })
+            foreach (var text in new[] { "Accident address: 100 Main St, Chicago, Illinois", "DescriptionOfEvent: Rear-ended", "Make: Honda", "FullName: Chris Park", "ZipCode: 60202", "Photos: 1", "front.png" })
                 Assert.Contains(text, pdf);
             Assert.DoesNotContain("licence.png", pdf);
         }

@@ -48,7 +48,7 @@ namespace MiteDex.Tests
                 app.OnUi(() => typeof(AppContext).GetMethod("OnUnhandledException", BindingFlags.NonPublic | BindingFlags.Static)
                     .Invoke(null, new object[] { new InvalidOperationException("forced crash") }));
                 Assert.Contains(TestApp.Email, File.ReadAllText(username));
-                Assert.Contains("MDX0100001", File.ReadAllText(properties));
+                Assert.Contains("6100100001", File.ReadAllText(properties));
             }
             var starts = AppCenter.StartCount;
             using var next = new TestApp(newDevice: false);

@@ -28,7 +28,7 @@ namespace MiteDex.Tests
         public void HomeShowsThePolicyAndItsButtonsOpenTheirScreens()
         {
             using var app = SignedIn();
-            Assert.Contains("Policy Number: MDX0100001", app.Screen);
+            Assert.Contains("Policy Number: 6100100001", app.Screen);
             Assert.Contains("Status: Active", app.Screen);
             foreach (var (button, page) in new[] { ("My Policy", "PolicyCarouselPage"), ("Make Payment", "PaymentPage"), ("Report Claim", "NewClaimPage") })
             {
@@ -51,6 +51,17 @@ namespace MiteDex.Tests
             Assert.Contains("1450 N Lake Shore Dr, Apt 12B, Chicago, IL 60610", screen);
             Assert.Contains("(312) 555-0187", screen);
             Assert.Contains("demo@example.com", screen);
+        }
+
+        [Fact]
+        public void AccountShowsTheGaragingAddressNotTheMailingOne()
+        {
+            using var app = SignedIn();
+            Menu(app, "Other Policies");
+            app.Run("tap 6100100003");
+            var lines = Menu(app, "Account").Split('\n').Select(l => l.Trim()).ToList();
+            Assert.Equal("815 S 2nd St, Springfield, IL 62704", lines[lines.IndexOf("Mailing Address") + 1]);
+            Assert.Equal("Not Specified", lines[lines.IndexOf("Garaging Address") + 1]);
         }
 
         [Fact]
@@ -97,11 +108,11 @@ namespace MiteDex.Tests
         {
             using var app = SignedIn();
             var screen = Menu(app, "Other Policies");
-            Assert.Contains("MDX0100001", screen);
-            screen = app.Run("tap MDX0100003");
+            Assert.Contains("6100100001", screen);
+            screen = app.Run("tap 6100100003");
             Assert.IsType<MasterPage>(Top(app));
-            Assert.Contains("Policy Number: MDX0100003", screen);
-            Assert.Equal("MDX0100003", app.OnUi(() => AppValues.Instance.PolicyDetails.PolicyInstance.InsuranceNumber));
+            Assert.Contains("Policy Number: 6100100003", screen);
+            Assert.Equal("6100100003", app.OnUi(() => AppValues.Instance.PolicyDetails.PolicyInstance.InsuranceNumber));
         }
 
         [Fact]
@@ -109,16 +120,16 @@ namespace MiteDex.Tests
         {
             using var app = SignedIn();
             Menu(app, "Other Policies");
-            app.Run("tap Add Policy", "type 1 MDX0100002", "type 2 80202", "tap Add");
+            app.Run("tap Add Policy", "type 1 6100100002", "type 2 80202", "tap Add");
             Assert.Equal("The policy was successfully added.", app.Host.Alerts.Single().Message);
-            Assert.Contains("Policy Number: MDX0100002 | Status: Active", app.Run("answer OK"));
+            Assert.Contains("Policy Number: 6100100002 | Status: Active", app.Run("answer OK"));
             Assert.IsType<MultiplePoliciesPage>(Top(app));
-            Assert.Contains("Welcome, Taylor", app.Run("tap MDX0100002"));
+            Assert.Contains("Welcome, Taylor", app.Run("tap 6100100002"));
         }
 
         [Theory]
-        [InlineData("MDX010000", "80202", "Please enter a valid 10-digit policy number.")]
-        [InlineData("MDX0100002", "8020", "Please enter a valid 5-digit ZIP code.")]
+        [InlineData("610010000", "80202", "Please enter a valid 10-digit policy number.")]
+        [InlineData("6100100002", "8020", "Please enter a valid 5-digit ZIP code.")]
         public void AddPolicyRefusesAShortNumberOrZip(string number, string zip, string message)
         {
             using var app = SignedIn();

@@ -25,7 +25,7 @@ namespace MiteDex.Tests
             using var app = new TestApp();
             var screen = OpenNotifications(app);
             Assert.Contains("NotificationsPage", screen);
-            Assert.Contains("Policy Number: MDX0100001", screen);
+            Assert.Contains("Policy Number: 6100100001", screen);
             Assert.Contains("Status: Active", screen);
             Assert.Contains("Item: demo@example.com (Primary) | Active", screen);
             Assert.Contains("Item: jordan.rivera@example.com | Active", screen);

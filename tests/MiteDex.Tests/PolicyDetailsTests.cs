@@ -72,7 +72,7 @@ namespace MiteDex.Tests
             var pdf = OpenedPdf("Identification Card 2019 Honda Civic Effective 03_01_2026 - 09_01_2026.pdf");
             Assert.Contains("VIN: 2HGFC2F59KH512345", pdf);
 
-            app.Run("back", "tap menuButton", "tap Other Policies", "tap MDX0100003", "tap ID Cards");
+            app.Run("back", "tap menuButton", "tap Other Policies", "tap 6100100003", "tap ID Cards");
             Assert.Equal("This policy is inactive.", app.Host.Alerts.Last().Message);
         }
 
@@ -82,13 +82,13 @@ namespace MiteDex.Tests
             using var app = new TestApp();
             app.SignIn();
             app.Run("tap My Policy", "tap Policy Declarations");
-            Assert.Contains("Policy number: MDX0100001", OpenedPdf("Declarations Page Effective 09_01_2026.pdf"));
+            Assert.Contains("Policy number: 6100100001", OpenedPdf("Declarations Page Effective 09_01_2026.pdf"));
 
-            app.Run("back", "tap menuButton", "tap Other Policies", "tap Add Policy", "type 1 MDX0100002", "type 2 80202", "tap Add",
-                "answer OK", "tap MDX0100002", "tap My Policy", "tap Policy Declarations");
+            app.Run("back", "tap menuButton", "tap Other Policies", "tap Add Policy", "type 1 6100100002", "type 2 80202", "tap Add",
+                "answer OK", "tap 6100100002", "tap My Policy", "tap Policy Declarations");
             Assert.Equal(new[] { "Effective 11/15/2026", "Effective 12/01/2026", "Cancel" }, app.Host.Alerts.Last().Buttons);
             app.Run("answer Effective 12/01/2026");
-            Assert.Contains("Policy number: MDX0100002", OpenedPdf("Amended Declarations Page Effective 12_01_2026.pdf"));
+            Assert.Contains("Policy number: 6100100002", OpenedPdf("Amended Declarations Page Effective 12_01_2026.pdf"));
         }
 
         #endregion

@@ -24,7 +24,7 @@ namespace MiteDex.Tests
                 Assert.Contains("LoginPage", app.Run("answer OK"));
 
                 app.Run("toggle rememberMe");
-                Assert.Contains("MDX0100001", app.SignIn());
+                Assert.Contains("6100100001", app.SignIn());
             }
 
             using var again = new TestApp(newDevice: false);
@@ -37,12 +37,12 @@ namespace MiteDex.Tests
         {
             using var app = new TestApp();
             app.Run("tap register", "type email " + NewEmail, "type confirmEmail " + NewEmail, "type password secret123",
-                "type confirmPassword secret123", "type policyNumber MDX0100002", "type zipCode 80202");
+                "type confirmPassword secret123", "type policyNumber 6100100002", "type zipCode 80202");
             Assert.Contains($"email: \"{NewEmail}\"", app.Screen);
             app.Run("tap registerButton");
             Assert.Equal(Translate("L_Registration_successful"), Assert.Single(app.Host.Alerts).Message);
             Assert.Contains("LoginPage", app.Run("answer OK"));
-            Assert.Contains("MDX0100002", app.SignIn(NewEmail, "secret123"));
+            Assert.Contains("6100100002", app.SignIn(NewEmail, "secret123"));
         }
 
         [Theory]
@@ -62,7 +62,7 @@ namespace MiteDex.Tests
                 vm.ConfirmEmailAddress = confirmEmail;
                 vm.Password = password;
                 vm.ConfirmPassword = confirmPassword;
-                vm.PolicyNumber = "MDX0100002";
+                vm.PolicyNumber = "6100100002";
                 vm.ZipCode = "80202";
                 return vm;
             });
@@ -76,13 +76,13 @@ namespace MiteDex.Tests
         {
             using var app = new TestApp();
             lock (app.Server.State)
-                app.Server.State.Users("Register", null, new JObject { ["username"] = NewEmail, ["password"] = "secret123", ["policyNumber"] = "MDX0100002", ["zipCode"] = "80202" }, false);
+                app.Server.State.Users("Register", null, new JObject { ["username"] = NewEmail, ["password"] = "secret123", ["policyNumber"] = "6100100002", ["zipCode"] = "80202" }, false);
             app.Run("tap forgotPassword", "type email " + NewEmail, "tap submitButton");
             var temporary = app.Server.State.Outbox.Last().Split(' ').Last();
             app.Run($"type temporaryPassword {temporary}", "type password newpass123", "type confirmPassword newpass123", "tap submitButton");
             Assert.Equal(Translate("L_Reset_Password_successful"), Assert.Single(app.Host.Alerts).Message);
             Assert.Contains("LoginPage", app.Run("answer OK"));
-            Assert.Contains("MDX0100002", app.SignIn(NewEmail, "newpass123"));
+            Assert.Contains("6100100002", app.SignIn(NewEmail, "newpass123"));
         }
 
         [Fact]

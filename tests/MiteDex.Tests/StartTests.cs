@@ -33,7 +33,7 @@ namespace MiteDex.Tests
             using var app = new TestApp();
             var screen = app.SignIn();
             Assert.Contains("MasterPage", screen);
-            Assert.Contains("MDX0100001", screen);
+            Assert.Contains("6100100001", screen);
         }
     
         [Fact]
@@ -46,6 +46,7 @@ namespace MiteDex.Tests
                 using var app = new TestApp();
                 Assert.Equal("es", Xamarin.Essentials.Preferences.Get("Language", null));
                 Assert.Contains("Recordarme", app.Screen);
+                Assert.Equal("es", Java.Util.Locale.Default.Language);
             }
             finally
             {

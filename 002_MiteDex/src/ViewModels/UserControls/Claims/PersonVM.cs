@@ -84,7 +84,8 @@ namespace MiteDex.ViewModels.UserControls.Claims
 			{
 				City,
 				State,
-				Street
+				Street,
+				ZipCode
 			};
 		}
 

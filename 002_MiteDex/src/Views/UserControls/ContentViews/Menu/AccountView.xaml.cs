@@ -72,7 +72,7 @@ namespace MiteDex.Views.UserControls.ContentViews.Menu
             bodyStack.Children.Add(CreateField("L_Mailing_Address",
                 CreateDetailLabel(new PDExtension { Text = "PolicyDetails.PolicyInstance.MailingAddress.FullAddress" })));
             bodyStack.Children.Add(CreateField("L_Garaged_Address",
-                CreateConvertedLabel("PolicyDetails.PolicyInstance.MailingAddress.FullAddress")));
+                CreateConvertedLabel("PolicyDetails.PolicyInstance.GarageAddress.FullAddress")));
             outerStack.Children.Add(bodyStack);
 
             return CreateFrame(outerStack);
