@@ -8,11 +8,11 @@ namespace MiteDex
     public partial class App : Application
     {
         /// <summary>
-        /// Set elsewhere; the startup path here never reads or writes it.
+        /// Whether a user is signed in: AppHelper's flag, which the sign-in sets and the log-out clears.
         /// </summary>
         public static bool IsUserLoggedIn { get => AppHelper.IsUserLoggedIn; set => AppHelper.IsUserLoggedIn = value; }
         /// <summary>
-        /// When true, SetMainPage tracks a LoginMobile event before setting user properties.
+        /// Nothing in the app reads or sets it.
         /// </summary>
         public static bool IsUserPropsSet { get; set; }
 

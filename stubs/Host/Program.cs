@@ -8,7 +8,7 @@ namespace MiteDex.Host
     public static class Program
     {
         /// <summary>
-        /// MiteDex.Host [--quiet-ms N] [--max-wait-ms N] [script]: reads commands from the script file, else from standard
+        /// MiteDex.Host [script]: reads commands from the script file, else from standard
         /// input, until `quit` or the end. The environment (MITEDEX_SERVER and the like) passes through to the app.
         /// </summary>
         public static int Main(string[] args)
@@ -18,13 +18,9 @@ namespace MiteDex.Host
             using var session = new HostSession();
             for (var i = 0; i < args.Length; i++)
             {
-                if (args[i] == "--quiet-ms" && i + 1 < args.Length)
-                    session.QuietMs = int.Parse(args[++i]);
-                else if (args[i] == "--max-wait-ms" && i + 1 < args.Length)
-                    session.MaxWaitMs = int.Parse(args[++i]);
-                else if (args[i] == "-h" || args[i] == "--help")
+                if (args[i] == "-h" || args[i] == "--help")
                 {
-                    Console.WriteLine("MiteDex.Host [--quiet-ms N] [--max-wait-ms N] [script]\ncommands: " + HostSession.Help);
+                    Console.WriteLine("MiteDex.Host [script]\ncommands: " + HostSession.Help);
                     return 0;
                 }
                 else

@@ -17,15 +17,6 @@ namespace Com.Google.Android.Play.Core.Review
         public static Func<string, string> AskUser { get; set; }
         #endregion
 
-        #region Properties
-        /// <summary>
-        /// How many review flows were shown, and the user's last answer.
-        /// </summary>
-        public static int FlowsShown { get; internal set; }
-
-        public static string LastAnswer { get; internal set; }
-        #endregion
-
         public static IReviewManager Create(Context context) => new ReviewManager();
     }
 
@@ -38,9 +29,8 @@ namespace Com.Google.Android.Play.Core.Review
             if (p1 == null)
                 return CompletedTask.Failure(new Java.Lang.Exception("No ReviewInfo: call RequestReviewFlow first."));
 
-            ReviewManagerFactory.FlowsShown++;
             Console.WriteLine("[review] review flow shown");
-            ReviewManagerFactory.LastAnswer = ReviewManagerFactory.AskUser?.Invoke("Rate this app?");
+            ReviewManagerFactory.AskUser?.Invoke("Rate this app?");
             return CompletedTask.Success(null);
         }
     }

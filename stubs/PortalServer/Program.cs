@@ -14,8 +14,7 @@
 //   Test cards: 4111111111111111 (Visa), 5555555555554444 (MasterCard), 378282246310005 (Amex), 6011111111111117 (Discover).
 //   A reset-password request prints the temporary password on this console.
 //
-// Start: dotnet run --project stubs/PortalServer [-- --urls http://127.0.0.1:5080] [--data seed.json]
-//   or set PORTAL_URL / PORTAL_SEED; in-process: var host = PortalServer.Program.Start("http://127.0.0.1:0"); ... await host.StopAsync();
+// Start: dotnet run --project stubs/PortalServer [-- --urls http://127.0.0.1:5080]; in-process: var host = PortalServer.Program.Start("http://127.0.0.1:0"); ... await host.StopAsync();
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Http;
 using Newtonsoft.Json;
@@ -53,23 +52,19 @@ namespace PortalServer
 
         public static void Main(string[] args)
         {
-            var host = Start(Arg(args, "--urls") ?? Environment.GetEnvironmentVariable("PORTAL_URL") ?? DefaultUrl,
-                Arg(args, "--data") ?? Environment.GetEnvironmentVariable("PORTAL_SEED"));
+            var host = Start(Arg(args, "--urls") ?? DefaultUrl);
             Console.WriteLine($"PortalServer listening on {host.Url} (log file: {host.State.LogFile}); press Ctrl+C to stop.");
             host.App.WaitForShutdown();
         }
 
         /// <summary>
-        /// Starts the server on <paramref name="url"/> (127.0.0.1 only; port 0 picks a free port) with the
-        /// data of <paramref name="dataFile"/> (default: seed.json beside the program) and returns once it listens.
+        /// Starts the server on 127.0.0.1 at the port of <paramref name="url"/> (port 0 picks a free port) with the
+        /// data of seed.json beside the program and returns once it listens.
         /// </summary>
-        public static PortalHost Start(string url = DefaultUrl, string dataFile = null)
+        public static PortalHost Start(string url = DefaultUrl)
         {
             var uri = new Uri(url);
-            if (uri.Host != "127.0.0.1")
-                throw new ArgumentException($"PortalServer binds to 127.0.0.1 only, not '{uri.Host}'.", nameof(url));
-
-            var state = new PortalState(dataFile ?? Path.Combine(AppContext.BaseDirectory, "seed.json"),
+            var state = new PortalState(Path.Combine(AppContext.BaseDirectory, "seed.json"),
                 Environment.GetEnvironmentVariable("PORTAL_LOG_FILE") ?? "portal-log.txt");
             var builder = WebApplication.CreateSlimBuilder();
             builder.Logging.ClearProviders();

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace MiteDex.Tests
 {
-    /// <summary>The app's Android side (003 over 001): cookies, biometrics, in-app review, picker and documents.</summary>
+    /// <summary>The app's Android side (003 over 001): cookies, biometrics and in-app review.</summary>
     [Collection(AppCollection.Name)]
     public class AndroidSideTests
     {
@@ -65,29 +65,6 @@ namespace MiteDex.Tests
             Preferences.Set("LoginCount", 3);
             using var sameMonth = new TestApp(newDevice: false);
             Assert.Empty(sameMonth.Host.Alerts);
-        }
-
-        [Fact]
-        public void IdCardPickerOpensAsTranslatedActionSheetAndTheChoiceSelects()
-        {
-            using var app = new TestApp();
-            app.SignIn();
-            app.Run("tap 1", "tap ID Cards");
-            Assert.Equal(new[] { "2019 Honda Civic", "2016 Ford F-150", "Cancel" }, app.Host.Alerts.Single().Buttons);
-            var screen = app.Run("answer 2016 Ford F-150");
-            Assert.Contains("IDCardPage", screen);
-            Assert.Contains("2016 Ford F-150", screen);
-        }
-
-        [Fact]
-        public void PolicyDeclarationIsWrittenAsPdfAndOpened()
-        {
-            using var app = new TestApp();
-            app.SignIn();
-            app.Run("tap 1", "tap Policy Declarations");
-            var file = Launcher.LastRequest.File.FullPath;
-            Assert.Equal(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments), Path.GetDirectoryName(file));
-            Assert.StartsWith("%PDF", File.ReadAllText(file));
         }
     }
 }

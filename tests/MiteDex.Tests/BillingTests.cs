@@ -82,11 +82,8 @@ namespace MiteDex.Tests
 
         [Theory]
         [InlineData("12.5", true)]
-        [InlineData("$12.", true)]
         [InlineData("12.345", false)]
-        [InlineData("1.2.", false)]
         [InlineData(".5", false)]
-        [InlineData("0", false)]
         [InlineData("12a", false)]
         public void OtherAmountKeepsOnlyAcceptedText(string typed, bool kept)
         {

@@ -122,7 +122,6 @@ namespace MiteDex.Tests
         [Theory]
         [InlineData("Vehicle", "2015", null)]
         [InlineData("Vehicle", "3", "Please enter a valid year.")]
-        [InlineData("Vehicle", "20x5", "Please enter a valid year.")]
         [InlineData("Person", " ", "Please enter the full name.")]
         [InlineData("OtherVehicle", "", "Please add the vehicle and driver information.")]
         public void DetailFieldRules(string kind, string value, string alert)

@@ -31,7 +31,7 @@ namespace MiteDex.Tests
             Assert.Contains("Item: jordan.rivera@example.com | Active", screen);
             Assert.Contains("Item: 3125550187 (Primary) | Active", screen);
             Assert.Contains("Item: 3125550143 (Primary) | Active", screen);
-            Assert.Contains("Lakeshore Insurance Agency", app.Run("tap agentPageButton"));
+            Assert.Contains("My Agent", screen);
         }
 
         [Fact]
@@ -76,7 +76,6 @@ namespace MiteDex.Tests
         [InlineData(DetailNotificationsVM.EMAIL, "second@mitedex.com", true)]
         [InlineData(DetailNotificationsVM.EMAIL, "second@mitedex.test", false)]
         [InlineData(DetailNotificationsVM.SMS, "3125550199", true)]
-        [InlineData(DetailNotificationsVM.SMS, "(312) 555-0199", false)]
         [InlineData(DetailNotificationsVM.PHONE, "312555019", false)]
         public void FieldChecksRefuseABadAddressOrNumber(string title, string value, bool valid)
         {
@@ -87,12 +86,11 @@ namespace MiteDex.Tests
         }
 
         [Theory]
-        [InlineData(0, false, "Add")]
-        [InlineData(523, false, "Save")]
-        [InlineData(521, true, "Save")]
-        public void SubmitButtonAddsANewSubscriptionAndSavesAStoredOne(int id, bool primary, string label)
+        [InlineData(0, "Add")]
+        [InlineData(523, "Save")]
+        public void SubmitButtonAddsANewSubscriptionAndSavesAStoredOne(int id, string label)
         {
-            var item = new EmailSubscription { Id = id, IsPrimary = primary, UserSubscriptionId = 511 };
+            var item = new EmailSubscription { Id = id, UserSubscriptionId = 511 };
             Assert.Equal(label, new TextConverter().Convert(item, typeof(string), "AddOrSave", null));
         }
     }

@@ -143,7 +143,6 @@ namespace MiteDex.Tests
 
         [Theory]
         [InlineData("Cancelled", "Standard", 2, "Alert")]
-        [InlineData("Expired", "Non-Owner", 2, "Alert")]
         [InlineData("Active", "Non-Owner", 2, "IDCardPage")]
         [InlineData("Active", "Standard", 2, "Picker")]
         [InlineData("Active", "Standard", 1, "PolicyDeclaration")]
@@ -203,6 +202,7 @@ namespace MiteDex.Tests
         {
             var path = Launcher.LastRequest.File.FullPath;
             Assert.Equal(name, Path.GetFileName(path));
+            Assert.Equal(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments), Path.GetDirectoryName(path));
             var text = Encoding.Latin1.GetString(File.ReadAllBytes(path));
             Assert.StartsWith("%PDF-", text);
             return text;

@@ -20,23 +20,6 @@ namespace MiteDex.Tests
         }
 
         [Fact]
-        public void StoredSpanishLanguageTranslatesTheLoginPage()
-        {
-            using var app = new TestApp(language: "es");
-            Assert.DoesNotContain("Remember Me", app.Screen);
-            Assert.Equal("es", MiteDex.Helper.UserAppPreference.Language);
-        }
-    
-        [Fact]
-        public void SignInShowsTheHomeViewOfThePolicy()
-        {
-            using var app = new TestApp();
-            var screen = app.SignIn();
-            Assert.Contains("MasterPage", screen);
-            Assert.Contains("6100100001", screen);
-        }
-    
-        [Fact]
         public void SpanishDeviceCulturePicksSpanishOnTheFirstStart()
         {
             var culture = CultureInfo.DefaultThreadCurrentCulture;

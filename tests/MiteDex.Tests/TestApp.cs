@@ -43,7 +43,7 @@ namespace MiteDex.Tests
         }
 
         /// <summary>Starts a fresh server and the app; a new device (no stored preferences) unless told otherwise.</summary>
-        public TestApp(bool newDevice = true, string language = null)
+        public TestApp(bool newDevice = true)
         {
             _server?.DisposeAsync().AsTask().GetAwaiter().GetResult();
             _server = PortalServer.Program.Start($"http://127.0.0.1:{Port}");
@@ -51,8 +51,6 @@ namespace MiteDex.Tests
             if (newDevice && Directory.Exists(device))
                 Directory.Delete(device, true);
             Environment.SetEnvironmentVariable("MITEDEX_DATA_DIR", device);
-            if (language != null)
-                Xamarin.Essentials.Preferences.Set("Language", language);
             Host = new HostSession();
             Screen = Host.Start();
         }

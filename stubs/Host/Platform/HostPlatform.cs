@@ -84,8 +84,6 @@ namespace MiteDex.Host
                 Device.SetFlags(new List<string>());
                 DependencyService.Register<ISystemResourcesProvider, HostSystemResources>();
                 Subscribe();
-                if (Environment.GetEnvironmentVariable("MITEDEX_HOST_TRACE") == "1")
-                    Log.Listeners.Add(new DelegateLogListener((category, message) => Console.Error.WriteLine($"[forms {category}] {message}")));
                 AppStart.Hook();
             }
         }

@@ -87,10 +87,10 @@ namespace MiteDex.Host
         public bool Ended { get; private set; }
 
         /// <summary>Quiet time on the UI thread after which a command counts as done (ms; the app waits 500 ms before its fingerprint prompt).</summary>
-        public int QuietMs { get; set; } = 600;
+        public int QuietMs { get; } = 600;
 
         /// <summary>Longest wait for a command to settle (ms); HTTP calls still running extend it up to 30 s.</summary>
-        public int MaxWaitMs { get; set; } = 5000;
+        public int MaxWaitMs { get; } = 5000;
         #endregion Properties
 
         #region Start and commands
@@ -397,8 +397,6 @@ namespace MiteDex.Host
             lock (_errors)
                 _errors.Add(ex);
             AddNotice("error in the app: " + ex.GetType().Name + ": " + ex.Message);
-            if (Environment.GetEnvironmentVariable("MITEDEX_HOST_TRACE") == "1")
-                Console.Error.WriteLine(ex);
         }
 
         internal void Quit() => Ended = true;
