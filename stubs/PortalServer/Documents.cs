@@ -168,8 +168,7 @@ namespace PortalServer
 
         private static string S(JToken t, string name) => PortalState.Str(t, name);
 
-        private static string Money(JToken t, string name) =>
-            decimal.TryParse(S(t, name), NumberStyles.Number, Inv, out var amount) ? "$" + amount.ToString("0.00", Inv) : "-";
+        private static string Money(JToken t, string name) => "$" + PortalState.Dec(t, name).ToString("0.00", Inv);
 
         private static string Label(JToken e) => S(e, "Label") ?? "-";
 

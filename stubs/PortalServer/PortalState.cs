@@ -576,7 +576,7 @@ namespace PortalServer
 
         private static bool Bool(JToken t, string name) => bool.TryParse(Str(t, name), out var v) && v;
 
-        private static decimal Dec(JToken t, string name) => decimal.TryParse(Str(t, name), NumberStyles.Number, Inv, out var d) ? d : 0;
+        internal static decimal Dec(JToken t, string name) => decimal.TryParse(Str(t, name), NumberStyles.Number, Inv, out var d) ? d : 0;
 
         private static JArray Array(JObject o, string name)
         {
