@@ -16,6 +16,7 @@ namespace MiteDex.Droid.Helper
             configuration.SetLayoutDirection(locale);
 
             context.CreateConfigurationContext(configuration);
+            resources.UpdateConfiguration(configuration, resources.DisplayMetrics);
         }
     }
 }

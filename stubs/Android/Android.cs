@@ -1,5 +1,6 @@
 // Stand-in for the Android SDK classes the Android parts use: Android.App.Application and Activity,
-// Android.Content.Context, Android.Content.Res.Resources and Configuration, Android.Webkit.CookieManager.
+// Android.Content.Context, Android.Content.Res.Resources and Configuration, Android.Util.DisplayMetrics,
+// Android.Webkit.CookieManager.
 using System;
 using System.Globalization;
 using Android.Content.Res;
@@ -46,7 +47,15 @@ namespace Android.Content.Res
     {
         public Resources(Configuration configuration) => Configuration = configuration;
 
-        public Configuration Configuration { get; }
+        public Configuration Configuration { get; private set; }
+
+        public Android.Util.DisplayMetrics DisplayMetrics { get; } = new Android.Util.DisplayMetrics();
+
+        /// <summary>
+        /// These resources take a copy of the given configuration from now on.
+        /// </summary>
+        public void UpdateConfiguration(Configuration config, Android.Util.DisplayMetrics metrics) =>
+            Configuration = new Configuration(config);
     }
 
     public class Configuration : Java.Lang.Object
@@ -90,6 +99,16 @@ namespace Android.Content.Res
             }
             LayoutDirection = rtl ? LayoutDirectionRtl : LayoutDirectionLtr;
         }
+    }
+}
+
+namespace Android.Util
+{
+    /// <summary>
+    /// The display's size and density; this host has no display, so it holds nothing.
+    /// </summary>
+    public class DisplayMetrics : Java.Lang.Object
+    {
     }
 }
 
