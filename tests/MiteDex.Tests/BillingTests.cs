@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using MiteDex.Helper;
+using MiteDex.Helper.MarkupExtensions;
 using MiteDex.ViewModels.TabBilling;
 using MiteDex.Views.Misc;
 using Xamarin.Essentials;
@@ -28,6 +29,22 @@ namespace MiteDex.Tests
         }
 
         [Fact]
+        public void CancelPendingWithoutACancellationDateShowsAnEmptyDueDate()
+        {
+            using var app = new TestApp();
+            app.SignIn();
+            app.OnUi(() =>
+            {
+                AppValues.Instance.PolicyDetails.PolicyInstance.PolicyStatus.Label = "Cancel Pending";
+                AppValues.Instance.PolicyDetails.PolicyInstance.CancellationDate = null;
+                return true;
+            });
+            var screen = app.Run("tap My Policy", "tap Billing");
+            Assert.Contains("Cancel Date", screen);
+            Assert.Empty(app.Host.Errors);
+        }
+
+        [Fact]
         public void CardPaymentFromBillingSavesTheCardAndChangesTheBalanceShown()
         {
             using var app = new TestApp();
@@ -41,6 +58,7 @@ namespace MiteDex.Tests
             Assert.IsType<ConfirmationPage>(TopPage(app));
             Assert.Contains("$154.00", screen);
             Assert.Contains(app.Server.State.Log, l => l.Contains("CC Payment Completed."));
+            Assert.DoesNotContain(app.Server.State.Log, l => l.Contains("Token"));
             screen = app.Run("tap OK");
             Assert.Contains("PolicyCarouselPage", screen);
             Assert.Contains("Current Amount Due / $0.00 / Maximum Payment Amount / $154.00", Lines(screen));

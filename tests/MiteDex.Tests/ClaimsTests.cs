@@ -57,7 +57,15 @@ namespace MiteDex.Tests
         public void PhotosAreTakenPickedShownAndDeleted()
         {
             using var app = StartClaim();
-            var screen = app.Run("tap Accident Photos", "tap Take a Picture", "answer " + Photo("front.png"), "tap Open Photo Library", "answer " + Photo("rear.png"));
+            app.Run("tap Accident Photos");
+            var onMainThread = new List<bool>();
+            app.OnUi(() =>
+            {
+                ((ListVM)((NavigationPage)Application.Current.MainPage).CurrentPage.BindingContext).ItemsSource.CollectionChanged += (s, e) => onMainThread.Add(Xamarin.Essentials.MainThread.IsMainThread);
+                return true;
+            });
+            var screen = app.Run("tap Take a Picture", "answer " + Photo("front.png"), "tap Open Photo Library", "answer " + Photo("rear.png"));
+            Assert.Equal(new[] { true, true }, onMainThread);
             Assert.Contains("Image: " + Photo("front.png"), screen);
             Assert.Contains("Image: " + Photo("rear.png"), screen);
             screen = app.Run("tap 3", "tap Delete");

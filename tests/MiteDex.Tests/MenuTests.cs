@@ -92,6 +92,13 @@ namespace MiteDex.Tests
         {
             using (var app = SignedIn())
             {
+                // Asked from a worker thread, the sheet keeps its colored button too.
+                var sheet = Task.Run(() => MiteDex.Helper.Tools.DisplayActionSheet("Change?", "L_Cancel", "Change to Spanish"));
+                app.Run("wait 0.2");
+                Assert.Equal("Change to Spanish", app.Host.Alerts.Single().Buttons[0]);
+                app.Run("answer Change to Spanish");
+                Assert.Equal("Change to Spanish", sheet.Result);
+
                 Menu(app, "Settings");
                 app.Run("tap Language", "tap Spanish");
                 Assert.Equal("Change to Spanish", app.Host.Alerts.Single().Buttons[0]);

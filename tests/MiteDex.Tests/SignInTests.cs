@@ -30,6 +30,21 @@ namespace MiteDex.Tests
             using var again = new TestApp(newDevice: false);
             Assert.Contains($"email: \"{TestApp.Email}\"", again.Screen);
             Assert.Equal(1, Xamarin.Essentials.Preferences.Get("LoginCount", 0));
+            // Another address typed over the remembered one stays, and Remember Me turns off.
+            Assert.Contains("email: \"jordan@example.com\"", again.Run("type email jordan@example.com"));
+            Assert.Contains("rememberMe: off", again.Screen);
+        }
+
+        [Fact]
+        public void AnActionThatThrowsLeavesBothCommandsUsable()
+        {
+            using var app = new TestApp();
+            var vm = app.OnUi(() => (LoginVM)Top().BindingContext);
+            Assert.Throws<NotImplementedException>(() => app.OnUi(() => { vm.Action.Execute(1.5); return true; }));
+            app.OnUi(() => { vm.ActionAsync.Execute("UNKNOWN"); return true; });
+            app.Run("show");
+            Assert.IsType<NotImplementedException>(Assert.Single(app.Host.Errors));
+            Assert.True(app.OnUi(() => vm.Action.CanExecute(null) && vm.ActionAsync.CanExecute(null)));
         }
 
         [Fact]

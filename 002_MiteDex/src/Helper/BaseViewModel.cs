@@ -29,18 +29,29 @@ namespace MiteDex.Helper
             Action = new Command(obj =>
             {
                 IsExecuting = true;
-                PerformAction(obj);
-                IsExecuting = false;
+                try
+                {
+                    PerformAction(obj);
+                }
+                finally
+                {
+                    IsExecuting = false;
+                }
             },
             obj => !MarkupExtensions.ActivityIndicator.Instance.IsActive && !IsExecuting);
 
             ActionAsync = new Command(async obj =>
             {
-                // If PerformActionAsync throws, IsExecuting stays true and both commands stay
-                // disabled.
+                // A throw still goes up, but IsExecuting is reset first so both commands run again.
                 IsExecuting = true;
-                await PerformActionAsync(obj).ConfigureAwait(true);
-                IsExecuting = false;
+                try
+                {
+                    await PerformActionAsync(obj).ConfigureAwait(true);
+                }
+                finally
+                {
+                    IsExecuting = false;
+                }
             },
             obj => !MarkupExtensions.ActivityIndicator.Instance.IsActive && !IsExecuting);
         }

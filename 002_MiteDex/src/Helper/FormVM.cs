@@ -155,7 +155,7 @@ namespace MiteDex.Helper
                 hasError = true;
                 _Log.Error("serviceResponse.Data was null; LastCall: " + GetType().Name + ", " + _parentMethod);
             }) :
-            (data is bool) ? (T)Convert.ChangeType(true, typeof(T)) :
+            (data is bool) ? (T)Convert.ChangeType(data, typeof(T)) :
             (T)Convert.ChangeType(data, typeof(T))
                 ;
         }

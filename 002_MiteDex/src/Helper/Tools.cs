@@ -190,7 +190,7 @@ namespace MiteDex.Helper
 				{
 					try
 					{
-						return await Application.Current.MainPage.DisplayActionSheet(message, cancel, null, buttons);
+						return await Application.Current.MainPage.DisplayActionSheet(message, cancel, coloredButton, buttons);
 					}
 					catch (Exception e)
 					{
@@ -693,7 +693,7 @@ namespace MiteDex.Helper
 				{
 					await MainThread.InvokeOnMainThreadAsync(() =>
 					{
-						TryPushPage(navigation, page, isModalPage, caller: nameof(TryPushPage));
+						TryPushPage(navigation, page, isModalPage, animation, caller: nameof(TryPushPage), fromModal: fromModal);
 					}).ConfigureAwait(false);
 				}
 			}

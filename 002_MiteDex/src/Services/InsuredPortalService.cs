@@ -366,7 +366,7 @@ namespace MiteDex.Services
                     var content = new StringContent(Tools.ObjToJson(reqObject));
                     content.Headers.ContentType = new MediaTypeHeaderValue("application/json");
                     Tools.EventRec += $"\nTime: {DateTime.Now}; Before Client.PostAsync() for uri: {uri};";
-                    var response = await Client.PostAsync(uri, content).ConfigureAwait(false);
+                    using var response = await Client.PostAsync(uri, content).ConfigureAwait(false);
 
                     // Only 200 counts as success here. Other 2xx codes go down the failure branch,
                     // unlike GetJsonAsync, which accepts any success status.

@@ -112,7 +112,7 @@ namespace MiteDex.Services
                     using (var response = await Client.PostAsync(uri, content).ConfigureAwait(false))
                     {
                         if (response.StatusCode != HttpStatusCode.OK)
-                            Crashes.TrackError(null, new Dictionary<string, string>(reqObject) { { "DB Log StatusCode .ne. OK", $"Uri:{Client_BaseAddress}{uri}; StatusCode:{response.StatusCode}" } }, attachments);
+                            Crashes.TrackError(new Exception($"StatusCode: {response.StatusCode}"), new Dictionary<string, string>(reqObject) { { "DB Log StatusCode .ne. OK", $"Uri:{Client_BaseAddress}{uri}; StatusCode:{response.StatusCode}" } }, attachments);
                     }
                 }
             }

@@ -65,13 +65,13 @@ namespace MiteDex.Services
                     content.Headers.ContentType = new MediaTypeHeaderValue("application/json");
                     // ConfigureAwait(true) resumes on the captured context. This differs from the
                     // other services, which use false under the same synchronous wait.
-                    var response = await Client.PostAsync(uri, content).ConfigureAwait(true);
+                    using var response = await Client.PostAsync(uri, content).ConfigureAwait(true);
 
                     if (response.IsSuccessStatusCode)
                     {
                         string json = await response.Content.ReadAsStringAsync().ConfigureAwait(true);
-                        // The whole response body is written to the log server as an Info entry.
-                        _Log.Info($"StatusCode: {response.StatusCode}; uri: {Client.BaseAddress}", new { Response = JsonConvert.DeserializeObject(json) });
+                        // Only the status goes to the log server: the body holds the saved card's token.
+                        _Log.Info($"StatusCode: {response.StatusCode}; uri: {Client.BaseAddress}");
                         res = Tools.JsonToObj<Res>(json);
                     }
                     else

@@ -483,7 +483,7 @@ namespace MiteDex.Helper.Converters
                 "LANG" => Tools.Translate("L_" + str),
                 "CURRENCY" => "$" + str,
                 "Billing_Due_Date_Label" => str == "Cancel Pending" ? Tools.Translate("L_Cancel_Date") : Tools.Translate("L_Due_Date"),
-                "Billing_Due_Date" => (AppValues.Instance.PolicyDetails.PolicyInstance.PolicyStatus.Label == "Cancel Pending") ? AppValues.Instance.PolicyDetails.PolicyInstance.CancellationDate.ToDateString ?? "" : str,
+                "Billing_Due_Date" => (AppValues.Instance.PolicyDetails.PolicyInstance.PolicyStatus.Label == "Cancel Pending") ? AppValues.Instance.PolicyDetails.PolicyInstance.CancellationDate?.ToDateString ?? "" : str,
                 "Next_Billing_Note" => SetPolicyNote(str),
                 "Payment_Page_Message" => SetPolicyNote(str, true),
                 "TYPE" => SetNotificationType(str),

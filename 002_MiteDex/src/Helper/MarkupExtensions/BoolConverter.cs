@@ -157,9 +157,10 @@ namespace MiteDex.Helper.MarkupExtensions
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
 
-            // Returns true only when the value equals TrueValue; anything else, including
-            // FalseValue or null, maps to false.
-            object retval = object.Equals(value, this.TrueValue);
+            // Returns true only when the value equals TrueValue, a string TrueValue read as the
+            // same typed value that Convert gives; anything else, including FalseValue or null,
+            // maps to false.
+            object retval = object.Equals(value, this.TrueValue is string trueString ? ResolveStringValue(trueString, culture) : this.TrueValue);
 
             return retval;
         }

@@ -13,7 +13,8 @@ namespace MiteDex.Helper.TriggerActions
 
         public int Value { get; set; }
         /// <summary>
-        /// Runs on a worker task and returns at once; the trigger does not wait for the flash.
+        /// Runs on a worker task and returns at once; the trigger does not wait for the flash. The
+        /// colour itself is set on the main thread.
         /// </summary>
         protected override void Invoke(VisualElement sender) => Task.Run(async () =>
                                                             {
@@ -21,9 +22,9 @@ namespace MiteDex.Helper.TriggerActions
                                                                 // then back to the default background.
                                                                 if (sender is StackLayout stackLayout)
                                                                 {
-                                                                    stackLayout.BackgroundColor = Color;
+                                                                    MainThread.BeginInvokeOnMainThread(() => stackLayout.BackgroundColor = Color);
                                                                     await Task.Delay(500).ConfigureAwait(false);
-                                                                    stackLayout.BackgroundColor = Color.Default;
+                                                                    MainThread.BeginInvokeOnMainThread(() => stackLayout.BackgroundColor = Color.Default);
                                                                 }
                                                             });
     }

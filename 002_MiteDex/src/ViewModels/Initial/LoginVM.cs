@@ -67,9 +67,11 @@ namespace MiteDex.ViewModels.Initial
             set
             {
                 // Editing the email clears Remember Me, so a changed address is never left saved
-                // under the old one.
+                // under the old one. The stored email goes first, so turning Remember Me off keeps
+                // the address being typed.
                 if (Set(value))
                 {
+                    Preferences.Set(UserPreferences.EmailAddress.ToString(), string.Empty);
                     RememberMe = false;
                     Notify(nameof(EnableSubmitButton));
                 }

@@ -31,7 +31,13 @@ namespace MiteDex.ViewModels.Initial
         public bool IsVisible
         {
             get => Get(false);
-            set => Set(value);
+            set
+            {
+                if (Set(value))
+                {
+                    Notify(nameof(EnableSubmitButton));
+                }
+            }
         }
 
         public string TemporaryPassword

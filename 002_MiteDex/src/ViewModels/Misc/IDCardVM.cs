@@ -73,7 +73,7 @@ namespace MiteDex.ViewModels.Misc
 			// A card lists one form per term; the form whose text contains the chosen "Effective
 			// start - end" string is the one opened. With no match, FormId and Description become
 			// null.
-			var key = _IdCard.FormIds.Where(c => c.Value.Contains(effective))?.FirstOrDefault();
+			var key = _IdCard.FormIds.Where(c => c.Value.Contains(effective)).Cast<KeyValuePair<int, string>?>().FirstOrDefault();
 			FormId = key.HasValue ? key.Value.Key.ToString() : null;
 			Description = key.HasValue ? key.Value.Value : null;
 			// "Effective 01/01/2024 - 07/01/2024" splits into the start and end dates; a string
@@ -120,7 +120,7 @@ namespace MiteDex.ViewModels.Misc
 			// checking the date.
 			if (_IdCard.FormIds.Count > 1)
 			{
-				var pair = _IdCard.FormIds.Where(c => c.Value.Contains(Effective.Replace("-", "/")))?.FirstOrDefault();
+				var pair = _IdCard.FormIds.Where(c => c.Value.Contains(Effective.Replace("-", "/"))).Cast<KeyValuePair<int, string>?>().FirstOrDefault();
 				FormId = pair is null ? null : $"{pair.Value.Key}";
 				Description = pair is null ? null : pair.Value.Value;
 			}

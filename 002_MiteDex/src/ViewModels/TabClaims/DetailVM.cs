@@ -127,8 +127,8 @@ namespace MiteDex.ViewModels.TabClaims
                 if ((CurrentObject is VehicleVM vvm && vvm.HasValues()) ||
                     (CurrentObject is DriverVM dvm && dvm.HasValues()))
                 {
-                    // ConfigureAwait(false) means the code after this may run off the UI thread.
-                    if (!await Application.Current.MainPage.DisplayAlert("Attention", "Are you sure you want to clear all the information you have entered?", "Yes, Clear All Fields", "Close").ConfigureAwait(false))
+                    // ConfigureAwait(true): the fields below are cleared on the UI thread.
+                    if (!await Application.Current.MainPage.DisplayAlert("Attention", "Are you sure you want to clear all the information you have entered?", "Yes, Clear All Fields", "Close").ConfigureAwait(true))
                         return;
 
                     // The licence photos already uploaded for this driver are dropped together

@@ -279,9 +279,10 @@ namespace MiteDex.ViewModels.TabClaims
             // added.
             if (selectedPhoto != null)
             {
+                using var photoStream = selectedPhoto.GetStream();
                 Picture model = new Picture
                 {
-                    Photo = selectedPhoto.GetStream().ToByteArray(),
+                    Photo = photoStream.ToByteArray(),
                     FileName = Path.GetFileName(selectedPhoto.Path),
                     ReportNumber = NewClaimVM.claimReportNumber,
                     ParentId = _parentId,
@@ -309,8 +310,9 @@ namespace MiteDex.ViewModels.TabClaims
                     // image data.
                     model.Image = ImageSource.FromFile(selectedPhoto.Path);
 
-                    // Add clean model
-                    ItemsSource.Add(model.With(c => c.Photo = null));
+                    // Add clean model, on the main thread, as the camera and library paths may
+                    // call this from a background task.
+                    MainThread.InvokeOnMainThreadAsync(() => ItemsSource.Add(model.With(c => c.Photo = null)));
 
                     // When pictures cannot be deleted on the service, their ids are collected on
                     // the claim view model until the claim is submitted.
@@ -372,8 +374,8 @@ namespace MiteDex.ViewModels.TabClaims
                 // Always true here, because the denied case has already returned.
                 if (status == PermissionStatus.Granted)
                 {
-                    // ConfigureAwait(false) means AddPhotoToList may continue off the UI thread,
-                    // including its direct add to ItemsSource.
+                    // ConfigureAwait(false) means AddPhotoToList may continue off the UI thread;
+                    // it sends its add to ItemsSource to the main thread.
                     var file = await CrossMedia.Current.TakePhotoAsync(new StoreCameraMediaOptions() { SaveMetaData = true })
                                                        .ConfigureAwait(false);
 

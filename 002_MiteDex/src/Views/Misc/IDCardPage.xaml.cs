@@ -71,7 +71,7 @@ namespace MiteDex.Views.Misc
                 formIds = idCards.FirstOrDefault()?.FormIds;
 
                 // With one form or none there is nothing to choose, so no toolbar item is added.
-                if (formIds.Count > 1)
+                if (formIds?.Count > 1)
                 {
                     if (Tools.IsAndroid)
                     {

@@ -19,7 +19,7 @@ namespace MiteDex.Views.UserControls.ContentViews.Reusable
         /// Reports whether the detail panel is open; written only by the tap handler.
         /// </summary>
         public static readonly BindableProperty ViewChangedProperty = BindableProperty.Create(propertyName: nameof(ViewChanged), returnType: typeof(bool), declaringType: typeof(ExpandableCellView), defaultValue: false,
-                defaultBindingMode: BindingMode.OneWay);
+                defaultBindingMode: BindingMode.OneWayToSource);
 
         public bool Checked
         {
