@@ -24,9 +24,9 @@ namespace Com.Google.Android.Play.Core.Review
     {
         public Task RequestReviewFlow() => CompletedTask.Success(new ReviewInfo());
 
-        public Task LaunchReviewFlow(Activity p0, ReviewInfo p1)
+        public Task LaunchReviewFlow(Activity activity, ReviewInfo reviewInfo)
         {
-            if (p1 == null)
+            if (reviewInfo == null)
                 return CompletedTask.Failure(new Java.Lang.Exception("No ReviewInfo: call RequestReviewFlow first."));
 
             Console.WriteLine("[review] review flow shown");

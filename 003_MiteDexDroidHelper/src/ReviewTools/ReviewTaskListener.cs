@@ -12,19 +12,19 @@ namespace MiteDex.Droid.Helper.ReviewTools
         public Action<Java.Lang.Object> Success;
         public Action<Java.Lang.Exception> Failure;
 
-        public void OnComplete(Task p0)
+        public void OnComplete(Task task)
         {
-            this.Complete?.Invoke(p0);
+            this.Complete?.Invoke(task);
         }
 
-        public void OnSuccess(Java.Lang.Object p0)
+        public void OnSuccess(Java.Lang.Object result)
         {
-            this.Success?.Invoke(p0);
+            this.Success?.Invoke(result);
         }
 
-        public void OnFailure(Java.Lang.Exception p0)
+        public void OnFailure(Java.Lang.Exception exception)
         {
-            this.Failure?.Invoke(p0);
+            this.Failure?.Invoke(exception);
         }
     }
 }

@@ -13,7 +13,7 @@ namespace Com.Google.Android.Play.Core.Review
         /// the AndroidBinding assembly, or Java-to-.NET dispatch breaks.
         /// </summary>
         [global::Android.Runtime.Register("launchReviewFlow", "(Landroid/app/Activity;Lcom/google/android/play/core/review/ReviewInfo;)Lcom/google/android/play/core/tasks/Task;", "GetLaunchReviewFlow_Landroid_app_Activity_Lcom_google_android_play_core_review_ReviewInfo_Handler:Com.Google.Android.Play.Core.Review.IReviewManagerInvoker, AndroidBinding")]
-        global::Com.Google.Android.Play.Core.Tasks.Task LaunchReviewFlow(global::Android.App.Activity p0, global::Com.Google.Android.Play.Core.Review.ReviewInfo p1);
+        global::Com.Google.Android.Play.Core.Tasks.Task LaunchReviewFlow(global::Android.App.Activity activity, global::Com.Google.Android.Play.Core.Review.ReviewInfo reviewInfo);
 
         /// <summary>
         /// The returned Task has no result type, so its result reaches .NET code as a plain Java

@@ -11,6 +11,6 @@ namespace Com.Google.Android.Play.Core.Tasks
         // ResultT is erased here, so the completed Task arrives untyped. The signature and handler
         // name must stay in step with the Java interface and its invoker.
         [global::Android.Runtime.Register("onComplete", "(Lcom/google/android/play/core/tasks/Task;)V", "GetOnComplete_Lcom_google_android_play_core_tasks_Task_Handler:Com.Google.Android.Play.Core.Tasks.IOnCompleteListenerInvoker, AndroidBinding")]
-        void OnComplete(global::Com.Google.Android.Play.Core.Tasks.Task p0);
+        void OnComplete(global::Com.Google.Android.Play.Core.Tasks.Task task);
     }
 }

@@ -13,6 +13,6 @@ namespace Com.Google.Android.Play.Core.Tasks
         /// (Ljava/lang/Exception;)V must match the Java method for the callback to arrive here.
         /// </summary>
         [global::Android.Runtime.Register("onFailure", "(Ljava/lang/Exception;)V", "GetOnFailure_Ljava_lang_Exception_Handler:Com.Google.Android.Play.Core.Tasks.IOnFailureListenerInvoker, AndroidBinding")]
-        void OnFailure(global::Java.Lang.Exception p0);
+        void OnFailure(global::Java.Lang.Exception exception);
     }
 }

@@ -12,6 +12,6 @@ namespace Com.Google.Android.Play.Core.Tasks
         // ResultT is erased to java.lang.Object, so implementers must convert the result
         // themselves. The descriptor must stay (Ljava/lang/Object;)V.
         [global::Android.Runtime.Register("onSuccess", "(Ljava/lang/Object;)V", "GetOnSuccess_Ljava_lang_Object_Handler:Com.Google.Android.Play.Core.Tasks.IOnSuccessListenerInvoker, AndroidBinding")]
-        void OnSuccess(global::Java.Lang.Object p0);
+        void OnSuccess(global::Java.Lang.Object result);
     }
 }
