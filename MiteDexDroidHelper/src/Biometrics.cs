@@ -40,9 +40,9 @@ namespace MiteDex.Droid.Helper
 
         /// <summary>
         /// Shows the prompt with the given title (or "L_Please_authenticate") and a translated
-        /// Cancel button, and runs action1 once the user is recognised.
+        /// Cancel button, and runs action once the user is recognised.
         /// </summary>
-        public void Authenticate(Func<Task> action1, string title = null)
+        public void Authenticate(Func<Task> action, string title = null)
         {
             var callback = new BiometricAuthenticationCallback
             {
@@ -51,7 +51,7 @@ namespace MiteDex.Droid.Helper
                     OnBiometrics = false;
                     try
                     {
-                        await action1().ConfigureAwait(false);
+                        await action().ConfigureAwait(false);
                     }
                     catch (Exception ex)
                     {

@@ -9,7 +9,7 @@ namespace MiteDex.Interfaces.External
     /// </summary>
     public interface IBiometrics
     {
-        void Authenticate(Func<Task> action1, string title = null);
+        void Authenticate(Func<Task> action, string title = null);
         AuthenticationTypes GetAuthenticationType();
         bool OnBiometrics { get; set; }
     }
