@@ -2,7 +2,6 @@ using MiteDex.Droid.Helper;
 using MiteDex.Interfaces.External;
 using MiteDex.Interfaces.Internal;
 using MiteDex.Services;
-using Java.IO;
 using System;
 using Xamarin;
 using Xamarin.Forms;
@@ -28,7 +27,6 @@ namespace MiteDex.Droid.Helper
             // with that name is overwritten.
             var filePath = Path.Combine(documentFolderPath, fileName + ".pdf");
 
-            var javaFile = new File(filePath);
 
             System.IO.File.WriteAllBytes(filePath, pdfBytes);
 

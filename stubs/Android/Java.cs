@@ -1,5 +1,5 @@
 // Stand-in for the Java classes the Android parts use (Java.Lang.Object, Exception, ICharSequence, String;
-// Java.IO.File; Java.Util.Locale), as plain .NET objects.
+// Java.Util.Locale), as plain .NET objects.
 using System.Globalization;
 using Android.Runtime;
 
@@ -34,18 +34,6 @@ namespace Java.Lang
         public String(string value) => _value = value ?? string.Empty;
 
         public override string ToString() => _value;
-    }
-}
-
-namespace Java.IO
-{
-    public class File : Java.Lang.Object
-    {
-        public File(string path) => Path = path;
-
-        public string Path { get; }
-
-        public override string ToString() => Path;
     }
 }
 
