@@ -17,6 +17,7 @@ namespace MiteDex.Views.Misc
     {
         public IDCardVM VM;
         private Dictionary<int, string> formIds;
+        private static readonly MiteDex.Interfaces.Internal.ILog _Log = MiteDex.Services.LoggerService.GetLog("IDCardPage");
 
         public IDCardPage()
         {
