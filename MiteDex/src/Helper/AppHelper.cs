@@ -150,7 +150,7 @@ namespace MiteDex.Helper
             RegisterDependencyServices();
             if (!IsUserLoggedIn)
             {
-                Application.Current.MainPage = Tools.VelsaLix.GetPage(NavPages.LoginPage);
+                Application.Current.MainPage = Tools.PageFactory.GetPage(NavPages.LoginPage);
                 SessionManager.Instance.SessionDuration = TimeSpan.FromMinutes(10);
             }
         }

@@ -146,7 +146,7 @@ namespace MiteDex.Helper
         {
             if (!MarkupExtensions.ActivityIndicator.Instance.IsActive)
             {
-                var page = Tools.VelsaLix.GetPage(navPage, nameof(NavigateAction));
+                var page = Tools.PageFactory.GetPage(navPage, nameof(NavigateAction));
 
                 // The page is not pushed when it is already the top page, which avoids pushing it
                 // twice.

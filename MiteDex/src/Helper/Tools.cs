@@ -58,7 +58,7 @@ namespace MiteDex.Helper
 
 		public static string EventRec { get; set; } = string.Empty;
 
-		public static VelsaLix VelsaLix { get; set; } = new VelsaLix();
+		public static PageFactory PageFactory { get; set; } = new PageFactory();
 
 		public const string IDCARDERROR = "ICError";
 
@@ -256,7 +256,7 @@ namespace MiteDex.Helper
 			MainThread.InvokeOnMainThreadAsync(
 				() =>
 				{
-					Application.Current.MainPage = VelsaLix.GetPage(NavPages.LoginPage);
+					Application.Current.MainPage = PageFactory.GetPage(NavPages.LoginPage);
 					DisplayAlert(Translate(message), Translate(title));
 				});
 		}
@@ -466,7 +466,7 @@ namespace MiteDex.Helper
 			AppValues.Instance.PolicyDetails = null;
 			AppHelper.IsUserLoggedIn = false;
 			ClearStaticFields();
-			VelsaLix.ClearAll();
+			PageFactory.ClearAll();
 			TriggerActions.Animation.StartAnimation = false;
 		}
 

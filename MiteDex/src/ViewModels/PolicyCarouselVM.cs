@@ -43,9 +43,9 @@ namespace MiteDex.ViewModels
             // implement IChildViewModel of this type or SetParentVM throws.
             Tabs = new List<ContentView>
             {
-                Tools.VelsaLix.GetContentView(ContentViews.Details).With(c => SetParentVM(c)),
-                Tools.VelsaLix.GetContentView(ContentViews.Billing).With(c => SetParentVM(c)),
-                Tools.VelsaLix.GetContentView(ContentViews.Claims),
+                Tools.PageFactory.GetContentView(ContentViews.Details).With(c => SetParentVM(c)),
+                Tools.PageFactory.GetContentView(ContentViews.Billing).With(c => SetParentVM(c)),
+                Tools.PageFactory.GetContentView(ContentViews.Claims),
             };
 
             CurrentItem = Tabs[0];

@@ -41,7 +41,7 @@ namespace MiteDex.Views
         {
             // Runs on every appearance, so stacked detail, list and collection pages are cleared
             // whenever this page shows again.
-            VelsaLix.Remove(NavPages.DetailPage, NavPages.ListPage, NavPages.OtherDetailPage, NavPages.OtherListPage, NavPages.CollectionPage);
+            PageFactory.Remove(NavPages.DetailPage, NavPages.ListPage, NavPages.OtherDetailPage, NavPages.OtherListPage, NavPages.CollectionPage);
 
             base.OnAppearing();
         }

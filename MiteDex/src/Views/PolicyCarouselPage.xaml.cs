@@ -20,7 +20,7 @@ namespace MiteDex.Views
         {
             // Drops these pages from the navigation stack each time the page appears, so back
             // leads past them.
-            Tools.VelsaLix.Remove(NavPages.PaymentPage,
+            Tools.PageFactory.Remove(NavPages.PaymentPage,
                                NavPages.NewClaimPage,
                                NavPages.DetailPage,
                                NavPages.ListPage,

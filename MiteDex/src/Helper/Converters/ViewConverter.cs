@@ -13,8 +13,8 @@ namespace MiteDex.Helper.Converters
         {
             // Values of any other type are returned unchanged.
             return value is ContentViews contentViewEnum ? ConvertContentViewEnumToView(contentViewEnum, parameter as string) :
-                   value is PaymentVM ? Tools.VelsaLix.GetContentView(ContentViews.PaymentConfirmation) :
-                   value is NewClaimVM ? Tools.VelsaLix.GetContentView(ContentViews.ClaimSubmissionConfirmation) :
+                   value is PaymentVM ? Tools.PageFactory.GetContentView(ContentViews.PaymentConfirmation) :
+                   value is NewClaimVM ? Tools.PageFactory.GetContentView(ContentViews.ClaimSubmissionConfirmation) :
                    value;
         }
 
@@ -32,7 +32,7 @@ namespace MiteDex.Helper.Converters
         {
             if (parameter is ("MENU" or "Claim_DetailPage"))
             {
-                return contentViewEnum is ContentViews.NULL ? null : Tools.VelsaLix.GetContentView(contentViewEnum)?.Content;
+                return contentViewEnum is ContentViews.NULL ? null : Tools.PageFactory.GetContentView(contentViewEnum)?.Content;
             }
             return null;
         }

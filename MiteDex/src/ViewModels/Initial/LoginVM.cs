@@ -238,7 +238,7 @@ namespace MiteDex.ViewModels.Initial
             {
                 // The main page is swapped before Clear so the form is emptied only once the menu
                 // is showing.
-                Application.Current.MainPage = Tools.VelsaLix.GetPage(NavPages.MasterPage);
+                Application.Current.MainPage = Tools.PageFactory.GetPage(NavPages.MasterPage);
                 AppHelper.IsUserLoggedIn = true;
                 Clear();
                 Task.Run(() =>

@@ -28,7 +28,7 @@ namespace MiteDex.ViewModels.Misc
 					// Clearing the selection lets the same vehicle be picked again, since setting
 					// an equal value again raises no change.
 					SelectedPickerItem = null;//Make sure they can open the same value again
-					var page = (IDCardPage)Tools.VelsaLix.GetPage(Enums.NavPages.IDCardPage);
+					var page = (IDCardPage)Tools.PageFactory.GetPage(Enums.NavPages.IDCardPage);
 					if (page != null)
 					{
 						// SetVehicle finishes before the page is pushed, so the pushed page

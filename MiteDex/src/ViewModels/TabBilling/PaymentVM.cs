@@ -117,7 +117,7 @@ namespace MiteDex.ViewModels.TabBilling
       YearPickerItems = CreateYears(DateTime.Now.Year);
 
       // Resolved on the main thread ahead of time and reused when a payment succeeds.
-      Tools.TryInvokeOnMainThreadAsync(() => _confirmationPage = (ConfirmationPage)Tools.VelsaLix.GetPage(NavPages.ConfirmationPage));
+      Tools.TryInvokeOnMainThreadAsync(() => _confirmationPage = (ConfirmationPage)Tools.PageFactory.GetPage(NavPages.ConfirmationPage));
     }
 
     public override void GenericAction(object obj)

@@ -131,7 +131,7 @@ namespace MiteDex.ViewModels.TabClaims
             if (_detailPage == null)
             {
                 // Get the detail view
-                _detailPage = Tools.VelsaLix.GetPage(NavPages.DetailPage);
+                _detailPage = Tools.PageFactory.GetPage(NavPages.DetailPage);
             }
 
             // Get the detail view model
@@ -177,7 +177,7 @@ namespace MiteDex.ViewModels.TabClaims
                     if (_otherdetailPage == null)
                     {
                         // Get the detail view
-                        _otherdetailPage = Tools.VelsaLix.GetPage(NavPages.OtherDetailPage);
+                        _otherdetailPage = Tools.PageFactory.GetPage(NavPages.OtherDetailPage);
                     }
 
                     // Get the detail view model
@@ -441,7 +441,7 @@ namespace MiteDex.ViewModels.TabClaims
         {
             if (_imageViewPage == null)
             {
-                _imageViewPage = Tools.VelsaLix.GetPage(NavPages.ImageViewPage);
+                _imageViewPage = Tools.PageFactory.GetPage(NavPages.ImageViewPage);
             }
 
             // Get the image view model

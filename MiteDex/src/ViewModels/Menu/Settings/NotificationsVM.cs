@@ -64,7 +64,7 @@ namespace MiteDex.ViewModels.Menu.Settings
             Tools.TryInvokeOnMainThreadAsync(
                 () =>
                 {
-                    _detailNotificationPage = (DetailNotificationsPage)Tools.VelsaLix.GetPage(NavPages.DetailNotificationsPage);
+                    _detailNotificationPage = (DetailNotificationsPage)Tools.PageFactory.GetPage(NavPages.DetailNotificationsPage);
                     _detailNotificationVM = _detailNotificationPage.VM as DetailNotificationsVM;
                 });
         }

@@ -58,7 +58,7 @@ namespace MiteDex.ViewModels.UserControls.Claims
             {
                 // The list page is created once and reused for later photo views of this driver.
                 if (_listPage == null)
-                    _listPage = Tools.VelsaLix.GetPage(NavPages.ListPage) as ListPage;
+                    _listPage = Tools.PageFactory.GetPage(NavPages.ListPage) as ListPage;
 
                 // Licence photos are edited locally here, so deletes do not go to the service.
                 _listPage.VM.AllowDeleteOnService = false;

@@ -36,7 +36,7 @@ namespace MiteDex.ViewModels.UserControls.Claims
             VehicleInfo = new VehicleVM(Id);
             // The list page is fetched here so the passenger list can be opened later without
             // fetching it again.
-            _listPage = Tools.VelsaLix.GetPage(NavPages.ListPage);
+            _listPage = Tools.PageFactory.GetPage(NavPages.ListPage);
             _ListVM = ((ListPage)_listPage).VM;
         }
 
@@ -88,7 +88,7 @@ namespace MiteDex.ViewModels.UserControls.Claims
         /// </summary>
         public override void GenericAction(object obj)
         {
-            _detailPage ??= Tools.VelsaLix.GetPage(NavPages.DetailPage);
+            _detailPage ??= Tools.PageFactory.GetPage(NavPages.DetailPage);
             _detailVM ??= Tools.GetPageVM<DetailVM>(_detailPage);
 
             switch (obj)

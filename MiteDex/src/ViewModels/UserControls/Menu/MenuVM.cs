@@ -59,7 +59,7 @@ namespace MiteDex.ViewModels.UserControls.Menu
                     case ContentViews.Settings:
                         // The view is fetched before switching so its view model can get its
                         // parent and refresh on every visit.
-                        var context = Tools.VelsaLix.GetContentView(view)?.Content?.BindingContext;
+                        var context = Tools.PageFactory.GetContentView(view)?.Content?.BindingContext;
 
                         ParentVM.CurrentSelectedMenu = view;
                         IsOpened = !IsOpened;
@@ -80,7 +80,7 @@ namespace MiteDex.ViewModels.UserControls.Menu
                         IsOpened = !IsOpened;
                         break;
                     case ContentViews.MultiplePolicies:
-                        if (Tools.VelsaLix.GetPage(NavPages.MultiplePoliciesPage) is MultiplePoliciesPage multiplePoliciesPage)
+                        if (Tools.PageFactory.GetPage(NavPages.MultiplePoliciesPage) is MultiplePoliciesPage multiplePoliciesPage)
                         {
                             multiplePoliciesPage.VM.ParentVM = ParentVM;
                             Tools.TryPushPage(ParentVM.CurrentContentPageNavigation, multiplePoliciesPage);
@@ -137,7 +137,7 @@ namespace MiteDex.ViewModels.UserControls.Menu
                 await MainThread.InvokeOnMainThreadAsync(() => {
                     try
                     {
-                        App.Current.MainPage = Tools.VelsaLix.GetPage(NavPages.LoginPage);
+                        App.Current.MainPage = Tools.PageFactory.GetPage(NavPages.LoginPage);
                     }
                     catch (Exception ex)
                     {

@@ -108,7 +108,7 @@ namespace MiteDex.ViewModels.UserControls.Tabs
         {
             if (!value.IsEmpty)
             {
-                if (Tools.VelsaLix.GetPage(NavPages.Vehicle_Driver_InfoPage) is Vehicle_Driver_InfoPage page)
+                if (Tools.PageFactory.GetPage(NavPages.Vehicle_Driver_InfoPage) is Vehicle_Driver_InfoPage page)
                 {
                     page.VM.ListItem = value;
                     EventRec += $"\nSelectedPDetailItem|IsVehicle: {value is Vehicle}";

@@ -25,11 +25,11 @@ namespace MiteDex.Helper
     /// Builds pages and sub-views by enum key and keeps some of them for reuse. Only the cases that
     /// store into the dictionaries are cached; the rest are created fresh on every call.
     /// </summary>
-    public class VelsaLix
+    public class PageFactory
     {
         #region Fields
 
-        private static readonly ILog _Log = LoggerService.GetLog(nameof(VelsaLix));
+        private static readonly ILog _Log = LoggerService.GetLog(nameof(PageFactory));
 
         /// <summary>
         /// Not synchronised, so callers are expected to use it from one thread, normally the UI
