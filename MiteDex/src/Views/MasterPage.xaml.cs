@@ -20,7 +20,7 @@ namespace MiteDex.Views
         public bool refresh = false;
         public MasterVM VM;
         private MasterPage master;
-        private ZalteTra zalteTra;
+        private Logo logo;
         private ContentView mainContent;
 
         #region Properties
@@ -169,16 +169,16 @@ namespace MiteDex.Views
             var visibilityConverter = (IValueConverter)FindStaticResource("visibilityConverter");
 
             // Menu behind the content
-            zalteTra = new ZalteTra();
-            RelativeLayout.SetWidthConstraint(zalteTra, Constraint.RelativeToParent(parent => parent.Width));
-            RelativeLayout.SetHeightConstraint(zalteTra, Constraint.RelativeToParent(parent => parent.Height * 0.2));
+            logo = new Logo();
+            RelativeLayout.SetWidthConstraint(logo, Constraint.RelativeToParent(parent => parent.Width));
+            RelativeLayout.SetHeightConstraint(logo, Constraint.RelativeToParent(parent => parent.Height * 0.2));
 
             var menuView = new MenuView { VerticalOptions = LayoutOptions.FillAndExpand };
             RelativeLayout.SetWidthConstraint(menuView, Constraint.RelativeToParent(parent => parent.Width));
             RelativeLayout.SetHeightConstraint(menuView, Constraint.RelativeToParent(parent => parent.Height * 0.8));
-            RelativeLayout.SetYConstraint(menuView, Constraint.RelativeToView(zalteTra, (parent, view) => view.Height));
+            RelativeLayout.SetYConstraint(menuView, Constraint.RelativeToView(logo, (parent, view) => view.Height));
 
-            var menuLayout = AddChildren(new RelativeLayout(), zalteTra, menuView);
+            var menuLayout = AddChildren(new RelativeLayout(), logo, menuView);
             AbsoluteLayout.SetLayoutBounds(menuLayout, new Rectangle(0.5, 0.55, 1, 0.9));
             AbsoluteLayout.SetLayoutFlags(menuLayout, AbsoluteLayoutFlags.All);
 

@@ -4,9 +4,9 @@ using Xamarin.Forms.Xaml;
 namespace MiteDex.Views.UserControls.ContentViews.Reusable
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
-    public partial class ZalteTra : Grid
+    public partial class Logo : Grid
     {
-        public ZalteTra()
+        public Logo()
         {
             // Builds the image, whose AppThemeBinding picks the light or dark logo.
             InitializeComponent();
