@@ -308,13 +308,13 @@ namespace MiteDex.ViewModels.TabClaims
             #endregion
 
             // Prepare (Page and VM) access.
-            _otherListPage = (ListPage)Tools.VelsaLix.GetPage(NavPages.OtherListPage);
+            _otherListPage = (ListPage)Tools.PageFactory.GetPage(NavPages.OtherListPage);
             // List page and its view model are created once here and shared by all the lists this
             // form opens.
             _otherListVM = _otherListPage.VM;
 
             // Prepare the confirmation page.
-            _confirmationPage = (ConfirmationPage)Tools.VelsaLix.GetPage(NavPages.ConfirmationPage);
+            _confirmationPage = (ConfirmationPage)Tools.PageFactory.GetPage(NavPages.ConfirmationPage);
 
             #endregion
 
@@ -397,7 +397,7 @@ namespace MiteDex.ViewModels.TabClaims
                 Location = $"x:{_geoLocation?.Latitude},y:{_geoLocation?.Longitude}",
                 PolicyNumber = AppValues.Instance.PolicyDetails.PolicyInstance?.InsuranceNumber,
 
-                AccidentInfo = new SM<string, string, string>(Street, City, State),
+                AccidentInfo = new Tuple<string, string, string>(Street, City, State),
 
                 // Date Time
                 DateTimeOfAccidentOrLoss = SelectedDate + SelectedTime,
