@@ -25,7 +25,7 @@ namespace MiteDex
         }
 
         private readonly AppHelper _appHelper;
-        private ResourceDictionary rr, colors, converters, measurements, styles, ThemeIndex4;
+        private ResourceDictionary rootResources, colors, converters, measurements, styles, theme;
 
         /// <summary>
         /// Template that shows its content inside a frame styled from the theme resources.

@@ -9,7 +9,6 @@ namespace MiteDex
 {
     public partial class App : Application
     {
-        [System.CodeDom.Compiler.GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
         private void InitializeComponent()
         {
             var darkGreen = new Color(0.29019609093666077, 0.5254902243614197, 0.15294118225574493, 1d);
@@ -34,12 +33,12 @@ namespace MiteDex
             var themeDictionary = new ResourceDictionary();
             var rootDictionary = new ResourceDictionary();
 
-            rr = rootDictionary;
+            rootResources = rootDictionary;
             colors = colorsDictionary;
             converters = convertersDictionary;
             measurements = measurementsDictionary;
             styles = stylesDictionary;
-            ThemeIndex4 = themeDictionary;
+            theme = themeDictionary;
             Resources = rootDictionary;
 
             colorsDictionary.Add("G_DarkGreen", darkGreen);
@@ -162,7 +161,7 @@ namespace MiteDex
             focusedTrigger.Actions.Add(new MiteDex.Helper.TriggerActions.ScaleAction
             {
                 Scale = new OnIdiom<double> { Phone = 1.02, Tablet = 1.005 },
-                Easing = (Easing)new MiteDex.Helper.Converters.EasingConverter().ConvertFromInvariantString("SpringOut"),
+                Easing = Easing.SpringOut,
                 Parameter = "EntryAnimation"
             });
             entryStyle.Triggers.Add(focusedTrigger);
@@ -170,7 +169,7 @@ namespace MiteDex
             unfocusedTrigger.Actions.Add(new MiteDex.Helper.TriggerActions.ScaleAction
             {
                 Scale = 1d,
-                Easing = (Easing)new MiteDex.Helper.Converters.EasingConverter().ConvertFromInvariantString("Linear"),
+                Easing = Easing.Linear,
                 Parameter = "EntryAnimation"
             });
             entryStyle.Triggers.Add(unfocusedTrigger);
