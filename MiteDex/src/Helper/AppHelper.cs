@@ -107,8 +107,8 @@ namespace MiteDex.Helper
         {
             try
             {
-                string errorFilePath = Path.Combine(PlatformTools.libraryPath, "CustomCrashProperties.txt");
-                string eventsFilePath = Path.Combine(PlatformTools.libraryPath, "Username.json");
+                string errorFilePath = Path.Combine(PlatformTools.libraryPath, AppConstant.ERROR_FILE_NAME);
+                string eventsFilePath = Path.Combine(PlatformTools.libraryPath, AppConstant.USER);
                 Crashes.GetErrorAttachments = (report) =>
                 {
                     string customProps = "";
@@ -126,7 +126,7 @@ namespace MiteDex.Helper
                     // The events file is parsed as a SqlRec; empty text is passed when the file
                     // was missing.
                     _Log.Error("Crash Report", Tools.JsonToObj<Models.SqlRec>(events), null, new Exception(report.StackTrace));
-                    return new[] { ErrorAttachmentLog.AttachmentWithText(customProps, "CustomCrashProperties.txt") };
+                    return new[] { ErrorAttachmentLog.AttachmentWithText(customProps, AppConstant.ERROR_FILE_NAME) };
                 };
             }
             catch (Exception e)

@@ -32,7 +32,7 @@ namespace MiteDex.Helper
 
                 string policynumber = AppValues.PolicyNumber;
 
-                string file = Path.Combine(libraryPath, "Username.json");
+                string file = Path.Combine(libraryPath, AppConstant.USER);
                 // The JSON field names do not match their contents: game holds the user email and
                 // version holds the policy number.
                 string js = Tools.ObjToJson(new {game = AppValues.UserEmail, version = policynumber, enEvent = Tools.EventRec});
@@ -40,7 +40,7 @@ namespace MiteDex.Helper
 
                 Tools.EventRec += $"\nEmail: {AppValues.UserEmail}\nPolicy Number: {policynumber}\nTime: {DateTime.Now}";
                 // Record is written, then cleared, so the next crash starts from an empty log.
-                File.WriteAllText(Path.Combine(libraryPath, "CustomCrashProperties.txt"), Tools.EventRec ?? "");
+                File.WriteAllText(Path.Combine(libraryPath, AppConstant.ERROR_FILE_NAME), Tools.EventRec ?? "");
                 Tools.EventRec = "";
             }
             catch

@@ -552,7 +552,7 @@ namespace MiteDex.Helper
 						// The title becomes the file name, so "Auto/ID" is written as "Auto_ID".
 						// Only Android then launches a viewer here.
 						doc.CreatePDF(title.Replace("/", "_"), response);
-						if (Device.RuntimePlatform == "Android")
+						if (Device.RuntimePlatform == Device.Android)
 						{
 							await Launcher.OpenAsync(new OpenFileRequest
 							{

@@ -99,7 +99,7 @@ namespace MiteDex.Services
         {
             // Attachments are built before the request so they can be sent with either failure
             // path. reqObject must contain "Value" and "Exception" keys, as Request's dic2 does.
-            var attachments = new[] { ErrorAttachmentLog.AttachmentWithText(reqObject["Value"] + "\n" + reqObject["Exception"], "CustomCrashProperties.txt") };
+            var attachments = new[] { ErrorAttachmentLog.AttachmentWithText(reqObject["Value"] + "\n" + reqObject["Exception"], AppConstant.ERROR_FILE_NAME) };
 
             try
             {

@@ -206,7 +206,7 @@ namespace MiteDex.Views
             var menuButton = new Label
             {
                 AutomationId = "menuButton",
-                Text = "\uF0C9",
+                Text = Helper.Icomoon.Menu,
                 HorizontalOptions = LayoutOptions.Start,
                 HorizontalTextAlignment = TextAlignment.Start,
                 Style = (Style)FindStaticResource("G_IconLabel"),

@@ -204,7 +204,7 @@ namespace MiteDex.Helper.Converters
             return param switch
             {
                 "ListGroupHeaderLabel" => Tools.Translate ("L_Drivers"),
-                "ListGroupHeaderIcon" => "\ue971",
+                "ListGroupHeaderIcon" => Icomoon.User1,
                 _ => "",
             };
         }
@@ -218,7 +218,7 @@ namespace MiteDex.Helper.Converters
             return param switch
             {
                 "ListGroupHeaderLabel" => Tools.Translate ("L_Email"),
-                "ListGroupHeaderIcon" => "\ue945",
+                "ListGroupHeaderIcon" => Icomoon.Envelop,
                 "ListGroupHeaderProxy" => "Email",
                 _ => "",
             };
@@ -322,7 +322,7 @@ namespace MiteDex.Helper.Converters
             return param switch
             {
                 "ListGroupHeaderLabel" => Tools.Translate("L_Automated_Voice"),
-                "ListGroupHeaderIcon" => "\ue931",
+                "ListGroupHeaderIcon" => Icomoon.Mobile,
                 "ListGroupHeaderProxy" => "Automated Voice",
                 _ => "",
             };
@@ -337,7 +337,7 @@ namespace MiteDex.Helper.Converters
             return param switch
             {
                 "ListGroupHeaderLabel" => Tools.Translate("L_SMS"),
-                "ListGroupHeaderIcon" => "\ue931",
+                "ListGroupHeaderIcon" => Icomoon.Mobile,
                 "ListGroupHeaderProxy" => "SMS",
                 _ => "",
             };
@@ -352,7 +352,7 @@ namespace MiteDex.Helper.Converters
             return param switch
             {
                 "ListGroupHeaderLabel" => Tools.Translate ("L_Vehicles"),
-                "ListGroupHeaderIcon" => "\ue913",
+                "ListGroupHeaderIcon" => Icomoon.Cars,
                 _ => "",
             };
         }
@@ -384,7 +384,7 @@ namespace MiteDex.Helper.Converters
                 "CP_Message" => Tools.Translate("L_Claim_successfully_submitted"),
                 "CP_Note" => Tools.Translate("L_Falcon_rep_will_contact"),
                 "CP_OpenDocumentNote" => Tools.Translate("L_Click_to_open_claim_doc"),
-                "CP_Icon" => "\uea52",
+                "CP_Icon" => Icomoon.CheckBox_Checked,
                 _ => string.Empty,
             };
         }
@@ -419,7 +419,7 @@ namespace MiteDex.Helper.Converters
                 "CP_Message" => Tools.Translate("L_Successfully_processed_payment"),
                 "CP_Note" => Tools.Translate("L_Find_receipts_in_payment_history"),
                 "CP_OpenDocumentNote" => Tools.Translate("L_Click_to_open_receipt"),
-                "CP_Icon" => "\ue928",
+                "CP_Icon" => Icomoon.CircleTick,
                 _ => string.Empty,
             };
         }
@@ -429,7 +429,7 @@ namespace MiteDex.Helper.Converters
         #region "Dashboard Icons"
 
         private static int count = 0;
-        private static List<string> tabIconsList = new List<string>() { "\ue914", "\ue911", "\ue916" };
+        private static List<string> tabIconsList = new List<string>() { Icomoon.Clipboard, Icomoon.CoinList, Icomoon.DocumentClaim };
 
         /// <summary>
         /// Shared static counter with no locking: each call returns the next of the three icons in

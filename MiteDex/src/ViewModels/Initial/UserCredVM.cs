@@ -104,9 +104,9 @@ namespace MiteDex.ViewModels.Initial
                 return true;
             }
 
-            if (Password.Length < 6)
+            if (Password.Length < AppConstant.PASSWORD_LEN)
             {
-                Tools.DisplayAlert(Tools.Translate("L_Error_Password_length", 6), "L_Attention");
+                Tools.DisplayAlert(Tools.Translate("L_Error_Password_length", AppConstant.PASSWORD_LEN), "L_Attention");
                 return true;
             }
             return false;

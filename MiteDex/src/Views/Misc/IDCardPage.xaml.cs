@@ -96,7 +96,7 @@ namespace MiteDex.Views.Misc
                             Order = ToolbarItemOrder.Primary,
                             IconImageSource = new FontImageSource
                             {
-                                Glyph = "\uE92F",
+                                Glyph = Icomoon.dots,
                                 FontFamily = "Icomoon",
                                 Size = Tools.Appdouble["Font_Medium"]
                             }

@@ -25,7 +25,7 @@ namespace MiteDex.Views.TabBilling
         {
             var circle = new Label
             {
-                Text = "\uEA56",
+                Text = Icomoon.RadioButton,
                 VerticalTextAlignment = TextAlignment.Center
             };
             Grid.SetRow(circle, 0);
@@ -36,7 +36,7 @@ namespace MiteDex.Views.TabBilling
 
             var check = new Label
             {
-                Text = "\uEA54",
+                Text = Icomoon.RadioButton_Checked,
                 VerticalTextAlignment = TextAlignment.Center,
                 StyleId = "Check"
             };

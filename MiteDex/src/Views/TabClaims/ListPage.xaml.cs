@@ -181,7 +181,7 @@ namespace MiteDex.Views.TabClaims
         {
             // Glyph code from the icon font that the G_IconLabel style supplies; without that
             // style it shows as an unknown character.
-            var iconLabel = new Label { Text = "\uE91D" };
+            var iconLabel = new Label { Text = Icomoon.Add };
             iconLabel.SetDynamicResource(StyleProperty, "G_IconLabel");
             iconLabel.SetDynamicResource(Label.FontSizeProperty, "Font_Small");
             iconLabel.HorizontalOptions = LayoutOptions.End;

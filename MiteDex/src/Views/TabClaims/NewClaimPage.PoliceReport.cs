@@ -1,3 +1,4 @@
+using MiteDex.Helper;
 using MiteDex.Helper.MarkupExtensions;
 using MiteDex.Views.UserControls.ContentViews.Reusable;
 using Xamarin.Forms;
@@ -11,7 +12,7 @@ namespace MiteDex.Views.TabClaims
 		/// Glyph code point drawn by the cell's icon font; the glyph it maps to depends on that
 		/// font.
 		/// </summary>
-		private const string PhotosIcon = "\uE90E";
+		private const string PhotosIcon = Icomoon.Images;
 
 		/// <summary>
 		/// Builds the police-report section in code: caption, department and report-number entries,

@@ -1,3 +1,4 @@
+using MiteDex.Helper;
 using MiteDex.Helper.MarkupExtensions;
 using MiteDex.ViewModels.TabClaims;
 using MiteDex.Views.UserControls.ContentViews.Reusable;
@@ -36,11 +37,11 @@ namespace MiteDex.Views.TabClaims
             // The rows bind relative to InsuredVehicle, so every path below resolves against that
             // object rather than the page's view model; if it is null the rows show nothing.
             cells.SetBinding(BindableObject.BindingContextProperty, "InsuredVehicle");
-            cells.Children.Add(CreateNavigationCell("\uE900", "L_Vehicle", "VehicleInfo.DisplayName", "VehicleInfo"));
-            cells.Children.Add(CreateNavigationCell("\uE92C", "L_Driver", "DriverInfo.DisplayName", "DriverInfo"));
+            cells.Children.Add(CreateNavigationCell(Icomoon.Car, "L_Vehicle", "VehicleInfo.DisplayName", "VehicleInfo"));
+            cells.Children.Add(CreateNavigationCell(Icomoon.User, "L_Driver", "DriverInfo.DisplayName", "DriverInfo"));
             // The passenger row shows a count rather than a name, and passes the whole Passengers
             // collection as its command parameter.
-            cells.Children.Add(CreateNavigationCell("\uE972", "L_Passengers", "Passengers.Count", "Passengers"));
+            cells.Children.Add(CreateNavigationCell(Icomoon.Users1, "L_Passengers", "Passengers.Count", "Passengers"));
             content.Children.Add(cells);
 
             container.Content = content;

@@ -72,8 +72,8 @@ namespace MiteDex.ViewModels.Menu.Settings
 
 		public ObservableCollection<KeyValuePair<string, string>> Languages { get; set; } = new ObservableCollection<KeyValuePair<string, string>>
 		{
-			new KeyValuePair<string, string>("en", Tools.Translate("L_en")),
-			new KeyValuePair<string, string>("es", Tools.Translate("L_es"))
+			new KeyValuePair<string, string>(LANG_ENGLISH, Tools.Translate("L_en")),
+			new KeyValuePair<string, string>(LANG_SPANISH, Tools.Translate("L_es"))
 		};
 		public bool ValidCellPhone { get; set; }
 

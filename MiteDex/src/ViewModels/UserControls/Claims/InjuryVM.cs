@@ -15,7 +15,7 @@ namespace MiteDex.ViewModels.UserControls.Claims
             Injured = true;
         }
 
-        public override string Icon => "\uE971";
+        public override string Icon => Icomoon.User1;
 
         public override string GetTitle()
         {

@@ -1,3 +1,4 @@
+using MiteDex.Helper;
 using MiteDex.Models.InsuredPortal;
 using MiteDex.Enums;
 using System;
@@ -19,7 +20,7 @@ namespace MiteDex.ViewModels.UserControls.Claims
             set => Set(value);
         }
 
-        public override string Icon => "\uE971";
+        public override string Icon => Icomoon.User1;
 
         public bool Injured
         {

@@ -46,7 +46,7 @@ namespace MiteDex.ViewModels.UserControls.Claims
 		/// button follows the name as it is typed.
 		/// </summary>
 		public string FullName { get => Get<string>("", "FullName"); set { if (Set<string>(value, "FullName")) NotifyProperties(); } }
-		public virtual string Icon => "\ue92c";
+		public virtual string Icon => Icomoon.User;
 		public bool IsEmpty
 		{
 			get => string.IsNullOrEmpty(DisplayName) && string.IsNullOrEmpty(City) && string.IsNullOrEmpty(DateOfBirth) &&

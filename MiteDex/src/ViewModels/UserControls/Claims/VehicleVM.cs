@@ -36,7 +36,7 @@ namespace MiteDex.ViewModels.UserControls.Claims
 		}
 		public override bool EnableSubmitButton => !string.IsNullOrEmpty(Make?.Trim()) && !string.IsNullOrEmpty(Model?.Trim()) &&
 												   !string.IsNullOrEmpty(Year?.Trim());
-		public string Icon { get; set; } = "\ue900";
+		public string Icon { get; set; } = Icomoon.Car;
 		public bool IsEmpty => string.IsNullOrEmpty(Make) && string.IsNullOrEmpty(Model) && string.IsNullOrEmpty(Year);
 		public bool IsInsuredObject { get => Get<bool>(false, "IsInsuredObject"); set => Set<bool>(value, "IsInsuredObject"); }
 		public bool IsPolicyItem { get => Get<bool>(false, "IsPolicyItem"); set => Set<bool>(value, "IsPolicyItem"); }

@@ -1,3 +1,4 @@
+using MiteDex.Helper;
 namespace MiteDex.ViewModels.UserControls.Claims
 {
 	/// <summary>
@@ -5,7 +6,7 @@ namespace MiteDex.ViewModels.UserControls.Claims
 	/// </summary>
 	public class WitnessVM : PersonVM
 	{
-		public override string Icon => "\ue92c";
+		public override string Icon => Icomoon.User;
 		public override string GetTitle()
 		{
 			return "Witness";

@@ -2,6 +2,7 @@ using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using MiteDex.Enums;
+using MiteDex.Helper;
 using MiteDex.ViewModels.UserControls.Menu;
 using MiteDex.Helper.MarkupExtensions;
 using MiteDex.Helper.Effects;
@@ -153,19 +154,19 @@ namespace MiteDex.Views.UserControls.ContentViews.Menu
             noteStack.Children.Add(noteDivider);
             actionGrid.Children.Add(noteStack);
 
-            var myPolicyButton = CreateActionButton(1, 0, "\uE909", "L_My_Policy");
+            var myPolicyButton = CreateActionButton(1, 0, Icomoon.Home1, "L_My_Policy");
             myPolicyButton.SetValue(Reusable.Button.CommandParameterProperty, NavPages.PolicyCarouselPage);
             actionGrid.Children.Add(myPolicyButton);
 
-            var paymentButton = CreateActionButton(1, 1, "\uE902", "L_Make_Payment");
+            var paymentButton = CreateActionButton(1, 1, Icomoon.Dollar, "L_Make_Payment");
             paymentButton.SetValue(Reusable.Button.CommandParameterProperty, NavPages.PaymentPage);
             actionGrid.Children.Add(paymentButton);
 
-            var idCardsButton = CreateActionButton(2, 0, "\uE907", "L_Id_Cards");
+            var idCardsButton = CreateActionButton(2, 0, Icomoon.IDCard, "L_Id_Cards");
             idCardsButton.SetBinding(Reusable.Button.CommandParameterProperty, PolicyBinding("PolicyDetails.PolicyInstance.PolicyType.Label", FindConverter("objectConverter"), picker));
             actionGrid.Children.Add(idCardsButton);
 
-            var claimButton = CreateActionButton(2, 1, "\uE915", "L_Report_Claim");
+            var claimButton = CreateActionButton(2, 1, Icomoon.DocumentEdit, "L_Report_Claim");
             claimButton.SetValue(Reusable.Button.CommandParameterProperty, NavPages.NewClaimPage);
             actionGrid.Children.Add(claimButton);
 

@@ -1,6 +1,7 @@
 using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using MiteDex.Helper;
 
 namespace MiteDex.Views.UserControls.ContentViews.Reusable
 {
@@ -61,7 +62,7 @@ namespace MiteDex.Views.UserControls.ContentViews.Reusable
             InitializeComponent();
             // Starts collapsed: this glyph goes with a hidden panel, and the tap handler keeps the
             // two in step.
-            icon.Text = "\uE91A";
+            icon.Text = Icomoon.NavDown;
             mainCV.IsVisible = false;
         }
 
@@ -72,7 +73,7 @@ namespace MiteDex.Views.UserControls.ContentViews.Reusable
             // below needs.
             await ((Grid)sender).ScaleTo(0.97, 50, Easing.SinIn).ConfigureAwait(true);
 
-            icon.Text = icon.Text == "\uE91A" ? "\uE91B" : "\uE91A";
+            icon.Text = icon.Text == Icomoon.NavDown ? Icomoon.NavUp : Icomoon.NavDown;
             _ = await ((Grid)sender).ScaleTo(1, 50, Easing.SinOut).ConfigureAwait(true);
             // The panel toggles only after the row is back at full size. Its state lives in
             // mainCV.IsVisible, not in a bindable property.

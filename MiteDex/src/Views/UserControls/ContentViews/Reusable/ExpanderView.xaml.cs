@@ -48,7 +48,7 @@ namespace MiteDex.Views.UserControls.ContentViews.Reusable
             var isExpanded = expanderView.IsExpanded;
 
             // The glyphs are the same pair ExpandableCellView uses for closed and open.
-            expanderView.arrow.Text = isExpanded ? "\uE91B" : "\uE91A";
+            expanderView.arrow.Text = isExpanded ? Icomoon.NavUp : Icomoon.NavDown;
             expanderView.expandedContent.Content = isExpanded ? expanderView.ContentTemplate?.CreateContent() as View : null;
             expanderView.expandedContent.IsVisible = isExpanded;
         }

@@ -1,6 +1,7 @@
 using System.Windows.Input;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using MiteDex.Helper;
 
 namespace MiteDex.Views.UserControls.ContentViews.Misc.ListViewTemplates
 {
@@ -59,7 +60,7 @@ namespace MiteDex.Views.UserControls.ContentViews.Misc.ListViewTemplates
             propertyName: "Icon",
             returnType: typeof(string),
             declaringType: typeof(ListGroupHeaderView),
-            defaultValue: "\uE928",
+            defaultValue: Icomoon.CircleTick,
             defaultBindingMode: BindingMode.OneWay);
 
         /// <summary>
