@@ -1,7 +1,7 @@
-// Stand-in for the Play Core classes the review binding (001) names but does not declare:
+// Stand-in for the Play Core classes the review binding (ComGoogleAndroidPlayCore) names but does not declare:
 // Com.Google.Android.Play.Core.Tasks.Task and Com.Google.Android.Play.Core.Review.ReviewInfo.
-// The listener interfaces live in 001, which builds on this project, so the Add*Listener methods take
-// IJavaObject here; a listener passed in is one of 001's IOnCompleteListener / IOnSuccessListener /
+// The listener interfaces live in ComGoogleAndroidPlayCore, which builds on this project, so the Add*Listener methods take
+// IJavaObject here; a listener passed in is one of its IOnCompleteListener / IOnSuccessListener /
 // IOnFailureListener, and the implementation (stubs/PlayCore) calls it through that interface.
 using Android.Runtime;
 

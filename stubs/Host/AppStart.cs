@@ -9,7 +9,7 @@ namespace MiteDex.Host
 {
     internal static class AppStart
     {
-        /// <summary>The app (002) and its Android part (003), whose [assembly: Dependency] classes DependencyService loads.</summary>
+        /// <summary>The app (MiteDex) and its Android part (MiteDexDroidHelper), whose [assembly: Dependency] classes DependencyService loads.</summary>
         internal static Assembly[] Assemblies() => new[] { typeof(MiteDex.App).Assembly, Load("MiteDexDroidHelper") };
 
         private static Assembly Load(string name)

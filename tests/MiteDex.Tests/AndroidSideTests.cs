@@ -3,7 +3,7 @@ using Xunit;
 
 namespace MiteDex.Tests
 {
-    /// <summary>The app's Android side (003 over 001): cookies, biometrics and in-app review.</summary>
+    /// <summary>The app's Android side (MiteDexDroidHelper over ComGoogleAndroidPlayCore): cookies, biometrics and in-app review.</summary>
     [Collection(AppCollection.Name)]
     public class AndroidSideTests
     {
