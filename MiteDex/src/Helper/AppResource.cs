@@ -18,17 +18,17 @@ namespace MiteDex.Helper
             set => Application.Current.Resources[key] = value;
         }
 
-        private static double _doubleValue;
+        private static double _offset;
 
         /// <summary>
-        /// Adds val to every scalable size once. Each call adds again on top of the current values,
+        /// Adds offset to every scalable size once. Each call adds again on top of the current values,
         /// so calling twice with 2 shifts everything by 4.
         /// </summary>
-        public bool ModifyResources(double val)
+        public bool ModifyResources(double offset)
         {
             // Stored in a static field, so all AppResource instances share the last value passed
             // in.
-            _doubleValue = val;
+            _offset = offset;
 
             SetSpacingAndFont();
 
@@ -120,7 +120,7 @@ namespace MiteDex.Helper
             // ToList takes a snapshot of the matching entries, so ThicknessBuilder can write back
             // into the resources while the loop runs.
             foreach (var item in Application.Current.Resources.Where(c => c.Key.StartsWith("Bottom_Horizontal_Thickness")).ToList())
-                ThicknessBuilder(item.Key, left: (Tools.AppThickness[item.Key].Bottom + _doubleValue), top: 0, right: (Tools.AppThickness[item.Key].Bottom + _doubleValue), bottom: (Tools.AppThickness[item.Key].Bottom + _doubleValue));
+                ThicknessBuilder(item.Key, left: (Tools.AppThickness[item.Key].Bottom + _offset), top: 0, right: (Tools.AppThickness[item.Key].Bottom + _offset), bottom: (Tools.AppThickness[item.Key].Bottom + _offset));
         }
 
         /// <summary>
@@ -129,38 +129,38 @@ namespace MiteDex.Helper
         private void SetBottomThickness()
         {
             foreach (var item in Application.Current.Resources.Where(c => c.Key.StartsWith("Bottom_Thickness")).ToList())
-                ThicknessBuilder(item.Key, bottom: (Tools.AppThickness[item.Key].Bottom + _doubleValue));
+                ThicknessBuilder(item.Key, bottom: (Tools.AppThickness[item.Key].Bottom + _offset));
         }
 
         private void SetCornerRadius()
         {
             // Convert.ToInt32 rounds to the nearest integer with ties to even, so an offset of 0.5
             // adds 0 and 1.5 adds 2.
-            Tools.AppInt["CornerRadius"] = Tools.AppInt["CornerRadius"] + Convert.ToInt32(_doubleValue);
+            Tools.AppInt["CornerRadius"] = Tools.AppInt["CornerRadius"] + Convert.ToInt32(_offset);
         }
 
         private void SetHorizontalThickness()
         {
             // Left and right both become old Left plus the offset; top and bottom become 0.
             foreach (var item in Application.Current.Resources.Where(c => c.Key.StartsWith("Horizontal_Thickness")).ToList())
-                ThicknessBuilder(item.Key, left: (Tools.AppThickness[item.Key].Left + _doubleValue), right: (Tools.AppThickness[item.Key].Left + _doubleValue));
+                ThicknessBuilder(item.Key, left: (Tools.AppThickness[item.Key].Left + _offset), right: (Tools.AppThickness[item.Key].Left + _offset));
         }
 
         private void SetImage_Size()
         {
-            Tools.Appdouble["Image_Size"] = Tools.Appdouble["Image_Size"] + _doubleValue;
+            Tools.Appdouble["Image_Size"] = Tools.Appdouble["Image_Size"] + _offset;
         }
 
         private void SetLeftThickness()
         {
             foreach (var item in Application.Current.Resources.Where(c => c.Key.StartsWith("Left_Thickness")).ToList())
-                ThicknessBuilder(item.Key, left: (Tools.AppThickness[item.Key].Left + _doubleValue));
+                ThicknessBuilder(item.Key, left: (Tools.AppThickness[item.Key].Left + _offset));
         }
 
         private void SetRightThickness()
         {
             foreach (var item in Application.Current.Resources.Where(c => c.Key.StartsWith("Right_Thickness")).ToList())
-                ThicknessBuilder(item.Key, right: (Tools.AppThickness[item.Key].Right + _doubleValue));
+                ThicknessBuilder(item.Key, right: (Tools.AppThickness[item.Key].Right + _offset));
         }
 
         private void SetSpacingAndFont()
@@ -168,7 +168,7 @@ namespace MiteDex.Helper
             // StartsWith is case-sensitive and also matches longer keys such as "FontLarge", so
             // every key beginning with these prefixes is scaled.
             foreach (var item in Application.Current.Resources.Where(c => c.Key.StartsWith("Spacing") || c.Key.StartsWith("Font")).ToList())
-                Tools.Appdouble[item.Key] = Tools.Appdouble[item.Key] + _doubleValue;
+                Tools.Appdouble[item.Key] = Tools.Appdouble[item.Key] + _offset;
         }
 
         /// <summary>
@@ -180,27 +180,27 @@ namespace MiteDex.Helper
             // StartsWith("Thickness") does not match the "Left_Thickness" and similar keys, so
             // each key is scaled by only one method.
             foreach (var item in Application.Current.Resources.Where(c => c.Key.StartsWith("Thickness")).ToList())
-                ThicknessBuilder(item.Key, top: (Tools.AppThickness[item.Key].Top + _doubleValue), bottom: (Tools.AppThickness[item.Key].Top + _doubleValue), right: (Tools.AppThickness[item.Key].Top + _doubleValue), left: (Tools.AppThickness[item.Key].Top + _doubleValue));
+                ThicknessBuilder(item.Key, top: (Tools.AppThickness[item.Key].Top + _offset), bottom: (Tools.AppThickness[item.Key].Top + _offset), right: (Tools.AppThickness[item.Key].Top + _offset), left: (Tools.AppThickness[item.Key].Top + _offset));
         }
 
         private void SetTopHorizontalThickness()
         {
             // Left, top and right come from old Top plus the offset; bottom becomes 0.
             foreach (var item in Application.Current.Resources.Where(c => c.Key.StartsWith("Top_Horizontal_Thickness")).ToList())
-                ThicknessBuilder(item.Key, left: (Tools.AppThickness[item.Key].Top + _doubleValue), top: (Tools.AppThickness[item.Key].Top + _doubleValue), right: (Tools.AppThickness[item.Key].Top + _doubleValue));
+                ThicknessBuilder(item.Key, left: (Tools.AppThickness[item.Key].Top + _offset), top: (Tools.AppThickness[item.Key].Top + _offset), right: (Tools.AppThickness[item.Key].Top + _offset));
         }
 
         private void SetTopThickness()
         {
             foreach (var item in Application.Current.Resources.Where(c => c.Key.StartsWith("Top_Thickness")).ToList())
-                ThicknessBuilder(item.Key, top: (Tools.AppThickness[item.Key].Top + _doubleValue));
+                ThicknessBuilder(item.Key, top: (Tools.AppThickness[item.Key].Top + _offset));
         }
 
         private void SetVerticalThickness()
         {
             // Top and bottom both come from old Top plus the offset; left and right become 0.
             foreach (var item in Application.Current.Resources.Where(c => c.Key.StartsWith("Vertical_Thickness")).ToList())
-                ThicknessBuilder(item.Key, top: (Tools.AppThickness[item.Key].Top + _doubleValue), bottom: (Tools.AppThickness[item.Key].Top + _doubleValue));
+                ThicknessBuilder(item.Key, top: (Tools.AppThickness[item.Key].Top + _offset), bottom: (Tools.AppThickness[item.Key].Top + _offset));
         }
 
         /// <summary>

@@ -266,13 +266,13 @@ namespace MiteDex.Helper
         {
             try
             {
-                foreach (NavPages navPageDefaultKey in navPages)
+                foreach (NavPages navPage in navPages)
                 {
                     // Clearing the local copy leaves the page object untouched; only the
                     // dictionary removal below drops the cached reference.
-                    if (_pages.TryGetValue(navPageDefaultKey, out Page element))
+                    if (_pages.TryGetValue(navPage, out Page element))
                         element = null;
-                    _pages.Remove(navPageDefaultKey);
+                    _pages.Remove(navPage);
                    
                 }
             }

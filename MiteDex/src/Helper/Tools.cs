@@ -138,8 +138,7 @@ namespace MiteDex.Helper
 			}
 
 			var serializeObject = JsonConvert.SerializeObject(@this);
-			var deserializeObject = JsonConvert.DeserializeObject<T>(serializeObject);
-			return deserializeObject;
+			return JsonConvert.DeserializeObject<T>(serializeObject);
 		}
 
 		public static string ConvertDecimalToString(this decimal number)
@@ -321,29 +320,29 @@ namespace MiteDex.Helper
 			{
 				return null;
 			}
-			int num = str.IndexOf("Effective");
-			if (num == -1)
+			int index = str.IndexOf("Effective");
+			if (index == -1)
 			{
 				return null;
 			}
-			return str.Substring(num);
+			return str.Substring(index);
 		}
 
 		/// <summary>
 		/// A NonOwner policy yields one card holding every matching form. Other policies yield one
 		/// card per vehicle, even when that vehicle matches no form.
 		/// </summary>
-		public static bool GetIdCardFormIds(out List<IdCard> dict)
+		public static bool GetIdCardFormIds(out List<IdCard> idCards)
 		{
 			if (AppValues.Instance.PolicyDetails == null)
 			{
-				dict = _idCardFormIds;
+				idCards = _idCardFormIds;
 				return false;
 			}
 
 			if ((AppValues.Instance.PolicyDetails.PolicyInstance.Documents?.Count ?? 0) == 0)
 			{
-				dict = _idCardFormIds;
+				idCards = _idCardFormIds;
 				return false;
 			}
 
@@ -386,32 +385,30 @@ namespace MiteDex.Helper
 				}
 			}
 
-			dict = _idCardFormIds;
+			idCards = _idCardFormIds;
 			return true;
 		}
 
 		public static ImageSource GetImageFromResources(string fileName)
 		{
-			var imageSource =
-				ImageSource.FromResource($"{nameof(MiteDex)}.Resources.Images.{fileName}",
-					typeof(Tools).GetTypeInfo().Assembly);
-			return imageSource;
+			return ImageSource.FromResource($"{nameof(MiteDex)}.Resources.Images.{fileName}",
+				typeof(Tools).GetTypeInfo().Assembly);
 		}
 
 		public static IList<object> GetModelList(this IList<Interfaces.Internal.IClaimItem> collection)
 		{
-			var modeList = new List<object>();
+			var models = new List<object>();
 
 			foreach (var item in collection)
 			{
 				switch (item)
 				{
-					case Interfaces.Internal.IClaimDetail claimItem:
-						modeList.Add(claimItem.GetModel());
+					case Interfaces.Internal.IClaimDetail claimDetail:
+						models.Add(claimDetail.GetModel());
 						break;
 				}
 			}
-			return modeList;
+			return models;
 		}
 
 		public static T GetPageVM<T>(this Page page)
@@ -419,7 +416,7 @@ namespace MiteDex.Helper
 		{
 			try
 			{
-				if (page is NavigationPage navPage)
+				if (page is NavigationPage)
 				{
 					// For a NavigationPage this is the root page's VM, not the visible page's. Any
 					// cast or null failure is replaced by a generic exception.
@@ -436,7 +433,7 @@ namespace MiteDex.Helper
 
 		public static bool IsValidEmail(this string emailAddress, bool displayAlert = false)
 		{
-			var isValidEmail = Regex
+			return Regex
 				.Match(emailAddress, @"^([\w\.\-]+)@([\w\-]+)((\.(\w){2,3})+)$")
 				.Success
 				.With(c =>
@@ -446,8 +443,6 @@ namespace MiteDex.Helper
 						DisplayAlert(Translate("L_Invalid_email"));
 					}
 				});
-
-			return isValidEmail;
 		}
 
 		public static T JsonToObj<T>(this string str)
@@ -536,7 +531,7 @@ namespace MiteDex.Helper
 				}
 				var response = isClaimsDocument
 				? form.CallService(() => FormVM.InsuredPortalService.GetClaimsDocument(formId))
-				: form.CallService(() => FormVM.InsuredPortalService.GetPolicyDocument(formId)); ;
+				: form.CallService(() => FormVM.InsuredPortalService.GetPolicyDocument(formId));
 
 				if (response == null)
 				{
@@ -589,7 +584,7 @@ namespace MiteDex.Helper
 			{
 				stream.CopyTo(memoryStream);
 				memoryStream.Position = 0;
-				return memoryStream.ToArray();;
+				return memoryStream.ToArray();
 			}
 		}
 

@@ -31,13 +31,13 @@ namespace MiteDex.Services
             // The static log switch turns off both crash tracking and the server post.
             if (log)
             {
-                Dictionary<string, string> dic = new Dictionary<string, string>
+                Dictionary<string, string> crashProperties = new Dictionary<string, string>
                     {
                 { "Action", action }, { "Class", className }, { "JsonObj", JsonConvert.SerializeObject(obj) }, { "Message", msg ?? ex?.Message },
                         { "Method", methodName }, { "Note", note }
                     };
 
-                Dictionary<string, string> dic2 = new Dictionary<string, string>(dic) {
+                Dictionary<string, string> logEntry = new Dictionary<string, string>(crashProperties) {
                     { "Application", "Mobile" }, { "Exception", ex?.GetDescription() }, { "TypeObj", obj?.GetType().Name },
                     { "Value", JsonConvert.SerializeObject(GetValue()) }, {"Version",AppHelper.Version}
                 };
@@ -51,7 +51,7 @@ namespace MiteDex.Services
                     // Info entries go only to the log server. Warn and Error are also sent to
                     // crash reporting, with the recorded event trail attached.
                     if (action != "Info")
-                        Crashes.TrackError(ex, dic, new[] {
+                        Crashes.TrackError(ex, crashProperties, new[] {
                         ErrorAttachmentLog.AttachmentWithText($"Note: {note}\nUserInfo:{AppValues.UserEmail}", "UserInfo.txt"),
                         ErrorAttachmentLog.AttachmentWithText($"{Tools.EventRec}", "RecordedEvents.txt") });
                 }
@@ -61,7 +61,7 @@ namespace MiteDex.Services
 
                 // The server post runs on the thread pool and is not awaited. The caller is not
                 // blocked, and its outcome is reported only through Crashes.
-                Task.Run(() => { PostJson("LogMobile", dic2); });
+                Task.Run(() => { PostJson("LogMobile", logEntry); });
             }
         }
 
@@ -98,7 +98,7 @@ namespace MiteDex.Services
         private static async Task PostJsonAsync(string uri, Dictionary<string, string> reqObject)
         {
             // Attachments are built before the request so they can be sent with either failure
-            // path. reqObject must contain "Value" and "Exception" keys, as Request's dic2 does.
+            // path. reqObject must contain "Value" and "Exception" keys, as Request's logEntry does.
             var attachments = new[] { ErrorAttachmentLog.AttachmentWithText(reqObject["Value"] + "\n" + reqObject["Exception"], AppConstant.ERROR_FILE_NAME) };
 
             try

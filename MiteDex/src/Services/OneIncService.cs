@@ -52,8 +52,7 @@ namespace MiteDex.Services
         {
             // Failures return default(Res). Only exceptions are recorded in the static
             // ServiceException; a non-success status leaves it null and logs only a warning.
-            Res res;
-            res = default;
+            Res res = default;
             ServiceException = null;
 
             try

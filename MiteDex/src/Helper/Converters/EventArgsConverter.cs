@@ -17,8 +17,8 @@ namespace MiteDex.Helper.Converters
                     case "DELETE_LIST_ITEM":
                         // A DELETE_LIST_ITEM value that is not an IClaimDetail is passed through
                         // as is, not wrapped.
-                        if (value is IClaimDetail contactSelectedTappedEvent)
-                        return new KeyValuePair<string, IClaimDetail>(parameterAsString, contactSelectedTappedEvent);
+                        if (value is IClaimDetail claimDetail)
+                        return new KeyValuePair<string, IClaimDetail>(parameterAsString, claimDetail);
 
                         return value;
                     // Pairs the parameter with the value so one command can tell which action

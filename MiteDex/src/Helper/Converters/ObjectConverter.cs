@@ -109,9 +109,7 @@ namespace MiteDex.Helper.Converters
     /// </summary>
     private object CheckCurrentPolicyStatus(string status, object param)
     {
-      var value = status?.ToLower();
-
-      switch (value)
+      switch (status?.ToLower())
       {
         case "cancelled":
         case "canceled":
@@ -295,27 +293,20 @@ namespace MiteDex.Helper.Converters
 
     private IEnumerable<IListItem> GetIListItems(IEnumerable<PaymentHistoryItem> enumerable)
     {
-      IEnumerable<PaymentHistoryItem> list;
-
       // Count() enumerates the sequence; with the Reverse() callers that means buffering the whole
       // source once here and again when bound.
       if (enumerable == null || enumerable.Count() == 0)
-        list = _emptypaymentHistoryList;
+        return _emptypaymentHistoryList;
       else
         return enumerable;
-
-      return list;
     }
 
     private IEnumerable<IListItem> GetIListItems(IEnumerable<ClaimHistoryItem> enumerable)
     {
-      IEnumerable<ClaimHistoryItem> list;
       if (enumerable == null || enumerable.Count() == 0)
-        list = _emptyClaimsList;
+        return _emptyClaimsList;
       else
         return enumerable;
-
-      return list;
     }
   }
 }

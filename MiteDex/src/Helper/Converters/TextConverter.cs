@@ -428,7 +428,7 @@ namespace MiteDex.Helper.Converters
 
         #region "Dashboard Icons"
 
-        private static int count = 0;
+        private static int tabIconIndex = 0;
         private static List<string> tabIconsList = new List<string>() { Icomoon.Clipboard, Icomoon.CoinList, Icomoon.DocumentClaim };
 
         /// <summary>
@@ -438,19 +438,19 @@ namespace MiteDex.Helper.Converters
         /// </summary>
         private string GetTabIcon()
         {
-            if (count >= 3)
+            if (tabIconIndex >= 3)
             {
-                count = 0;
+                tabIconIndex = 0;
             }
-            count++;
-            return tabIconsList[count - 1];
+            tabIconIndex++;
+            return tabIconsList[tabIconIndex - 1];
         }
 
         #endregion
 
         #region "Dashboard LabelNames"
 
-        private static int count1 = 0;
+        private static int tabNameIndex = 0;
         private static List<string> tabNamesList = new List<string>() { "Details", "Billing", "Claims" };
 
         /// <summary>
@@ -459,12 +459,12 @@ namespace MiteDex.Helper.Converters
         /// </summary>
         private string GetTabName()
         {
-            if (count1 >= 3)
+            if (tabNameIndex >= 3)
             {
-                count1 = 0;
+                tabNameIndex = 0;
             }
-            count1++;
-            return tabNamesList[count1 - 1];
+            tabNameIndex++;
+            return tabNamesList[tabNameIndex - 1];
         }
 
         #endregion

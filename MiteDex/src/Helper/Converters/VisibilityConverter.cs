@@ -12,7 +12,6 @@ using Microsoft.AppCenter.Crashes;
 using Newtonsoft.Json.Linq;
 using Xamarin.Essentials;
 using Xamarin.Forms;
-using Orientation = MiteDex.Enums.LayoutType;
 using Vehicle = MiteDex.Models.InsuredPortal.Vehicle;
 using Tab = MiteDex.Views.UserControls.ContentViews.Reusable.Tab;
 using Type = System.Type;
@@ -120,7 +119,7 @@ internal class VisibilityConverter : IValueConverter
     /// <summary>
     /// With an int parameter, the result is true only when the value equals it exactly.
     /// </summary>
-    private bool ConvertintToBool(int v, int intParam) => v == intParam;
+    private bool ConvertIntToBool(int v, int intParam) => v == intParam;
 
     /// <summary>
     /// "COUNT_INVERT" and "COUNT1" differ only for negative values. For -1, "COUNT_INVERT" is true
@@ -138,12 +137,12 @@ internal class VisibilityConverter : IValueConverter
     /// <summary>
     /// LayoutType.VerticalFill matches no key, so it always gives false.
     /// </summary>
-    private bool ConvertLayoutTypeToBool(LayoutType orientation, string strParam)
+    private bool ConvertLayoutTypeToBool(LayoutType layoutType, string strParam)
         => strParam switch
         {
-            "VERTICAL" => orientation == LayoutType.Vertical,
-            "HORIZONTAL" => orientation == LayoutType.Horizontal,
-            "HORIZONTAL_FILL" => orientation == LayoutType.HorizontalFill,
+            "VERTICAL" => layoutType == LayoutType.Vertical,
+            "HORIZONTAL" => layoutType == LayoutType.Horizontal,
+            "HORIZONTAL_FILL" => layoutType == LayoutType.HorizontalFill,
             _ => false
         };
 
@@ -175,7 +174,7 @@ internal class VisibilityConverter : IValueConverter
         switch (value)
         {
             case int val:
-                return ConvertintToBool(val, intParam);
+                return ConvertIntToBool(val, intParam);
 
             default:
                 return value;
@@ -208,10 +207,8 @@ internal class VisibilityConverter : IValueConverter
             case IClaimDetail detailVM:
                 return ConvertDetailVMToBool(detailVM, strParam);
 
-            // Orientation here is the alias for LayoutType, not Xamarin's StackOrientation, which
-            // is handled above.
-            case Orientation orientation:
-                return ConvertLayoutTypeToBool(orientation, strParam);
+            case LayoutType layoutType:
+                return ConvertLayoutTypeToBool(layoutType, strParam);
 
             case CommonSubscriptions commonSubscriptions:
                 return ConvertCommonSubscriptionsToBool(commonSubscriptions, strParam);
@@ -257,7 +254,7 @@ internal class VisibilityConverter : IValueConverter
         "IsVisible" => !string.IsNullOrEmpty(str) && !string.IsNullOrWhiteSpace(str),
         "CheckValue" => str != "Witness",
         "CheckValue1" => str != "Witness",
-        "AutomatedVoiceView" => str == "Automated Voice" ? true : false,
+        "AutomatedVoiceView" => str == "Automated Voice",
         "CommonView" => str != "Automated Voice",
         "PromotionalItemsView" => str == "Email Notifications",
         "Email_Entry" => str == "Email Notifications",

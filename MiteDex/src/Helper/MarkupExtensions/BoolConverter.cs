@@ -1,10 +1,7 @@
 using System;
 using System.Globalization;
 using Xamarin.Forms.Xaml;
-using System;
-using System.Globalization;
 using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
 
 namespace MiteDex.Helper.MarkupExtensions
 {
@@ -12,7 +9,7 @@ namespace MiteDex.Helper.MarkupExtensions
     /// Converter
     /// </summary>
     [ContentProperty("InternalConverter")]
-    public sealed partial class BoolConverter : IValueConverter
+    public sealed class BoolConverter : IValueConverter
     {
 
         
@@ -104,10 +101,10 @@ namespace MiteDex.Helper.MarkupExtensions
 
             // A markup-extension result takes priority over type conversion; a null result falls
             // through to the type converter.
-            var ymlresult = TryParseMarkupExtension(value);
-            if (ymlresult != null)
+            var markupResult = TryParseMarkupExtension(value);
+            if (markupResult != null)
             {
-                return ymlresult;
+                return markupResult;
             }
 
             try
@@ -160,9 +157,7 @@ namespace MiteDex.Helper.MarkupExtensions
             // Returns true only when the value equals TrueValue, a string TrueValue read as the
             // same typed value that Convert gives; anything else, including FalseValue or null,
             // maps to false.
-            object retval = object.Equals(value, this.TrueValue is string trueString ? ResolveStringValue(trueString, culture) : this.TrueValue);
-
-            return retval;
+            return object.Equals(value, this.TrueValue is string trueString ? ResolveStringValue(trueString, culture) : this.TrueValue);
         }
 
         /// <summary>

@@ -53,7 +53,7 @@ namespace MiteDex.Helper.TriggerActions
                 _animateObject.ScaleTo(1, 150);
                 await _animateObject.TranslateTo(0, 0, 150, Easing.SinIn).ConfigureAwait(false);
             }
-            catch (Exception e) { }
+            catch (Exception) { }
         }
 
         private async Task OpenMenu()
@@ -64,7 +64,7 @@ namespace MiteDex.Helper.TriggerActions
                 // Shifts the frame right by 35% of the page width, e.g. 360 wide gives 126.
                 await _animateObject.TranslateTo(_ScreenWidth * 0.35, 0, 150, Easing.SinIn).ConfigureAwait(false);
             }
-            catch (Exception e) { }
+            catch (Exception) { }
         }
     }
 

@@ -127,7 +127,7 @@ namespace MiteDex.Helper.TriggerActions
             // Lifts the frame by the left padding, e.g. a padding of 8 moves it 8 units up. None
             // of the animations are awaited.
             frame.TranslateTo(0, -padding.Left, 250, Easing.SpringOut);
-            frame.CornerRadius = (float)Tools.AppInt["CornerRadius"];
+            frame.CornerRadius = Tools.AppInt["CornerRadius"];
             stack.Margin = padding;
             stack.Resources["G_DynamicColor"] = Color.White;
         }
