@@ -15,7 +15,7 @@ namespace MiteDex.Models.InsuredPortal
         /// Strips every "-" so the amount shows unsigned, e.g. "-45.00" becomes "$45.00". A null
         /// PaidAmount gives just "$".
         /// </summary>
-        public string DollarAmount => "$" + (PaidAmount?.Replace("-", "") ?? null);
+        public string DollarAmount => "$" + PaidAmount?.Replace("-", "");
         public Date DueDate { get; set; }
         /// <summary>
         /// Row counts as empty when the balance, paid amount and description are all empty.

@@ -78,11 +78,11 @@ namespace MiteDex.Models.InsuredPortal
             {
                 try
                 {
-                    if (Helper.Tools.GetDeclarationFormIds(out Dictionary<int, string> DeclarationsType))
+                    if (Helper.Tools.GetDeclarationFormIds(out Dictionary<int, string> declarationForms))
                     {
                         // One entry per declaration form id, in the dictionary's enumeration
                         // order.
-                        return DeclarationsType.Select(doc => Helper.Tools.GetEffective(doc.Value)).ToList();
+                        return declarationForms.Select(doc => Helper.Tools.GetEffective(doc.Value)).ToList();
                     }
                 }
                 catch (System.Exception) { }

@@ -33,7 +33,7 @@ namespace MiteDex.ViewModels.Initial
 
         private string _emailAddress;
         private string _password;
-        private string type;
+        private string loginType;
 
         #endregion
 
@@ -207,7 +207,7 @@ namespace MiteDex.ViewModels.Initial
             // Cookies are cleared before every attempt so no earlier session carries over.
             DependencyService.Get<ICommon>().ClearCookies();
             // Kept for the sign-in log message written after success.
-            type = str;
+            loginType = str;
             switch (str)
             {
                 case "REGULAR_LOGIN":
@@ -263,7 +263,7 @@ namespace MiteDex.ViewModels.Initial
 
                 // Counts successful sign-ins; the first one reads 0 and stores 1.
                 Preferences.Set(UserPreferences.LoginCount.ToString(), Preferences.Get(UserPreferences.LoginCount.ToString(), 0) + 1);
-                _Log.Info($"User Logged in with {type}");
+                _Log.Info($"User Logged in with {loginType}");
             }
             catch (Exception err)
             {

@@ -73,9 +73,9 @@ namespace MiteDex.ViewModels.Misc
 			// A card lists one form per term; the form whose text contains the chosen "Effective
 			// start - end" string is the one opened. With no match, FormId and Description become
 			// null.
-			var key = _IdCard.FormIds.Where(c => c.Value.Contains(effective)).Cast<KeyValuePair<int, string>?>().FirstOrDefault();
-			FormId = key.HasValue ? key.Value.Key.ToString() : null;
-			Description = key.HasValue ? key.Value.Value : null;
+			var pair = _IdCard.FormIds.Where(c => c.Value.Contains(effective)).Cast<KeyValuePair<int, string>?>().FirstOrDefault();
+			FormId = pair.HasValue ? pair.Value.Key.ToString() : null;
+			Description = pair.HasValue ? pair.Value.Value : null;
 			// "Effective 01/01/2024 - 07/01/2024" splits into the start and end dates; a string
 			// without " - " leaves both dates unchanged.
 			var eff = effective.Replace("Effective ", "").Split(new[] { " - " }, StringSplitOptions.None);

@@ -132,7 +132,7 @@ namespace MiteDex.ViewModels.TabBilling
       {
         case "MAKE_PAYMENT_NOW":
           if (AllowPayment())
-            await Task.Run((Action)RunPaymentAction).ConfigureAwait(false);
+            await Task.Run(RunPaymentAction).ConfigureAwait(false);
           break;
         case "CANCEL":
           if (await Tools.PerformCancel().ConfigureAwait(false))
@@ -334,17 +334,17 @@ namespace MiteDex.ViewModels.TabBilling
       if (dict != null)
       {
         string genericError = Tools.Translate("L_Error_Service_not_responding");
-        if (dict.TryGetValue("Token", out var token_id)
+        if (dict.TryGetValue("Token", out var cardToken)
             && dict.TryGetValue("BaseCardType", out var cardType))
         {
-          if (token_id == null)
+          if (cardToken == null)
           {
             Tools.DisplayAlert(genericError, "L_Attention");
             _Log.Warn("Payment token from OneInc was null.");
             return null;
           }
           _cardType = cardType.ToString();
-          return token_id.ToString();
+          return cardToken.ToString();
         }
         else
           Tools.DisplayAlert(genericError, "L_Attention");
@@ -383,9 +383,9 @@ namespace MiteDex.ViewModels.TabBilling
 
     private void TrackError(string message, bool forceLogout = false, Exception ex = null)
     {
-      const string v_str = "An error has occured. Please contact support at TechnicalSupport@insurer.example";
+      const string supportMessage = "An error has occured. Please contact support at TechnicalSupport@insurer.example";
       if (forceLogout) Tools.DoLogout(message: "L_Error_Contact_Falcon");
-      _Log.Error($"Forced Logout; Reason: {message}; PaymentType: {SelectedPaymentType.Key}", msg: v_str, ex: ex);
+      _Log.Error($"Forced Logout; Reason: {message}; PaymentType: {SelectedPaymentType.Key}", msg: supportMessage, ex: ex);
     }
 
     private void OpenConfirmationPage()

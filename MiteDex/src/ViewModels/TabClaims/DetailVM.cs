@@ -148,7 +148,7 @@ namespace MiteDex.ViewModels.TabClaims
             CurrentSelectedView = ContentViews.Vehicle;
             // The editor for each type is created once and reused. ActualVM points it at the item
             // being edited, and SetObjectForView loads that item into it.
-            _vehicleVM = _vehicleVM is null ? new() : _vehicleVM;
+            _vehicleVM ??= new();
             CurrentObject = _vehicleVM;
             _vehicleVM.ActualVM = vehicleVM;
             _vehicleVM.SetObjectForView();
@@ -158,7 +158,7 @@ namespace MiteDex.ViewModels.TabClaims
         {
             IsNew = passengerVM.IsEmpty;
             CurrentSelectedView = ContentViews.Passenger;
-            _passengerVM = _passengerVM is null ? new() : _passengerVM;
+            _passengerVM ??= new();
             CurrentObject = _passengerVM;
             _passengerVM.ActualVM = passengerVM;
             _passengerVM.SetObjectForView();
@@ -168,7 +168,7 @@ namespace MiteDex.ViewModels.TabClaims
         {
             IsNew = injuryVM.IsEmpty;
             CurrentSelectedView = ContentViews.Injury;
-            _injuryVM = _injuryVM is null ? new() : _injuryVM;
+            _injuryVM ??= new();
             CurrentObject = _injuryVM;
             _injuryVM.ActualVM = injuryVM;
             _injuryVM.SetObjectForView();
@@ -178,7 +178,7 @@ namespace MiteDex.ViewModels.TabClaims
         {
             IsNew = witnessVM.IsEmpty;
             CurrentSelectedView = ContentViews.Witness;
-            _witnessVM = _witnessVM is null ? new() : _witnessVM;
+            _witnessVM ??= new();
             CurrentObject = _witnessVM;
             _witnessVM.ActualVM = witnessVM;
             _witnessVM.SetObjectForView();
@@ -188,7 +188,7 @@ namespace MiteDex.ViewModels.TabClaims
         {
             IsNew = driverVM.IsEmpty;
             CurrentSelectedView = ContentViews.Driver;
-            _driverVM = _driverVM is null ? new() : _driverVM;
+            _driverVM ??= new();
             CurrentObject = _driverVM;
             _driverVM.ActualVM = driverVM;
             _driverVM.SetObjectForView();
@@ -198,7 +198,7 @@ namespace MiteDex.ViewModels.TabClaims
         {
             IsNew = vehicleDriverPassengerVM.IsEmpty;
             CurrentSelectedView = ContentViews.VehicleDriverPassenger;
-            _vehicleDriverPassengerVM = _vehicleDriverPassengerVM is null ? new() : _vehicleDriverPassengerVM;
+            _vehicleDriverPassengerVM ??= new();
             CurrentObject = _vehicleDriverPassengerVM;
             _vehicleDriverPassengerVM.ActualVM = vehicleDriverPassengerVM;
             _vehicleDriverPassengerVM.SetObjectForView();

@@ -91,8 +91,8 @@ namespace MiteDex.ViewModels.TabClaims
         {
             // An unset list returns an empty collection rather than null, so Add and Remove never
             // hit a null list.
-            get => Get(new ObservableCollection<IClaimItem>(), "ItemsSource");
-            set => Set(value, "ItemsSource");
+            get => Get(new ObservableCollection<IClaimItem>());
+            set => Set(value);
         }
 
         /// <summary>
@@ -100,8 +100,8 @@ namespace MiteDex.ViewModels.TabClaims
         /// </summary>
         public string PageTitle
         {
-            get => Get<string>(null, "PageTitle");
-            set => Set(value, "PageTitle");
+            get => Get<string>();
+            set => Set(value);
         }
 
         #endregion

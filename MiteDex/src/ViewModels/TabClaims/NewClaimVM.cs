@@ -434,8 +434,7 @@ namespace MiteDex.ViewModels.TabClaims
 
                 if (status == PermissionStatus.Granted)
                 {
-                    Location location = await Geolocation.GetLocationAsync(new GeolocationRequest(GeolocationAccuracy.Medium)).ConfigureAwait(false);
-                    _geoLocation = location;
+                    _geoLocation = await Geolocation.GetLocationAsync(new GeolocationRequest(GeolocationAccuracy.Medium)).ConfigureAwait(false);
                 }
             }
             catch (Exception)

@@ -3,7 +3,6 @@ using MiteDex.Helper;
 using MiteDex.Interfaces.Internal;
 using MiteDex.Services;
 using Xamarin.Essentials;
-using LogableService = MiteDex.Services.LoggerService;
 using MarkupExtensions = MiteDex.Helper.MarkupExtensions;
 
 namespace MiteDex.ViewModels.TabDetails
@@ -14,9 +13,9 @@ namespace MiteDex.ViewModels.TabDetails
         /// Command strings come from the view and must match these cases exactly; any other string
         /// does nothing.
         /// </summary>
-        public override void StringAction(string obj)
+        public override void StringAction(string str)
         {
-            switch (obj)
+            switch (str)
             {
                 case "OpenMaps":
                     OpenAgentAddressInMaps();
@@ -49,7 +48,7 @@ namespace MiteDex.ViewModels.TabDetails
                 _Log.Error( "Open map failed", null, null, ex);
             }
         }
-        private static readonly ILog _Log = LogableService.GetLog("AgentVM");
+        private static readonly ILog _Log = LoggerService.GetLog("AgentVM");
 
     }
 }

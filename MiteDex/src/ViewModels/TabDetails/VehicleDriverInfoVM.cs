@@ -8,6 +8,6 @@ namespace MiteDex.ViewModels.TabDetails
     /// </summary>
     public class VehicleDriverInfoVM : BaseViewModel
     {
-        public IListItem ListItem { get => Get<IListItem>(null, "ListItem"); set => Set<IListItem>(value, "ListItem"); }
+        public IListItem ListItem { get => Get<IListItem>(); set => Set(value); }
     }
 }

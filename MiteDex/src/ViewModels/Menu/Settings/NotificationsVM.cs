@@ -82,11 +82,11 @@ namespace MiteDex.ViewModels.Menu.Settings
             switch (obj)
             {
                 case EmailSubscription _:
-                    var user = AppValues.Instance.Subscription.FirstOrDefault;
+                    var emailUser = AppValues.Instance.Subscription.FirstOrDefault;
                     // More than two existing entries means three are already stored, the most
                     // allowed, so a fourth is refused; a null user or list counts as under the
                     // limit.
-                    if (user?.EmailSubscriptions?.Count > 2)
+                    if (emailUser?.EmailSubscriptions?.Count > 2)
                     {
                         Tools.DisplayAlert(Tools.Translate("L_cannot_add_emails", 3), "L_Attention");
                         return;
@@ -96,9 +96,9 @@ namespace MiteDex.ViewModels.Menu.Settings
                     break;
 
                 case SmsSubscription _:
-                    var user1 = AppValues.Instance.Subscription.FirstOrDefault;
+                    var smsUser = AppValues.Instance.Subscription.FirstOrDefault;
                     // Same three-entry limit for text contacts.
-                    if (user1?.SmsSubscriptions?.Count > 2)
+                    if (smsUser?.SmsSubscriptions?.Count > 2)
                     {
                         Tools.DisplayAlert(Tools.Translate("L_cannot_add_phone_numbers", 3), "L_Attention");
                         return;

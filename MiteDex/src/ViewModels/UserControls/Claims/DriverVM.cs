@@ -71,7 +71,7 @@ namespace MiteDex.ViewModels.UserControls.Claims
         public override object GetModel()
         {
             // The model carries the parent id so the server can attach the driver to its claim.
-            return new { DriversLicenseNumber, InsuranceCompany, PolicyNumber, AddressInfo, NameInfo, Injured, Description, ParentId, Id }; ;
+            return new { DriversLicenseNumber, InsuranceCompany, PolicyNumber, AddressInfo, NameInfo, Injured, Description, ParentId, Id };
         }
 
         public override string GetTitle()

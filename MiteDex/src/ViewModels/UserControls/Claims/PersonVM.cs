@@ -28,13 +28,13 @@ namespace MiteDex.ViewModels.UserControls.Claims
 		}
 
 		public PersonVM ActualVM { get; set; }
-		public string City { get => Get<string>("", "City"); set => Set<string>(value, "City"); }
+		public string City { get => Get<string>(""); set => Set(value); }
 
-		public string DateOfBirth { get => Get<string>("", "DateOfBirth"); set => Set<string>(value, "DateOfBirth"); }
+		public string DateOfBirth { get => Get<string>(""); set => Set(value); }
 
 		public string DisplayName => FullName?.Trim();
 
-		public string EmailAddress { get => Get<string>("", "EmailAddress"); set => Set<string>(value, "EmailAddress"); }
+		public string EmailAddress { get => Get<string>(""); set => Set(value); }
 		/// <summary>
 		/// FullName is trimmed without a null check, so assigning null to FullName makes this
 		/// throw.
@@ -45,7 +45,7 @@ namespace MiteDex.ViewModels.UserControls.Claims
 		/// Only a real change refreshes DisplayName, IsEmpty and EnableSubmitButton, so the submit
 		/// button follows the name as it is typed.
 		/// </summary>
-		public string FullName { get => Get<string>("", "FullName"); set { if (Set<string>(value, "FullName")) NotifyProperties(); } }
+		public string FullName { get => Get<string>(""); set { if (Set(value)) NotifyProperties(); } }
 		public virtual string Icon => Icomoon.User;
 		public bool IsEmpty
 		{
@@ -53,8 +53,8 @@ namespace MiteDex.ViewModels.UserControls.Claims
 				   string.IsNullOrEmpty(EmailAddress) && string.IsNullOrEmpty(PhoneNumber) && string.IsNullOrEmpty(State) &&
 				   string.IsNullOrEmpty(Street) && string.IsNullOrEmpty(ZipCode);
 		}
-		public bool IsInsuredObject { get => Get<bool>(false, "IsInsuredObject"); set => Set<bool>(value, "IsInsuredObject"); }
-		public bool IsPolicyItem { get => Get<bool>(false, "IsPolicyItem"); set => Set<bool>(value, "IsPolicyItem"); }
+		public bool IsInsuredObject { get => Get<bool>(false); set => Set(value); }
+		public bool IsPolicyItem { get => Get<bool>(false); set => Set(value); }
 		public object NameInfo
 		{
 			get => new
@@ -66,18 +66,18 @@ namespace MiteDex.ViewModels.UserControls.Claims
 			};
 		}
 
-		public string PhoneNumber { get => Get<string>("", "PhoneNumber"); set => Set<string>(value, "PhoneNumber"); }
+		public string PhoneNumber { get => Get<string>(""); set => Set(value); }
 
 		/// <summary>
 		/// Unlike the other text fields, State starts as null rather than an empty string; IsEmpty
 		/// treats both the same.
 		/// </summary>
-		public string State { get => Get<string>(null, "State"); set => Set<string>(value, "State"); }
+		public string State { get => Get<string>(); set => Set(value); }
 
-		public string Street { get => Get<string>("", "Street"); set => Set<string>(value, "Street"); }
+		public string Street { get => Get<string>(""); set => Set(value); }
 		public string Title => GetTitle();
 
-		public string ZipCode { get => Get<string>("", "ZipCode"); set => Set<string>(value, "ZipCode"); }
+		public string ZipCode { get => Get<string>(""); set => Set(value); }
 		internal object AddressInfo
 		{
 			get => new

@@ -20,11 +20,11 @@ namespace MiteDex.ViewModels.UserControls.Claims
     {
         public const string PASSENGER_LIST = "Passengers";
         public bool isOtherVehicle;
-        private new const string NOT_SPECIFIED= "L_Not_Specified";
+        private const string NOT_SPECIFIED= "L_Not_Specified";
         private Page _detailPage;
         private DetailVM _detailVM;
         private Page _listPage;
-        private ListVM _ListVM;
+        private ListVM _listVM;
         public Guid Id { get; set; } = Tools.NewGuid;
         /// <summary>
         /// Default parent is the current claim's report number, read when the object is created.
@@ -37,7 +37,7 @@ namespace MiteDex.ViewModels.UserControls.Claims
             // The list page is fetched here so the passenger list can be opened later without
             // fetching it again.
             _listPage = Tools.PageFactory.GetPage(NavPages.ListPage);
-            _ListVM = ((ListPage)_listPage).VM;
+            _listVM = ((ListPage)_listPage).VM;
         }
 
         public VehicleDriverPassengerVM ActualVM { get; set; }
@@ -52,20 +52,20 @@ namespace MiteDex.ViewModels.UserControls.Claims
                 return $"{"L_Vehicle".Translate()}: {vehicle}\n{"L_Driver".Translate()}: {driver}\n{"L_Passengers".Translate()}: {Passengers.Count}";
             }
         }
-        public DriverVM DriverInfo { get => Get<DriverVM>(null, "DriverInfo"); set { if (Set<DriverVM>(value, "DriverInfo")) NotifyProperties(); } }
+        public DriverVM DriverInfo { get => Get<DriverVM>(); set { if (Set(value)) NotifyProperties(); } }
 
         public override bool EnableSubmitButton => true;
-        public string Icon { get => Get<string>(null, "Icon"); set => Set<string>(value, "Icon"); }
+        public string Icon { get => Get<string>(); set => Set(value); }
 
         /// <summary>
         /// Dereferences DriverInfo and VehicleInfo without a null check, so both must be set before
         /// this is read.
         /// </summary>
         public bool IsEmpty => string.IsNullOrEmpty(DriverInfo.DisplayName) && string.IsNullOrEmpty(VehicleInfo.DisplayName) && Passengers.Count == 0;
-        public bool IsInsuredObject { get => Get<bool>(false, "IsInsuredObject"); set => Set<bool>(value, "IsInsuredObject"); }
-        public bool IsPolicyItem { get => Get<bool>(false, "IsPolicyItem"); set => Set<bool>(value, "IsPolicyItem"); }
+        public bool IsInsuredObject { get => Get<bool>(false); set => Set(value); }
+        public bool IsPolicyItem { get => Get<bool>(false); set => Set(value); }
         public string Title => "Other Vehicle Info";
-        public VehicleVM VehicleInfo { get => Get<VehicleVM>(null, "VehicleInfo"); set { if (Set<VehicleVM>(value, "VehicleInfo")) NotifyProperties(); } }
+        public VehicleVM VehicleInfo { get => Get<VehicleVM>(); set { if (Set(value)) NotifyProperties(); } }
         public ObservableCollection<IClaimItem> Passengers { get; set; } = new ObservableCollection<IClaimItem>();
         public void ClearObject()
         {
@@ -103,7 +103,7 @@ namespace MiteDex.ViewModels.UserControls.Claims
                     break;
                 case ObservableCollection<IClaimItem> list:
                 {
-                    _ListVM.BuildView(list, PASSENGER_LIST, Id);
+                    _listVM.BuildView(list, PASSENGER_LIST, Id);
                     // For a non-insured group the passenger list is pushed on the modal stack; for
                     // an insured group it goes on the main navigation stack.
                     if (!IsInsuredObject) Tools.TryPushPage(CurrentModalPage.Navigation, _listPage, false, true, nameof(GenericAction), true);

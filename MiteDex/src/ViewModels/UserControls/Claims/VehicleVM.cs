@@ -23,8 +23,8 @@ namespace MiteDex.ViewModels.UserControls.Claims
 		}
 
 		public VehicleVM ActualVM { get; set; }
-		public string Color { get => Get<string>("", "Color"); set => Set<string>(value, "Color"); }
-		public string Damage { get => Get<string>("", "Damage"); set => Set<string>(value, "Damage"); }
+		public string Color { get => Get<string>(""); set => Set(value); }
+		public string Damage { get => Get<string>(""); set => Set(value); }
 		public string DisplayName
 		{
 			get
@@ -38,16 +38,16 @@ namespace MiteDex.ViewModels.UserControls.Claims
 												   !string.IsNullOrEmpty(Year?.Trim());
 		public string Icon { get; set; } = Icomoon.Car;
 		public bool IsEmpty => string.IsNullOrEmpty(Make) && string.IsNullOrEmpty(Model) && string.IsNullOrEmpty(Year);
-		public bool IsInsuredObject { get => Get<bool>(false, "IsInsuredObject"); set => Set<bool>(value, "IsInsuredObject"); }
-		public bool IsPolicyItem { get => Get<bool>(false, "IsPolicyItem"); set => Set<bool>(value, "IsPolicyItem"); }
+		public bool IsInsuredObject { get => Get<bool>(false); set => Set(value); }
+		public bool IsPolicyItem { get => Get<bool>(false); set => Set(value); }
 
-		public string LicensePlate { get => Get<string>("", "LicensePlate"); set => Set<string>(value, "LicensePlate"); }
+		public string LicensePlate { get => Get<string>(""); set => Set(value); }
 
-		public string Make { get => Get<string>("", "Make"); set { if (Set(value, "Make")) NotifyProperties(); } }
-		public string Model { get => Get<string>("", "Model"); set { if (Set(value, "Model")) NotifyProperties(); } }
+		public string Make { get => Get<string>(""); set { if (Set(value)) NotifyProperties(); } }
+		public string Model { get => Get<string>(""); set { if (Set(value)) NotifyProperties(); } }
 		public string Title => "Vehicle";
-		public string VIN { get => Get<string>("", "VIN"); set => Set<string>(value, "VIN"); }
-		public string Year { get => Get<string>("", "Year"); set { if (Set<string>(value, "Year")) NotifyProperties(); } }
+		public string VIN { get => Get<string>(""); set => Set(value); }
+		public string Year { get => Get<string>(""); set { if (Set(value)) NotifyProperties(); } }
 		public void ClearObject()
 		{
 			Clear();
@@ -94,12 +94,11 @@ namespace MiteDex.ViewModels.UserControls.Claims
 		/// </summary>
 		public bool HasValidFields()
 		{
-			var yrOK = 0;
 			return ValidateFields(new Dict
 			{
 				{ "L_enter_make".Translate(), Make },
 				{ "L_enter_model".Translate(), Model },
-				{ "L_enter_valid_year".Translate(), int.TryParse(Year, out yrOK) && yrOK > 3 ? Year : "" }
+				{ "L_enter_valid_year".Translate(), int.TryParse(Year, out int year) && year > 3 ? Year : "" }
 			});
 		}
 
