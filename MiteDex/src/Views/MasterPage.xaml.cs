@@ -185,7 +185,7 @@ namespace MiteDex.Views
             // Timeline image
             var timelineImage = new Image
             {
-                Source = (ImageSource)((IMarkupExtension)new ImageResourceExtension { Source = "timeline.jpg" }).ProvideValue(null),
+                Source = (ImageSource)new ImageResourceExtension { Source = "timeline.jpg" }.ProvideValue(null),
                 Aspect = Aspect.AspectFill,
                 Opacity = 0.8,
                 AutomationId = "timeline"
@@ -240,11 +240,11 @@ namespace MiteDex.Views
 
             var headerGrid = new Grid
             {
-                Padding = ((IMarkupExtension<Thickness>)new ThicknessExtension
+                Padding = new ThicknessExtension
                 {
                     Constraint = new DynamicResource("Thickness_Medium"),
                     Parameter = "MASTERPAGE_MENU"
-                }).ProvideValue(null),
+                }.ProvideValue(null),
                 Children = { menuButton, titleLabel }
             };
             RelativeLayout.SetWidthConstraint(headerGrid, Constraint.RelativeToParent(parent => parent.Width));

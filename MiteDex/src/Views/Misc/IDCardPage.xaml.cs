@@ -44,10 +44,10 @@ namespace MiteDex.Views.Misc
 
         private void OnItemClickedDroid(object sender, EventArgs e)
         {
-            var fo = (ToolbarItem) sender;
+            var toolbarItem = (ToolbarItem) sender;
             // The item's text is the effective-date label itself, which UpdateIdCard receives to
             // pick the card form.
-            VM.UpdateIdCard(fo.Text);
+            VM.UpdateIdCard(toolbarItem.Text);
         }
         
         private async void OnItemClickediOS(object sender, EventArgs e)
@@ -76,16 +76,16 @@ namespace MiteDex.Views.Misc
                 {
                     if (Tools.IsAndroid)
                     {
-                        foreach (var fo in formIds)
+                        foreach (var formId in formIds)
                         {
-                            var tItem = new ToolbarItem
+                            var toolbarItem = new ToolbarItem
                             {
-                                Text = Tools.GetEffective(fo.Value),
+                                Text = Tools.GetEffective(formId.Value),
                                 Order = ToolbarItemOrder.Secondary
                             };
                             
-                            tItem.Clicked += OnItemClickedDroid;
-                            ToolbarItems.Add(tItem);
+                            toolbarItem.Clicked += OnItemClickedDroid;
+                            ToolbarItems.Add(toolbarItem);
                         }
                     }
                     else

@@ -34,7 +34,7 @@ namespace MiteDex.Views.TabClaims
             // BindingContext through source: this, while the parameter below is the row's item
             // itself.
             deleteItem.SetBinding(MenuItem.CommandProperty, new Binding("BindingContext.ContextDeleteAction", source: this));
-            deleteItem.SetBinding(MenuItem.TextProperty, ((IMarkupExtension<BindingBase>)new TExtension { Text = "L_Delete" }).ProvideValue(null));
+            deleteItem.SetBinding(MenuItem.TextProperty, new TExtension { Text = "L_Delete" }.ProvideValue(null));
             deleteItem.IsDestructive = true;
             deleteItem.SetBinding(MenuItem.CommandParameterProperty, new Binding("."));
             viewCell.ContextActions.Add(deleteItem);
@@ -42,33 +42,33 @@ namespace MiteDex.Views.TabClaims
             var cellLayout = new StackLayout { Spacing = 0 };
             cellLayout.SetDynamicResource(VisualElement.BackgroundColorProperty, "M_Background");
 
-            var photoItem = new StackLayout();
+            var nonPhotoItem = new StackLayout();
             // Visibility comes from the page title, not the item, so every row on a page shows the
             // same layout; the converter decides using the parameter "Non_Photo_ListPage".
-            photoItem.SetBinding(VisualElement.IsVisibleProperty, new Binding("BindingContext.PageTitle", converter: visibilityConverter, converterParameter: "Non_Photo_ListPage", source: this));
-            photoItem.Orientation = StackOrientation.Horizontal;
-            photoItem.SetDynamicResource(Xamarin.Forms.Layout.PaddingProperty, "Thickness_Cell");
-            photoItem.SetDynamicResource(StackLayout.SpacingProperty, "Spacing_Label");
+            nonPhotoItem.SetBinding(VisualElement.IsVisibleProperty, new Binding("BindingContext.PageTitle", converter: visibilityConverter, converterParameter: "Non_Photo_ListPage", source: this));
+            nonPhotoItem.Orientation = StackOrientation.Horizontal;
+            nonPhotoItem.SetDynamicResource(Xamarin.Forms.Layout.PaddingProperty, "Thickness_Cell");
+            nonPhotoItem.SetDynamicResource(StackLayout.SpacingProperty, "Spacing_Label");
 
             var iconLabel = new Label();
             iconLabel.SetBinding(Label.TextProperty, ".Icon");
             iconLabel.SetDynamicResource(Label.FontSizeProperty, "Font_Small");
             iconLabel.SetDynamicResource(VisualElement.StyleProperty, "G_IconLabel");
             iconLabel.VerticalTextAlignment = TextAlignment.Center;
-            photoItem.Children.Add(iconLabel);
+            nonPhotoItem.Children.Add(iconLabel);
 
             var nameLabel = new Label();
             nameLabel.SetBinding(Label.TextProperty, ".DisplayName");
             nameLabel.SetDynamicResource(Label.FontSizeProperty, "Font_Small");
             nameLabel.VerticalTextAlignment = TextAlignment.Center;
-            photoItem.Children.Add(nameLabel);
+            nonPhotoItem.Children.Add(nameLabel);
 
-            cellLayout.Children.Add(photoItem);
+            cellLayout.Children.Add(nonPhotoItem);
 
             var imageLayout = new StackLayout();
-            // Bound to photoItem's visibility with the "INVERT" parameter so that exactly one of
+            // Bound to nonPhotoItem's visibility with the "INVERT" parameter so that exactly one of
             // the two layouts is shown in each row.
-            imageLayout.SetBinding(VisualElement.IsVisibleProperty, new Binding("IsVisible", converter: visibilityConverter, converterParameter: "INVERT", source: photoItem));
+            imageLayout.SetBinding(VisualElement.IsVisibleProperty, new Binding("IsVisible", converter: visibilityConverter, converterParameter: "INVERT", source: nonPhotoItem));
             imageLayout.SetDynamicResource(Xamarin.Forms.Layout.PaddingProperty, "Horizontal_Thickness_Cell");
             imageLayout.Orientation = StackOrientation.Horizontal;
 

@@ -192,7 +192,7 @@ namespace MiteDex.Views.TabClaims
         {
             // The TExtension is used outside XAML, so ProvideValue gets a null service provider;
             // this only works while that extension ignores the provider.
-            return ((IMarkupExtension<BindingBase>)new TExtension { Text = key }).ProvideValue(null);
+            return new TExtension { Text = key }.ProvideValue(null);
         }
 
         private static IValueConverter GetConverter(string key)

@@ -94,7 +94,7 @@ namespace MiteDex.Views.TabClaims
         {
             // The markup extension is called in code with a null service provider, so TExtension
             // must not depend on XAML services here.
-            return ((IMarkupExtension<BindingBase>)new TExtension { Text = key }).ProvideValue(null);
+            return new TExtension { Text = key }.ProvideValue(null);
         }
     }
 }

@@ -83,10 +83,10 @@ namespace MiteDex.Views.TabClaims
 
                 var statePicker = new Picker();
                 statePicker.SetBinding(Picker.TitleProperty, Translate("L_State"));
-                // The markup extension is cast to its BindingBase form and run with a null service
-                // provider, so it must not need any service to build its binding.
+                // The markup extension is run with a null service provider, so it must not need any
+                // service to build its binding.
                 statePicker.SetBinding(Picker.ItemsSourceProperty,
-                    ((IMarkupExtension<BindingBase>)new PDExtension { Text = "States" }).ProvideValue(null));
+                    new PDExtension { Text = "States" }.ProvideValue(null));
                 statePicker.SetBinding(Picker.SelectedItemProperty, new Binding("State"));
                 statePicker.SetDynamicResource(Picker.FontSizeProperty, "Font_Small");
                 statePicker.Effects.Add(new PickerDoneButton());
@@ -105,7 +105,7 @@ namespace MiteDex.Views.TabClaims
             /// </summary>
             private static BindingBase Translate(string key)
             {
-                return ((IMarkupExtension<BindingBase>)new TExtension { Text = key }).ProvideValue(null);
+                return new TExtension { Text = key }.ProvideValue(null);
             }
         }
     }

@@ -49,14 +49,14 @@ namespace MiteDex.Views.MenuPages.Settings
             }
             notificationsPage = this;
 
-            IMarkupExtension<BindingBase> titleExtension = new TExtension { Text = "L_Notifications" };
+            var titleExtension = new TExtension { Text = "L_Notifications" };
             SetBinding(Page.TitleProperty, titleExtension.ProvideValue(null));
             SetDynamicResource(Page.PaddingProperty, "Horizontal_Thickness");
             BindingContext = new NotificationsVM();
 
             var collectionView = new CollectionView();
 
-            IMarkupExtension<BindingBase> itemsSourceExtension = new PDExtension
+            var itemsSourceExtension = new PDExtension
             {
                 Converter = Application.Current?.Resources["objectConverter"] as IValueConverter,
                 ConverterParameter = "SubscriptionsGroupedList",
@@ -318,9 +318,9 @@ namespace MiteDex.Views.MenuPages.Settings
             });
         }
 
-        private object L_None_DataTemplate()
+        private object CreateNoneFooter()
         {
-            IMarkupExtension<BindingBase> noneText = new TExtension { Text = "L_None" };
+            var noneText = new TExtension { Text = "L_None" };
 
             var noneLabel = new Label();
             noneLabel.SetBinding(Label.TextProperty, noneText.ProvideValue(null));
@@ -379,7 +379,7 @@ namespace MiteDex.Views.MenuPages.Settings
         {
             internal NotificationsPage root;
 
-            internal object LoadDataTemplate() => root.L_None_DataTemplate();
+            internal object LoadDataTemplate() => root.CreateNoneFooter();
         }
     }
 }

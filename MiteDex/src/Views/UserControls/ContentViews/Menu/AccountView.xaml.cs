@@ -7,7 +7,6 @@ using Xamarin.Forms.Xaml;
 namespace MiteDex.Views.UserControls.ContentViews.Menu
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
-    [XamlFilePath("Views/UserControls/ContentViews/Menu/AccountView.xaml")]
     public partial class AccountView : ContentView
     {
         public AccountView()

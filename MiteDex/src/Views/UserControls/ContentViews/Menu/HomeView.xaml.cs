@@ -192,7 +192,7 @@ namespace MiteDex.Views.UserControls.ContentViews.Menu
         {
             // ProvideValue gets a null service provider, so the extension must build its binding
             // without one.
-            return ((IMarkupExtension<BindingBase>)new TExtension { Text = key }).ProvideValue(null);
+            return new TExtension { Text = key }.ProvideValue(null);
         }
 
         private static BindingBase PolicyBinding(string path, IValueConverter converter = null, object converterParameter = null)
@@ -205,7 +205,7 @@ namespace MiteDex.Views.UserControls.ContentViews.Menu
                 extension.Converter = converter;
                 extension.ConverterParameter = converterParameter;
             }
-            return ((IMarkupExtension<BindingBase>)extension).ProvideValue(null);
+            return extension.ProvideValue(null);
         }
 
         private static IValueConverter FindConverter(string key)

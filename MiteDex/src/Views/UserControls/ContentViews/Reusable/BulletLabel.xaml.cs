@@ -11,7 +11,7 @@ namespace MiteDex.Views.UserControls.ContentViews.Reusable
         /// Empty string by default, so the third span renders nothing rather than null text; the
         /// bullet and its following space still show.
         /// </summary>
-        public static readonly BindableProperty ValueProperty = BindableProperty.Create(nameof(Value), typeof(string), typeof(BulletLabel), string.Empty, propertyChanged: default(BindableProperty.BindingPropertyChangedDelegate), defaultBindingMode: BindingMode.TwoWay);
+        public static readonly BindableProperty ValueProperty = BindableProperty.Create(nameof(Value), typeof(string), typeof(BulletLabel), string.Empty, defaultBindingMode: BindingMode.TwoWay);
         /// <summary>
         /// Gets or sets the value property.
         /// </summary>
@@ -26,7 +26,7 @@ namespace MiteDex.Views.UserControls.ContentViews.Reusable
         /// Default is read from Tools.Appdouble once, when the class is first loaded, so a later
         /// change to "Font_Small" does not reach existing or new labels unless they set ValueSize.
         /// </summary>
-        public static readonly BindableProperty ValueSizeProperty = BindableProperty.Create(nameof(ValueSize), typeof(double), typeof(BulletLabel),  Tools.Appdouble["Font_Small"], propertyChanged: default(BindableProperty.BindingPropertyChangedDelegate), defaultBindingMode: BindingMode.TwoWay);
+        public static readonly BindableProperty ValueSizeProperty = BindableProperty.Create(nameof(ValueSize), typeof(double), typeof(BulletLabel),  Tools.Appdouble["Font_Small"], defaultBindingMode: BindingMode.TwoWay);
         /// <summary>
         /// Gets or sets the value color.
         /// </summary>
@@ -36,7 +36,7 @@ namespace MiteDex.Views.UserControls.ContentViews.Reusable
             get { return (Color)GetValue(ValueColorProperty); }
             set { SetValue(ValueColorProperty, value); }
         }
-        public static readonly BindableProperty ValueColorProperty = BindableProperty.Create(nameof(ValueColor), typeof(Color), typeof(BulletLabel), Tools.AppColor["M_Label"], propertyChanged: default(BindableProperty.BindingPropertyChangedDelegate), defaultBindingMode: BindingMode.TwoWay);
+        public static readonly BindableProperty ValueColorProperty = BindableProperty.Create(nameof(ValueColor), typeof(Color), typeof(BulletLabel), Tools.AppColor["M_Label"], defaultBindingMode: BindingMode.TwoWay);
         /// <summary>
         /// Gets or sets the value size.
         /// </summary>

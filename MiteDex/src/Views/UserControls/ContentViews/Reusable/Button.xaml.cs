@@ -86,9 +86,9 @@ namespace MiteDex.Views.UserControls.ContentViews.Reusable
         /// Points at this instance so bindings can use it as their source.
         /// </summary>
         private Button button;
-        private Label icon;
-        private Label icon1;
-        private Label icon2;
+        private Label horizontalFillIcon;
+        private Label horizontalIcon;
+        private Label verticalIcon;
 
         public Button()
         {
@@ -98,9 +98,9 @@ namespace MiteDex.Views.UserControls.ContentViews.Reusable
         private void InitializeComponent()
         {
             button = this;
-            icon = new Label();
-            icon1 = new Label();
-            icon2 = new Label();
+            horizontalFillIcon = new Label();
+            horizontalIcon = new Label();
+            verticalIcon = new Label();
 
             Padding = new Thickness(0);
             HasShadow = false;
@@ -116,7 +116,7 @@ namespace MiteDex.Views.UserControls.ContentViews.Reusable
                     new ColumnDefinition { Width = GridLength.Auto }
                 }
             };
-            horizontalFillGrid.SetBinding(Grid.ColumnSpacingProperty, new Binding("Text", converter: Converter("fontSizeConverter"), converterParameter: "Spacing", source: icon));
+            horizontalFillGrid.SetBinding(Grid.ColumnSpacingProperty, new Binding("Text", converter: Converter("fontSizeConverter"), converterParameter: "Spacing", source: horizontalFillIcon));
             horizontalFillGrid.SetBinding(VisualElement.IsVisibleProperty, new Binding("Orientation", converter: Converter("visibilityConverter"), converterParameter: "HORIZONTAL_FILL", source: button));
             horizontalFillGrid.SetBinding(Xamarin.Forms.Layout.PaddingProperty, new Binding("ButtonPadding", source: button));
 
@@ -125,18 +125,18 @@ namespace MiteDex.Views.UserControls.ContentViews.Reusable
             horizontalFillLabel.SetBinding(Xamarin.Forms.Label.TextProperty, new Binding("Label", source: button));
             horizontalFillLabel.SetBinding(Xamarin.Forms.Label.FontSizeProperty, new Binding("FontSize", source: button));
             horizontalFillLabel.SetBinding(Xamarin.Forms.Label.TextColorProperty, new Binding("LabelColor", source: button));
-            horizontalFillLabel.SetBinding(Xamarin.Forms.Label.HorizontalTextAlignmentProperty, new Binding("IsVisible", converter: Converter("orientationConverter"), converterParameter: "TextAlignment", source: icon));
+            horizontalFillLabel.SetBinding(Xamarin.Forms.Label.HorizontalTextAlignmentProperty, new Binding("IsVisible", converter: Converter("orientationConverter"), converterParameter: "TextAlignment", source: horizontalFillIcon));
             horizontalFillGrid.Children.Add(horizontalFillLabel);
 
-            Grid.SetColumn(icon, 1);
-            icon.SetBinding(Xamarin.Forms.Label.TextProperty, new Binding("Icon", source: button));
-            icon.Style = (Style)StaticResource("G_IconLabel");
-            icon.HorizontalTextAlignment = TextAlignment.Center;
-            icon.SetBinding(VisualElement.IsVisibleProperty, new Binding("Text", converter: Converter("visibilityConverter"), converterParameter: "IsVisible", source: icon));
-            icon.SetBinding(Xamarin.Forms.Label.FontSizeProperty, new Binding("IconSize", source: button));
-            icon.SetBinding(Xamarin.Forms.Label.TextColorProperty, new Binding("IconColor", source: button));
-            icon.VerticalTextAlignment = TextAlignment.Center;
-            horizontalFillGrid.Children.Add(icon);
+            Grid.SetColumn(horizontalFillIcon, 1);
+            horizontalFillIcon.SetBinding(Xamarin.Forms.Label.TextProperty, new Binding("Icon", source: button));
+            horizontalFillIcon.Style = (Style)StaticResource("G_IconLabel");
+            horizontalFillIcon.HorizontalTextAlignment = TextAlignment.Center;
+            horizontalFillIcon.SetBinding(VisualElement.IsVisibleProperty, new Binding("Text", converter: Converter("visibilityConverter"), converterParameter: "IsVisible", source: horizontalFillIcon));
+            horizontalFillIcon.SetBinding(Xamarin.Forms.Label.FontSizeProperty, new Binding("IconSize", source: button));
+            horizontalFillIcon.SetBinding(Xamarin.Forms.Label.TextColorProperty, new Binding("IconColor", source: button));
+            horizontalFillIcon.VerticalTextAlignment = TextAlignment.Center;
+            horizontalFillGrid.Children.Add(horizontalFillIcon);
 
             rootGrid.Children.Add(horizontalFillGrid);
 
@@ -150,26 +150,26 @@ namespace MiteDex.Views.UserControls.ContentViews.Reusable
                 },
                 HorizontalOptions = LayoutOptions.Center
             };
-            horizontalGrid.SetBinding(Grid.ColumnSpacingProperty, new Binding("Text", converter: Converter("fontSizeConverter"), converterParameter: "Spacing", source: icon1));
+            horizontalGrid.SetBinding(Grid.ColumnSpacingProperty, new Binding("Text", converter: Converter("fontSizeConverter"), converterParameter: "Spacing", source: horizontalIcon));
             horizontalGrid.SetBinding(VisualElement.IsVisibleProperty, new Binding("Orientation", converter: Converter("visibilityConverter"), converterParameter: "HORIZONTAL", source: button));
             horizontalGrid.SetBinding(Xamarin.Forms.Layout.PaddingProperty, new Binding("ButtonPadding", source: button));
 
-            Grid.SetColumn(icon1, 0);
-            icon1.SetBinding(Xamarin.Forms.Label.TextProperty, new Binding("Icon", source: button));
-            icon1.Style = (Style)StaticResource("G_IconLabel");
-            icon1.HorizontalTextAlignment = TextAlignment.Center;
-            icon1.SetBinding(VisualElement.IsVisibleProperty, new Binding("Text", converter: Converter("visibilityConverter"), converterParameter: "IsVisible", source: icon1));
-            icon1.SetBinding(Xamarin.Forms.Label.FontSizeProperty, new Binding("IconSize", source: button));
-            icon1.SetBinding(Xamarin.Forms.Label.TextColorProperty, new Binding("IconColor", source: button));
-            icon1.VerticalTextAlignment = TextAlignment.Center;
-            horizontalGrid.Children.Add(icon1);
+            Grid.SetColumn(horizontalIcon, 0);
+            horizontalIcon.SetBinding(Xamarin.Forms.Label.TextProperty, new Binding("Icon", source: button));
+            horizontalIcon.Style = (Style)StaticResource("G_IconLabel");
+            horizontalIcon.HorizontalTextAlignment = TextAlignment.Center;
+            horizontalIcon.SetBinding(VisualElement.IsVisibleProperty, new Binding("Text", converter: Converter("visibilityConverter"), converterParameter: "IsVisible", source: horizontalIcon));
+            horizontalIcon.SetBinding(Xamarin.Forms.Label.FontSizeProperty, new Binding("IconSize", source: button));
+            horizontalIcon.SetBinding(Xamarin.Forms.Label.TextColorProperty, new Binding("IconColor", source: button));
+            horizontalIcon.VerticalTextAlignment = TextAlignment.Center;
+            horizontalGrid.Children.Add(horizontalIcon);
 
             var horizontalLabel = new Label { VerticalTextAlignment = TextAlignment.Center };
             Grid.SetColumn(horizontalLabel, 1);
             horizontalLabel.SetBinding(Xamarin.Forms.Label.TextProperty, new Binding("Label", source: button));
             horizontalLabel.SetBinding(Xamarin.Forms.Label.FontSizeProperty, new Binding("FontSize", source: button));
             horizontalLabel.SetBinding(Xamarin.Forms.Label.TextColorProperty, new Binding("LabelColor", source: button));
-            horizontalLabel.SetBinding(Xamarin.Forms.Label.HorizontalTextAlignmentProperty, new Binding("IsVisible", converter: Converter("orientationConverter"), converterParameter: "TextAlignment", source: icon1));
+            horizontalLabel.SetBinding(Xamarin.Forms.Label.HorizontalTextAlignmentProperty, new Binding("IsVisible", converter: Converter("orientationConverter"), converterParameter: "TextAlignment", source: horizontalIcon));
             horizontalGrid.Children.Add(horizontalLabel);
 
             rootGrid.Children.Add(horizontalGrid);
@@ -184,25 +184,25 @@ namespace MiteDex.Views.UserControls.ContentViews.Reusable
                 },
                 VerticalOptions = LayoutOptions.Center
             };
-            verticalGrid.SetBinding(Grid.RowSpacingProperty, new Binding("Text", converter: Converter("fontSizeConverter"), converterParameter: "Spacing", source: icon2));
+            verticalGrid.SetBinding(Grid.RowSpacingProperty, new Binding("Text", converter: Converter("fontSizeConverter"), converterParameter: "Spacing", source: verticalIcon));
             verticalGrid.SetBinding(VisualElement.IsVisibleProperty, new Binding("Orientation", converter: Converter("visibilityConverter"), converterParameter: "VERTICAL", source: button));
             verticalGrid.SetBinding(Xamarin.Forms.Layout.PaddingProperty, new Binding("ButtonPadding", source: button));
 
-            Grid.SetRow(icon2, 0);
-            icon2.SetBinding(Xamarin.Forms.Label.TextProperty, new Binding("Icon", source: button));
-            icon2.Style = (Style)StaticResource("G_IconLabel");
-            icon2.SetBinding(VisualElement.IsVisibleProperty, new Binding("Text", converter: Converter("visibilityConverter"), converterParameter: "IsVisible", source: icon2));
-            icon2.SetBinding(Xamarin.Forms.Label.FontSizeProperty, new Binding("IconSize", source: button));
-            icon2.SetBinding(Xamarin.Forms.Label.TextColorProperty, new Binding("IconColor", source: button));
-            icon2.HorizontalTextAlignment = TextAlignment.Center;
-            verticalGrid.Children.Add(icon2);
+            Grid.SetRow(verticalIcon, 0);
+            verticalIcon.SetBinding(Xamarin.Forms.Label.TextProperty, new Binding("Icon", source: button));
+            verticalIcon.Style = (Style)StaticResource("G_IconLabel");
+            verticalIcon.SetBinding(VisualElement.IsVisibleProperty, new Binding("Text", converter: Converter("visibilityConverter"), converterParameter: "IsVisible", source: verticalIcon));
+            verticalIcon.SetBinding(Xamarin.Forms.Label.FontSizeProperty, new Binding("IconSize", source: button));
+            verticalIcon.SetBinding(Xamarin.Forms.Label.TextColorProperty, new Binding("IconColor", source: button));
+            verticalIcon.HorizontalTextAlignment = TextAlignment.Center;
+            verticalGrid.Children.Add(verticalIcon);
 
             var verticalLabel = new Label { HorizontalTextAlignment = TextAlignment.Center };
             Grid.SetRow(verticalLabel, 1);
             verticalLabel.SetBinding(Xamarin.Forms.Label.TextProperty, new Binding("Label", source: button));
             verticalLabel.SetBinding(Xamarin.Forms.Label.FontSizeProperty, new Binding("FontSize", source: button));
             verticalLabel.SetBinding(Xamarin.Forms.Label.TextColorProperty, new Binding("LabelColor", source: button));
-            verticalLabel.SetBinding(Xamarin.Forms.Label.VerticalTextAlignmentProperty, new Binding("IsVisible", converter: Converter("orientationConverter"), converterParameter: "TextAlignment", source: icon1));
+            verticalLabel.SetBinding(Xamarin.Forms.Label.VerticalTextAlignmentProperty, new Binding("IsVisible", converter: Converter("orientationConverter"), converterParameter: "TextAlignment", source: horizontalIcon));
             verticalGrid.Children.Add(verticalLabel);
 
             rootGrid.Children.Add(verticalGrid);

@@ -74,13 +74,13 @@ namespace MiteDex.Views.UserControls.ContentViews.Reusable
             await ((Grid)sender).ScaleTo(0.97, 50, Easing.SinIn).ConfigureAwait(true);
 
             icon.Text = icon.Text == Icomoon.NavDown ? Icomoon.NavUp : Icomoon.NavDown;
-            _ = await ((Grid)sender).ScaleTo(1, 50, Easing.SinOut).ConfigureAwait(true);
+            await ((Grid)sender).ScaleTo(1, 50, Easing.SinOut).ConfigureAwait(true);
             // The panel toggles only after the row is back at full size. Its state lives in
             // mainCV.IsVisible, not in a bindable property.
-            _ = mainCV.IsVisible = !mainCV.IsVisible;
+            mainCV.IsVisible = !mainCV.IsVisible;
             // Copies the new panel state out, so bindings see true when open and false when
             // closed. Setting ViewChanged from outside never opens or closes the panel.
-            _ = ViewChanged = mainCV.IsVisible;
+            ViewChanged = mainCV.IsVisible;
         }
     }
 }
