@@ -13,7 +13,7 @@ namespace MiteDex.ViewModels.Misc
   {
     public string DocumentID { get; set; }
 
-    public object CurrentVM { get => Get((object)null); set => Set(value); }
+    public object CurrentVM { get => Get<object>(); set => Set(value); }
 
     public override void StringAction(string str)
     {

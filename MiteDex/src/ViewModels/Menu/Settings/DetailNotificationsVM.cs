@@ -29,7 +29,7 @@ namespace MiteDex.ViewModels.Menu.Settings
 		public bool ActivePaymentConfirmation { get => Get(true); set => SetAndCompare(value); }
 		public bool ActivePendingCancel { get => Get(true); set => SetAndCompare(value); }
 		public int CurrentGroup { get; set; }
-		public IComparer CurrentObj { get => Get<IComparer>(null); set => Set(value); }
+		public IComparer CurrentObj { get => Get<IComparer>(); set => Set(value); }
 		public string EmailAddress { get => Get(""); set => SetAndCompare(value);}
 		/// <summary>
 		/// Submit is enabled only when the field for the current channel is non-blank after

@@ -65,7 +65,7 @@ namespace MiteDex.ViewModels.Menu.Settings
                 () =>
                 {
                     _detailNotificationPage = (DetailNotificationsPage)Tools.PageFactory.GetPage(NavPages.DetailNotificationsPage);
-                    _detailNotificationVM = _detailNotificationPage.VM as DetailNotificationsVM;
+                    _detailNotificationVM = _detailNotificationPage.VM;
                 });
         }
 
